@@ -1,0 +1,6 @@
+using MireRo.Entities;
+
+namespace MireRo.CTI
+{
+    public delegate void CtiImportEventHandler(object parameter);
+}

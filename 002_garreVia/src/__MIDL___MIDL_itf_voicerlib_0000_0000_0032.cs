@@ -1,0 +1,17 @@
+namespace garreVia
+{
+  public enum __MIDL___MIDL_itf_voicerlib_0000_0000_0032
+  {
+    CASCFG_RING = 0,
+    CASCFG_CALLER_HANGUP = 1,
+    CASCFG_IDLE = 2,
+    CASCFG_ANSWER = 3,
+    CASCFG_PICKUP = 4,
+    CASCFG_DROP_DELAY_BEFORE = 5,
+    CASCFG_DROP = 6,
+    CASCFG_FLASH1_CMD = 7,
+    CASCFG_FLASH1_DELAY = 8,
+    CASCFG_FLASH2_CMD = 9,
+    CASCFG_FLASH2_DELAY = 10, // 0x0000000A
+  }
+}

@@ -1,0 +1,18 @@
+namespace garreVia
+{
+  public enum __MIDL___MIDL_itf_voicerlib_0000_0000_0033
+  {
+    DIAL_CFG_GAINDTMF = 0,
+    DIAL_CFG_GAINMFT = 1,
+    DIAL_CFG_GAINMFF = 2,
+    DIAL_CFG_GAINMF = 3,
+    DIAL_CFG_GAINTONE1 = 4,
+    DIAL_CFG_GAINTONE2 = 5,
+    DIAL_CFG_FREQDTMF = 6,
+    DIAL_CFG_FREQMFT = 7,
+    DIAL_CFG_FREQMFF = 8,
+    DIAL_CFG_FREQMF = 9,
+    DIAL_CFG_FREQTONE1 = 10, // 0x0000000A
+    DIAL_CFG_FREQTONE2 = 11, // 0x0000000B
+  }
+}

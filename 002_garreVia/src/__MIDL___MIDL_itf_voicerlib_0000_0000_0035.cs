@@ -1,0 +1,9 @@
+namespace garreVia
+{
+  public enum __MIDL___MIDL_itf_voicerlib_0000_0000_0035
+  {
+    FREQ1,
+    FREQ2,
+    NONE,
+  }
+}

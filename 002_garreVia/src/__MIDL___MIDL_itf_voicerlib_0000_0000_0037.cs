@@ -1,0 +1,14 @@
+namespace garreVia
+{
+  public enum __MIDL___MIDL_itf_voicerlib_0000_0000_0037
+  {
+    GSMCFG_DIGIT_TIMEOUT = 0,
+    GSMCFG_ID_RESTRICTION = 1,
+    GSMCFG_USSD_ENABLE = 2,
+    GSMCFG_CALL_WAITING_ENABLE = 3,
+    GSMCFG_RETRY_TIMEOUT = 4,
+    GSMCFG_ANSWER_TIMEOUT = 5,
+    GSMCFG_MESSAGE_CONFIRMATION = 6,
+    GSMCFG_MAX = 7,
+  }
+}

@@ -1,0 +1,33 @@
+namespace garreVia
+{
+  public enum __MIDL___MIDL_itf_voicerlib_0000_0000_0042
+  {
+    CMD_DIAL = 0,
+    CMD_DIAL_CFG = 1,
+    CMD_PLAY = 2,
+    CMD_REC = 3,
+    CMD_DETECTION_CFG = 4,
+    CMD_DETECTION = 5,
+    CMD_DETECTION_DTMF20 = 6,
+    CMD_R2 = 7,
+    CMD_FRAMER = 8,
+    CMD_SETBUSCONNECTION = 9,
+    CMD_H100_CFG = 10, // 0x0000000A
+    CMD_ALARM = 11, // 0x0000000B
+    CMD_MIXER = 12, // 0x0000000C
+    CMD_AGC = 13, // 0x0000000D
+    CMD_CNG = 14, // 0x0000000E
+    CMD_ECHO = 15, // 0x0000000F
+    CMD_CONFERENCE = 16, // 0x00000010
+    CMD_ERRO = 17, // 0x00000011
+    CMD_LOOP = 18, // 0x00000012
+    CMD_GAIN = 19, // 0x00000013
+    CMD_FILTER = 20, // 0x00000014
+    CMD_PULSE = 21, // 0x00000015
+    CMD_CTBUS = 22, // 0x00000016
+    CMD_AGCCFG = 23, // 0x00000017
+    CMD_G168TEST = 24, // 0x00000018
+    CMD_RESYNC = 25, // 0x00000019
+    CMD_TEST = 85, // 0x00000055
+  }
+}

@@ -1,0 +1,63 @@
+using System;
+using MireRo.Driver.DataAccess;
+using MireRo.Entities;
+using MireRo.RecUtils;
+using System.Data;
+
+namespace MireRo.DAL
+{
+   public partial class DALSqlServer:IDAL, IDisposable
+   {
+       public System.Collections.Generic.List<MireRo.Entities.ChannelsStatus> GetChannelsStatusClient()
+       {
+           try
+            {
+                using (var cn = CreateConnection(GetConnectionString()))
+                {
+                    cn.Open();
+                    var cm = CreateCommand("SELECT CallStatus, Name, DtBegin, Identifier, ChannelID FROM ChannelsStatus", cn);
+
+                    IDataReader ldr = cm.ExecuteReader(CommandBehavior.CloseConnection);
+                    var channelsStatusList = new System.Collections.Generic.List<ChannelsStatus>();
+                    while (ldr.Read())
+                    {
+                        channelsStatusList.Add(new ChannelsStatus
+                        {
+                          ChannelID = Convert.ToInt32(ldr["ChannelID"]),
+                          CallStatus = Convert.ToInt32(ldr["CallStatus"]),
+                          Name = Convert.ToString(ldr["Name"]),
+                          DtBegin = Convert.ToDateTime(ldr["DtBegin"] is DBNull ? DateTime.MinValue : ldr["DtBegin"]),
+                          Identifier = Convert.ToString(ldr["Identifier"])
+                        });
+                    }
+                    return channelsStatusList;
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e, "Falha de criação lista ChannelsStatus");
+                throw;
+            }
+       }
+       
+      
+      
+       public IDataReader GetAppConfig()
+       {
+            try
+            {
+                var cn = CreateConnection(GetConnectionString());
+                cn.Open();
+                CloseDataReader();
+                var cm = CreateCommand("SELECT * FROM AppConfig WHERE FenbeVoID = @FenbeVoID", cn);
+                cm.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
+                return cm.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e, "DAL");
+                return null;
+            }
+        }
+   }
+}

@@ -1,0 +1,9 @@
+using MireRo.ServerUtil.Enumeradores;
+
+namespace MireRo.Driver.Interfaces
+{
+    public interface IProviderConfig
+    {
+        event AudioProviderConfigEventHandler OnConfig;
+    }
+}

@@ -1,0 +1,16 @@
+namespace MireRo.DriverUpdate.PackUnpack
+{
+    internal class PFIStruct : Packet
+    {
+        public override byte StartCode
+        {
+            get
+            {
+                return 0xC;
+            }
+            set
+            {
+            }
+        }
+    }
+}

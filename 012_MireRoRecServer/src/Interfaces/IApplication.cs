@@ -1,0 +1,11 @@
+namespace MireRo.RecServer.Interfaces
+{
+    public interface IApplication
+    {
+   
+        string Messages { set; }
+        void UpdateProviderStatus(string ip,bool status);
+      
+
+    }
+}
