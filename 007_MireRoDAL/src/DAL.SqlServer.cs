@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using MireRo.ServerUtil;
 using System.Windows.Forms;
 using System.Data.SqlServerCe;
-using MireRo.ServerUtil.AppSettings;
 using System.Linq.Expressions;
 using MireRo.RecUtils;
 

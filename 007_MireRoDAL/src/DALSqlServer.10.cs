@@ -5,10 +5,8 @@ using System.Data.SqlServerCe;
 using MireRo.Driver.DataAccess;
 using MireRo.RecUtils;
 using System.Data.SqlClient;
-using CryptRef;
 using MireRo.Resources;
 using System.Windows.Forms;
-using tlf = MireRo.RecUtils.TextFmtUtils;
 
 
 namespace MireRo.DAL

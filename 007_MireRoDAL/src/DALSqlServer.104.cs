@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Security.Cryptography;
-using CryptRef;
 using MireRo.Driver.DataAccess;
 using MireRo.Entities;
 using MireRo.RecUtils;

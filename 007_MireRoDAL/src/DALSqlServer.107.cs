@@ -7,11 +7,9 @@ using System.Data.SqlClient;
 
 using MireRo.Entities;
 using MireRo.RecUtils;
-using Cryptography;
 using MireRo.ServerUtil;
 using MireRo.Resources;
 using MireRo.ServerUtil.Enumeradores;
-using PRIMARY_CWF.Resources;
 using MireRo.Driver.DataAccess;
 
 namespace MireRo.DAL

@@ -74,7 +74,7 @@ namespace MireRo.DAL
                             DialledNumber = Convert.ToString(rd["CallerID"]),
                             Extension = Convert.ToString(rd["Extension"]),
                             CallDateTime = Convert.ToDateTime(rd["CallDateTime"] is DBNull ? DateTime.Now : rd["CallDateTime"]),
-                            Duration = (TimeSpan)rd["Duration"],
+                            Duration = TimeSpan.Parse(Convert.ToString(rd["Duration"])),
                             CallType = Convert.ToString(rd["CallType"]),
                             TrunkID = Convert.ToString(rd["TrunkID"]),
                             TrunkType = Convert.ToString(rd["TrunkType"])

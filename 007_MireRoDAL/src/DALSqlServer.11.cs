@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using MireRo.Driver.DataAccess;
 using MireRo.Entities;
 using MireRo.RecUtils;
-using CryptRef;
 
 namespace MireRo.DAL
 {

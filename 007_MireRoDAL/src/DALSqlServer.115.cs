@@ -7,7 +7,6 @@ using MireRo.Driver.DataAccess;
 using MireRo.Entities;
 using MireRo.ServerUtil;
 using System.Data.SqlClient;
-using CSDatabase;
 
 namespace MireRo.DAL
 {

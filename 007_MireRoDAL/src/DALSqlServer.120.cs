@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using MireRo.Entities.MgAuth;
 using MireRo.Driver.DataAccess;
 using System.Data.SqlServerCe;
 using MireRo.Resources;

@@ -5,7 +5,6 @@ namespace MireRo.DAL
     using MireRo.Entities;
     using MireRo.RecUtils;
     using MireRo.ServerUtil;
-    using MireRo.ServerUtil.Enums;
 
     using System.Collections.Generic;
     using System.Data;

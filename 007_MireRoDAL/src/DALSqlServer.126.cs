@@ -6,10 +6,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using MireRo.Entities;
-using CryptRef;
-using MireRo.Entities.ViewModel;
 using MireRo.Resources;
-using MireRo.Entities.ViewModel.Report;
 
 namespace MireRo.DAL
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlServerCe;
 using System.Windows.Forms;
-using CryptRef;
 using MireRo.Entities;
 using MireRo.Driver.DataAccess;
 using MireRo.RecUtils;

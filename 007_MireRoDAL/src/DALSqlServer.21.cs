@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using CryptRef;
 using MireRo.RecUtils;
 using System.Windows.Forms;
 using System.Data.SqlServerCe;

@@ -1,12 +1,10 @@
 using System.Data.SqlClient;
 using MireRo.Driver.DataAccess;
-using MireRo.Entities.Flags;
 using MireRo.ServerUtil;
 using MireRo.ServerUtil.Enumeradores;
 using System;
 using System.Data.SqlServerCe;
 using MireRo.RecUtils;
-using Resources;
 using MireRo.Entities;
 
 namespace MireRo.DAL
@@ -84,7 +82,7 @@ VALUES (
     @BinaBruto,
     @DtmfBruto)";
             }
-            query +=    " SELECT SCOPE_IDENTITY() AS ID ";
+            query +=    "; SELECT SCOPE_IDENTITY() AS ID ";
 
             try
             {

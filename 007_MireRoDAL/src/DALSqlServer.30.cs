@@ -3,8 +3,6 @@ using System;
 using MireRo.Resources;
 using MireRo.Entities;
 using MireRo.ServerUtil;
-using Util = MireRo.RecUtils.MgUtils;
-using Sync = MireRo.RecUtils.DataSync;
 using MireRo.RecUtils;
 using System.Data.SqlServerCe;
 using MireRo.Driver.DataAccess;

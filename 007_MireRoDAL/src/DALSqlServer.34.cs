@@ -3,7 +3,6 @@ using MireRo.ServerUtil.Enumeradores;
 using System.Data.SqlClient;
 using MireRo.RecUtils;
 using MireRo.Entities;
-using MireRo.ServerUtil.ServerUtils;
 
 namespace MireRo.DAL
 {

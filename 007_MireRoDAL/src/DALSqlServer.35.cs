@@ -4,6 +4,7 @@ using System.Data.SqlServerCe;
 using MireRo.Driver.DataAccess;
 using MireRo.RecUtils;
 using MireRo.ServerUtil;
+using Enumeradores = MireRo.ServerUtil.Enumeradores;
 
 namespace MireRo.DAL
 {

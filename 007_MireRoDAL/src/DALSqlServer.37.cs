@@ -1,12 +1,10 @@
 using System;
 using System.Text;
-using MireRo.Entities.Base;
 using MireRo.Entities;
 using MireRo.RecUtils;
 using MireRo.ServerUtil;
+using Enumeradores = MireRo.ServerUtil.Enumeradores;
 using System.Data.SqlServerCe;
-using MireRo.Entities.Data;
-using MireRo.ServerUtil.Entities;
 
 namespace MireRo.DAL
 {

@@ -1,11 +1,9 @@
 using System;
 using System.Data.SqlClient;
 using MireRo.Driver.DataAccess;
-using MireRo.Entities.CCR;
 using MireRo.RecUtils;
 using System.Data.SqlServerCe;
 using System.Data.SqlTypes;
-using CryptRef;
 using System.Windows.Forms;
 
 namespace MireRo.DAL

@@ -59,5 +59,29 @@ namespace MireRo.DAL
                 return null;
             }
         }
+
+       private AppConfig _appConfig;
+
+       /// <summary>
+       /// The AppConfig row of this server, read again when reload is true or nothing was read yet.
+       /// </summary>
+       public AppConfig GetAppConfig(bool reload)
+       {
+            if (!reload && _appConfig != null) return _appConfig;
+
+            using (var reader = GetAppConfig())
+            {
+                if (reader == null || !reader.Read()) return null;
+                var appConfig = new AppConfig();
+                for (var i = 0; i < reader.FieldCount; i++)
+                {
+                    var property = typeof(AppConfig).GetProperty(reader.GetName(i));
+                    if (property == null || reader.IsDBNull(i)) continue;
+                    var value = reader.GetValue(i);
+                    property.SetValue(appConfig, property.PropertyType == typeof(string) ? value.ToString() : Convert.ChangeType(value, property.PropertyType));
+                }
+                return _appConfig = appConfig;
+            }
+       }
    }
 }

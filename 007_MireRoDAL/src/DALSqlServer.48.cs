@@ -1,8 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using MireRo.Entities;
-using MireRo.Entities.Client;
-using MireRo.Entities.Portal;
 using MireRo.ServerUtil;
 using MireRo.RecUtils;
 using MireRo.Resources;

@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using MireRo.DAL;
 using MireRo.RecUtils;
 using MireRo.Entities;
-using MireRo.PACK;
 using MireRo.Driver.DataAccess;
 using MireRo.ServerUtil;
 using MireRo.Resources;

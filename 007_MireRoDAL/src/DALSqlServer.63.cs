@@ -10,7 +10,6 @@ using RecUtils = MireRo.RecUtils;
 using ServerUtil = MireRo.ServerUtil;
 
 using Resources = MireRo.Resources;
-using RecRes = MireRo.RecUtils.Resources;
 
 namespace MireRo.DAL
 {

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using MireRo.Entities;
 using MireRo.RecUtils;
 using MireRo.Driver.DataAccess;
-using MireRo.ServerUtil.Util;
 using System.Data.Common;
 
 namespace MireRo.DAL

@@ -3,7 +3,6 @@ using System;
 using MireRo.Entities;
 using MireRo.RecUtils;
 using MireRo.ServerUtil;
-using MireRo.ServerUtil.Enums;
 
 namespace MireRo.DAL
 {

@@ -5,13 +5,8 @@ using System.Windows.Forms;
 using System.Data.SqlServerCe;
 
 using MireRo;
-using MireRo.Entities.DTO;
 using MireRo.RecUtils;
-using MireRo.TagMarkup;
-using MireRo.HTMLMessage;
 using MireRo.ServerUtil;
-using MireRo.RecUtils.Collections;
-using MireRo.Driver.Appearance;
 using MireRo.Driver.DataAccess;
 
 namespace MireRo.DAL

@@ -4,8 +4,6 @@ using System.Data.SqlClient;
 using MireRo.Driver.DataAccess;
 using MireRo.Entities;
 using MireRo.RecUtils;
-using MireRo.Cryptograph;
-using MireRo.ServerUtil.SqlDmo;
 using System.Data.SqlServerCe;
 using System.Windows.Forms;
 using MireRo.Resources;

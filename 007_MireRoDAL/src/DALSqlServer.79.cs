@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using MireRo.Entities;
-using Resources;
 using DataAccess = MireRo.Driver.DataAccess;
 using MireRo.RecUtils;
 

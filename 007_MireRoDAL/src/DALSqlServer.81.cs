@@ -12,9 +12,6 @@ using System.Data.SqlServerCe;
 using System.Data.Common;
 using MireRo.RecUtils;
 using MireRo.ServerUtil;
-using MireRo.ServerUtil.Controller;
-using MireRo.ServerUtil.Common;
-using MireRo.ServerUtil.Service;
 using MireRo.Entities;
 using MireRo.Driver.DataAccess;
 

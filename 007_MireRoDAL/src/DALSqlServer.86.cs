@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using CryptUtils;
 using MireRo.Entities;
 using MireRo.RecUtils;
 using MireRo.ServerUtil;

@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using MireRo.Entities;
 using MireRo.ServerUtil;
-using MireRo.Util;
 using MireRo.Resources;
 using MireRo.DAL;
 using MireRo.RecUtils;
@@ -11,9 +10,6 @@ using MireRo.Driver.DataAccess;
 using System.Transactions;
 using System.Data.SqlServerCe;
 using System.Windows.Forms;
-using Microsoft.SqlServer.Management.Smo;
-using Microsoft.SqlServer.Management.Common;
-using CryptRef;
 
 namespace MireRo.DAL
 {

@@ -2,7 +2,6 @@ using System;
 using Microsoft;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using MireRo.Entities.Enums;
 using MireRo.Entities;
 using MireRo.Driver.DataAccess;
 using MireRo.RecUtils;

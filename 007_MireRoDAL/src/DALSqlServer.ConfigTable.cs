@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using MireRo.Entities.Enums;
 using MireRo.Entities;
 using MireRo.Driver.DataAccess;
 using MireRo.RecUtils;

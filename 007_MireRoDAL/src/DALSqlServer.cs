@@ -38,7 +38,7 @@ namespace MireRo.DAL
 
         public string GetConnectionString(string testIp = null)
         {
-            var _crypt = new Crypt(CryptProvider.DEFAULT) { Key = "CRYPT_KEY_PLACEHOLDER" };
+            var _crypt = new Crypt(CryptProvider.Rijndael) { Key = "CRYPT_KEY_PLACEHOLDER" };
 
             if (testIp != null)
             {

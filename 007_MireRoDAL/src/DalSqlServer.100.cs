@@ -4,8 +4,6 @@ using MireRo.Driver.DataAccess;
 using MireRo.Entities;
 using MireRo.RecUtils;
 using MireRo.ServerUtil;
-using dac = MireRo.Resources.StoredProcName;
-using strSql = MireRo.Resources.StrSql;
 
 namespace MireRo.DAL
 {

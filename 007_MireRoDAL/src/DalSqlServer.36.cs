@@ -3,12 +3,10 @@ using System.Windows.Forms;
 using MireRo.Entities;
 using MireRo.RecUtils;
 using System.Data.SqlServerCe;
-using MireRo.DataAccUtils.DataAccessUtils;
 using MireRo.Driver.DataAccess;
 using System.Data.SqlTypes;
 using MireRo.Resources;
 using System.Data.SqlClient;
-using CryptRef.Encryption;
 using MireRo.ServerUtil;
 
 namespace MireRo.DAL

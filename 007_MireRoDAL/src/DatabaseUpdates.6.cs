@@ -1,14 +1,9 @@
 using System;
 using System.Text;
-using MireRo.DriverHelper.DataAccess;
 using MireRo.Entities;
-using MireRo.Data.Components;
 using System.Data.SqlServerCe;
 
-using MireRo.Data;
 using MireRo.ServerUtil;
-using MireRo.Entities.Updates;
-using MireRo.Settings;
 
 namespace MireRo.DAL
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -71,13 +72,37 @@ namespace MireRo.DAL
         }
 
         /// <summary>
+        /// In compact mode, creates the database file named by the settings from CompactSchema.sql
+        /// when it does not exist yet. Returns whether it was created.
+        /// </summary>
+        public bool InstallCompact()
+        {
+            var file = ServerApplicationSettings.DataBaseServer;
+            if (!_dataAccess._useDataBaseCompact || File.Exists(file)) return false;
+
+            string script;
+            using (var reader = new StreamReader(typeof(Installer).Assembly.GetManifestResourceStream("MireRo.DAL.CompactSchema.sql")))
+                script = reader.ReadToEnd();
+
+            using (dynamic conn = _dataAccess.DefineConnection(_dataAccess.GetConnectionStringForUpdate(file)))
+            {
+                conn.Open();
+                dynamic cmd = _dataAccess.DefineCommand(script, conn);
+                cmd.Parameters.AddWithValue("ServerTitle", Utils.GetDefaultServerTitle());
+                cmd.Parameters.AddWithValue("WebTitle", Utils.GetDefaultTitle());
+                cmd.ExecuteNonQuery();
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Tenta alterar a senha caso o login seja 'sa' e a senha seja a padrão.
         /// </summary>
         /// <param name="ip">IP da máquina.</param>
         public string ChangePasswordIfStandard(string ip)
         {
             // Descriptografa a senha para poder alterar no SQL.
-            var c = new Crypt(CryptProvider.DES3) { Key = "<CRYPT_KEY>" };
+            var c = new Crypt(CryptProvider.TripleDES) { Key = "<CRYPT_KEY>" };
             var newPass = c.Decrypt(ServerApplicationSettings.DataBasePassword);
             var escapedPass = newPass == null ? null : newPass.Replace("'", "''");
             var query = "";

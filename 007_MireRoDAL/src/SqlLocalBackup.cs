@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Text;
+using MireRo.Driver.DataAccess;
 using MireRo.RecUtils;
 using MireRo.ServerUtil;
 using System.Linq;

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using MireRo.Entities;
+using MireRo.Driver.DataAccess;
 using MireRo.RecUtils;
 
 namespace MireRo.DAL
@@ -45,6 +46,10 @@ namespace MireRo.DAL
         private string GetConnectionString()
         {
             return _connectionString;
+        }
+
+        public void Dispose()
+        {
         }
 
         private dynamic CreateConnection(string connectionString)

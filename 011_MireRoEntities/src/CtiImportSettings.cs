@@ -13,7 +13,7 @@ namespace MireRo.Entities
         /// <summary>
         /// Chooses the file attribute that input files are sorted by; the constructor picks Name.
         /// </summary>
-        public enum EnumOrderFilesBy { Name, CreationTime, LastWriteTime }
+        public enum EnumOrderFilesBy { Name, CreationTime, LastWriteTime, Date, None }
 
         public CtiImportSettings()
         {

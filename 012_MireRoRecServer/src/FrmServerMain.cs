@@ -1,6 +1,9 @@
 using System;
 using System.Windows.Forms;
+using MireRo.DAL;
+using MireRo.Driver.DataAccess;
 using MireRo.Entities;
+using MireRo.RecUtils;
 using MireRo.Resources;
 
 namespace MireRo.RecServer
@@ -11,6 +14,8 @@ namespace MireRo.RecServer
     public partial class FrmServerMain : Form
     {
         public User userLogin;
+
+        private IDAL _dataAccess;
 
         private readonly MenuStrip _menu = new MenuStrip { Name = "menu" };
         private readonly NotifyIcon _notifyIcon = new NotifyIcon();
@@ -38,6 +43,26 @@ namespace MireRo.RecServer
             _notifyIcon.Visible = true;
             _notifyIcon.DoubleClick += (s, e) => { Show(); WindowState = FormWindowState.Normal; Activate(); };
             FormClosed += (s, e) => _notifyIcon.Dispose();
+
+            OpenDataBase();
+        }
+
+        /// <summary>
+        /// Creates the compact database when its file is missing and checks the connection.
+        /// </summary>
+        private void OpenDataBase()
+        {
+            try
+            {
+                new Installer().InstallCompact();
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex, "Principal");
+            }
+            _dataAccess = new DALSqlServer();
+            if (!_dataAccess.TestConnection(10))
+                Utils.GetMessageBox("Não foi possível conectar ao banco de dados. Verifique as configurações do banco de dados.", "Banco de dados");
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ namespace MireRo.Tests
         [Fact]
         public void MainWindowOpensWithItsMenuAndIcon()
         {
+            using (new CompactDatabase())
             using (var frm = new FrmServerMain())
             {
                 frm.Show();

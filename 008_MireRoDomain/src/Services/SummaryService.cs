@@ -7,7 +7,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Transactions;
 using System.Web.Mvc;
-using MireRo.Domain.Services.Interface;
 using MireRo.Domain.ViewModel;
 using MireRo.Web.Library.Data;
 using MireRo.Web.Library.Enumeradores;

@@ -1,0 +1,1 @@
+<%@ Application Inherits="MireRo.Web.Client.MvcApplication" Language="C#" %>
