@@ -12,6 +12,7 @@ using MireRo.Driver.DataAccess;
 using MireRo.Entities;
 using MireRo.RecUtils;
 using MireRo.ServerUtil;
+using Utils = MireRo.Resources.Utils;
 
 namespace MireRo.DAL
 {

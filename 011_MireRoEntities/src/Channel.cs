@@ -15,7 +15,7 @@ namespace MireRo.Entities
         /// valid enum name.
         /// </summary>
         private string _binaMode;
-        public enum BinaModeOptions : short { FSK_Bell_Core = 1, FSK_ETSI = 2, DTMF = 3, Intensidade_de_Sinal = 4 };
+        public enum BinaModeOptions : short { binaMode_Disabled = 0, FSK_Bell_Core = 1, FSK_ETSI = 2, DTMF = 3, Intensidade_de_Sinal = 4, Auto = 5 };
 
         #endregion BinaMode
 

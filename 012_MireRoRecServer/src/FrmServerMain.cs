@@ -5,6 +5,7 @@ using MireRo.Driver.DataAccess;
 using MireRo.Entities;
 using MireRo.RecUtils;
 using MireRo.Resources;
+using Utils = MireRo.Resources.Utils;
 
 namespace MireRo.RecServer
 {

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using MireRo.RecUtils;
 using MireRo.Resources;
+using Utils = MireRo.Resources.Utils;
 using System.Threading;
 
 namespace MireRo.RecServer

@@ -4,6 +4,7 @@ using System.IO;
 using CryptProviderClass;
 using MireRo.RecUtils;
 using MireRo.Resources;
+using Utils = MireRo.Resources.Utils;
 using System.Windows.Forms;
 
 namespace MireRo.ServerUtil

@@ -6,6 +6,8 @@ namespace MireRo.RecUtils
 
     public delegate void ErrorEventHandler(object sender, ErrorEventArgs e);
 
+    public delegate void SimpleEventHandler();
+
     public class ErrorEventArgs : EventArgs
     {
         public Exception Exception { get; private set; }

@@ -18,7 +18,7 @@ using MireRo.Driver.Extensions;
 using MireRo.Driver.Interfaces;
 using MireRo.Driver.Packages;
 using MireRo.DriverUpdate;
-using MireRo.DriverUpdate.ConstTypes;
+using static MireRo.DriverUpdate.ConstTypes;
 using MireRo.Entities;
 using System.Threading.Tasks;
 using System.Text;
@@ -2795,6 +2795,7 @@ public class MG4C : IAudioProvider, IEnumerable<IAudioChannel>
                     // Ends the current call. The call id and digit time are cleared every time,
                     // but the database is touched only when the channel was in a call.
                     case ChannelEvents.CallFinished:
+                        if (Connected && buffer != null && buffer.Length > 0) OnData?.Invoke(this, buffer);
                         DisconnectionDate = DateTime.Now;
                         DtmfDate = DateTime.MinValue;
                         _callId = 0;

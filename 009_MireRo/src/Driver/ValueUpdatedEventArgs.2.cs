@@ -4,7 +4,7 @@ namespace MireRo.Driver
 
     public delegate void ValueUpdatedEventHandler(object sender, ValueUpdatedEventArgs e);
 
-    public class ValueUpdatedEventArgs : EventArgs
+    public partial class ValueUpdatedEventArgs : EventArgs
     {
         public ValueUpdatedEventArgs(int chamadas, int chamadasNoDia)
         {

@@ -2,7 +2,7 @@ using System;
 
 namespace MireRo.Driver
 {
-    public class ValueUpdatedEventArgs:EventArgs
+    public partial class ValueUpdatedEventArgs:EventArgs
     {
         private object _newValue;
         private object _parameter;

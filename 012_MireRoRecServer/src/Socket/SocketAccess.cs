@@ -68,8 +68,9 @@ namespace MireRo.RecServer.Socket
 
         private void ListenForClients()
         {
+            var token = _cancellationTokenSource.Token;
             _tcpListener.Start();
-            while (!_cancellationTokenSource.Token.IsCancellationRequested)
+            while (!token.IsCancellationRequested)
             {
                 try
                 {

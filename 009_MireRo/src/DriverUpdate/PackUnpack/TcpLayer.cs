@@ -1,4 +1,3 @@
-using MireRo.ServerUtil.Classes;
 using MireRo.ServerUtil.Enumeradores;
 using System.Collections.Generic;
 
