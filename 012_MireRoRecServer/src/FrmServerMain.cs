@@ -3,8 +3,10 @@ using System.Windows.Forms;
 using MireRo.DAL;
 using MireRo.Driver.DataAccess;
 using MireRo.Entities;
+using MireRo.RecServer.Interfaces;
 using MireRo.RecUtils;
 using MireRo.Resources;
+using MireRo.Security;
 using Utils = MireRo.Resources.Utils;
 
 namespace MireRo.RecServer
@@ -12,11 +14,16 @@ namespace MireRo.RecServer
     /// <summary>
     /// The recording server's main window: its menu and its tray icon.
     /// </summary>
-    public partial class FrmServerMain : Form
+    public partial class FrmServerMain : Form, IApplication
     {
         public User userLogin;
 
         private IDAL _dataAccess;
+        private bool _isSoftwareActive;
+        private IController _controller;
+
+        private readonly TextBox _txtMessages = new TextBox { Name = "txtMessages", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
+        private readonly ToolStripStatusLabel _lblProviders = new ToolStripStatusLabel { Name = "lblProviders" };
 
         private readonly MenuStrip _menu = new MenuStrip { Name = "menu" };
         private readonly NotifyIcon _notifyIcon = new NotifyIcon();
@@ -36,8 +43,11 @@ namespace MireRo.RecServer
 
             _menu.Items.AddRange(new ToolStripItem[] { _miConfig, _miServers, _miCti, _miActivation, _miExit });
             _miExit.Click += (s, e) => Close();
+            _miActivation.Click += (s, e) => ShowActivation();
             MainMenuStrip = _menu;
+            Controls.Add(_txtMessages);
             Controls.Add(_menu);
+            Controls.Add(new StatusStrip { Items = { _lblProviders } });
 
             _notifyIcon.Icon = Icons.NotifyIcon;
             _notifyIcon.Text = Text;
@@ -46,6 +56,60 @@ namespace MireRo.RecServer
             FormClosed += (s, e) => _notifyIcon.Dispose();
 
             OpenDataBase();
+            Shown += (s, e) => StartRecordingServer();
+            FormClosing += (s, e) => StopRecordingServer();
+        }
+
+        public string Messages
+        {
+            set { if (IsHandleCreated) BeginInvoke((Action)(() => _txtMessages.AppendText(value))); }
+        }
+
+        public void UpdateProviderStatus(string ip, bool status)
+        {
+            if (IsHandleCreated) BeginInvoke((Action)(() => _lblProviders.Text = string.Format("Gravador {0}: {1}", ip, status ? "conectado" : "desconectado")));
+        }
+
+        /// <summary>
+        /// Opens the activation window and re-reads the licence with a new instance after it closes.
+        /// </summary>
+        private void ShowActivation()
+        {
+            using (var frm = new FrmSoftwareActivation(_dataAccess))
+                frm.ShowDialog(this);
+            using (var frm = new FrmSoftwareActivation(_dataAccess))
+                _isSoftwareActive = frm.IsSoftwareActive;
+        }
+
+        /// <summary>
+        /// Checks the licence (the activation window opens while it is not active); only then creates the
+        /// controller and starts recording when the configuration says so.
+        /// </summary>
+        private void StartRecordingServer()
+        {
+            using (var frm = new FrmSoftwareActivation(_dataAccess))
+                _isSoftwareActive = frm.IsSoftwareActive;
+            if (!_isSoftwareActive) ShowActivation();
+            if (!_isSoftwareActive) return;
+
+            var appConfig = _dataAccess.GetAppConfig(true) ?? new AppConfig();
+            _controller = new Controller(this) { AudioFilesBasePath = appConfig.AudioFilesBasePath };
+            if (appConfig.StartRecordingWhenAppOpens)
+            {
+                _controller.BeginRecord();
+                _controller.RecOnAutomaticSendMail();
+            }
+        }
+
+        private void StopRecordingServer()
+        {
+            if (_controller == null) return;
+            if (!(_dataAccess.GetAppConfig(true)?.KeepRecordingWhenAppClosed ?? false))
+            {
+                _controller.EndRecord();
+                _controller.RecOffSendMail();
+            }
+            _controller.SendMailClose();
         }
 
         /// <summary>

@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using MireRo.RecServer;
+using MireRo.Security;
+using Xunit;
+
+namespace MireRo.Tests.Security
+{
+    /// <summary>
+    /// The offline licence (014) as FrmServerMain meets it at start. Only inputs that can't
+    /// activate are made here: no test builds a valid key.
+    /// </summary>
+    public class ActivationTests
+    {
+        [Theory]
+        [InlineData("0V9A5", true)]
+        [InlineData("0V9A", false)]
+        [InlineData("0V9A50", false)]
+        [InlineData("0V9W5", false)]
+        [InlineData("0V-A5", false)]
+        public void SerialNumberNeedsFiveCharsOfItsAlphabet(string serial, bool valid)
+        {
+            using (var db = new CompactDatabase())
+                Assert.Equal(valid, new ActivationController(db.Dal).ValidateEncryptedKey(ActivationController.KeyTypeOptions.SerialNumber, serial));
+        }
+
+        [Theory]
+        [InlineData("000000000000000")]
+        [InlineData("00000000000000000")]
+        [InlineData("000000000000000W")]
+        [InlineData("00000000000000-0")]
+        public void ActivationKeyOfWrongLengthOrAlphabetIsRejected(string key)
+        {
+            using (var db = new CompactDatabase())
+                Assert.False(new ActivationController(db.Dal).ValidateEncryptedKey(ActivationController.KeyTypeOptions.Key, key));
+        }
+
+        [Fact]
+        public void ActivationKeyWhoseDiskHashDiffersIsNotStored()
+        {
+            using (var db = new CompactDatabase())
+            {
+                bool activated = false;
+                // Under Mono the hardware id can't be read (Environment.SystemDirectory is empty).
+                try { activated = new ActivationController(db.Dal).ActivateSoftware("0000000000000000"); }
+                catch (ArgumentException) { }
+                Assert.False(activated);
+                Assert.Empty(db.Dal.GetActivationKeys());
+            }
+        }
+
+        [Fact]
+        public void LicenceIsInactiveWithoutKeyOrWithAStoredKeyWhoseDiskHashDiffers()
+        {
+            using (var db = new CompactDatabase())
+            {
+                using (var frm = new FrmSoftwareActivation(db.Dal))
+                    Assert.False(frm.IsSoftwareActive);
+
+                db.Dal.AddActivationKey("0000000000000000");
+                using (var frm = new FrmSoftwareActivation(db.Dal))
+                    Assert.False(frm.IsSoftwareActive);
+            }
+        }
+    }
+}
