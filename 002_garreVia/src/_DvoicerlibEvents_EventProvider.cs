@@ -4264,14 +4264,11 @@ namespace garreVia
         }
 
         /// <summary>
-        /// Calls Finalize directly, then asks the runtime not to run the finalizer for this object
-        /// during garbage collection, so the runtime does not call it a second time.
+        /// Asks the runtime not to run the finalizer for this object during garbage collection (the
+        /// class declares no finalizer of its own to call first).
         /// </summary>
         public void Dispose()
         {
-            Finalize();
-            // Placed after the Finalize call, so if Finalize throws, the object stays registered
-            // for finalization.
             GC.SuppressFinalize(this);
         }
     }

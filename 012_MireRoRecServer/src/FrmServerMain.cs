@@ -1,7 +1,10 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using MireRo.DAL;
 using MireRo.Driver.DataAccess;
+using MireRo.E1;
+using MireRo.E1.BrabevanLib;
 using MireRo.Entities;
 using MireRo.RecServer.Interfaces;
 using MireRo.RecUtils;
@@ -21,9 +24,11 @@ namespace MireRo.RecServer
         private IDAL _dataAccess;
         private bool _isSoftwareActive;
         private IController _controller;
+        private IE1Controller _e1Controller;
 
         private readonly TextBox _txtMessages = new TextBox { Name = "txtMessages", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
         private readonly ToolStripStatusLabel _lblProviders = new ToolStripStatusLabel { Name = "lblProviders" };
+        private readonly FlowLayoutPanel _pnlE1 = new FlowLayoutPanel { Name = "pnlE1", Dock = DockStyle.Right, Width = 195, FlowDirection = FlowDirection.TopDown, Visible = false };
 
         private readonly MenuStrip _menu = new MenuStrip { Name = "menu" };
         private readonly NotifyIcon _notifyIcon = new NotifyIcon();
@@ -46,6 +51,7 @@ namespace MireRo.RecServer
             _miActivation.Click += (s, e) => ShowActivation();
             MainMenuStrip = _menu;
             Controls.Add(_txtMessages);
+            Controls.Add(_pnlE1);
             Controls.Add(_menu);
             Controls.Add(new StatusStrip { Items = { _lblProviders } });
 
@@ -99,10 +105,39 @@ namespace MireRo.RecServer
                 _controller.BeginRecord();
                 _controller.RecOnAutomaticSendMail();
             }
+            if (new ActivationController(_dataAccess).E1Enabled) StartE1();
+        }
+
+        private void StartE1()
+        {
+            _e1Controller = new E1Controller();
+            foreach (var provider in _e1Controller.GetE1Providers())
+                _pnlE1.Controls.Add(new UcE1ProviderModule(provider.ProviderID, provider.ProviderNumber, provider.Name));
+            _pnlE1.Visible = true;
+            _e1Controller.OnMessage += E1Message;
+            _e1Controller.StartE1Cards();
+            foreach (UcE1ProviderModule module in _pnlE1.Controls) module.SetConnectionStatus(_e1Controller.E1CardsConnected);
+            if (_e1Controller.StartRecordWhenAppOpens) _e1Controller.StartRecording();
+        }
+
+        /// <summary>
+        /// The E1 library's messages go to the message box; a card's alarm turns its tile to disconnected.
+        /// </summary>
+        private void E1Message(BrabevanLibAL.EventsType type, object parameter)
+        {
+            Messages = parameter + Environment.NewLine;
+            var alarm = Regex.Match(Convert.ToString(parameter), @"^E1Alarm Placa: (\d+);");
+            foreach (UcE1ProviderModule module in _pnlE1.Controls)
+                if (alarm.Success && module.ProviderNumber.ToString() == alarm.Groups[1].Value) module.SetConnectionStatus(false);
         }
 
         private void StopRecordingServer()
         {
+            if (_e1Controller != null)
+            {
+                _e1Controller.StopRecording();
+                _e1Controller.StopE1Cards();
+            }
             if (_controller == null) return;
             if (!(_dataAccess.GetAppConfig(true)?.KeepRecordingWhenAppClosed ?? false))
             {

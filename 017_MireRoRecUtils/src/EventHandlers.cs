@@ -8,6 +8,8 @@ namespace MireRo.RecUtils
 
     public delegate void SimpleEventHandler();
 
+    public delegate void CommandEventHandler(MireRo.E1.BrabevanLib.BrabevanLibAL.EventsType type, object parameter);
+
     public class ErrorEventArgs : EventArgs
     {
         public Exception Exception { get; private set; }
