@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using MireRo.DAL;
 using MireRo.Resources;
+using Utils = MireRo.Resources.Utils;
 using MireRo.Entities;
 using MireRo.Driver.DataAccess;
 using MireRo.RecUtils;

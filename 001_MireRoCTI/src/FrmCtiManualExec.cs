@@ -16,8 +16,8 @@ using System.Windows.Forms;
 using MireRo.Driver.DataAccess;
 using MireRo.Entities;
 using MireRo.RecUtils;
-using MireRo.RecUtils.SysTray;
 using MireRo.Resources;
+using Utils = MireRo.Resources.Utils;
 
 namespace MireRo.CTI
 {

@@ -14,7 +14,7 @@ namespace MireRo.DAL
     {
         public bool SaveCtiImportTrunksToChannels(List<CtiImportTrunksToChannels> trunksToChannelsList)
         {
-            using (SqlConnection connection = CreateConnection(GetConnectionString()))
+            using (dynamic connection = CreateConnection(GetConnectionString()))
             {
                 StringBuilder sql = new StringBuilder();
 
@@ -25,7 +25,7 @@ namespace MireRo.DAL
 
                 connection.Open();
 
-                SqlCommand command = CreateCommand("", connection);
+                dynamic command = CreateCommand("", connection);
 
                 for(int i = 0; i < trunksToChannelsList.Count; i++)
                 {

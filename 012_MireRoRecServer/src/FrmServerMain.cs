@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using MireRo.CTI;
 using MireRo.DAL;
 using MireRo.Driver.DataAccess;
 using MireRo.E1;
@@ -25,6 +26,7 @@ namespace MireRo.RecServer
         private bool _isSoftwareActive;
         private IController _controller;
         private IE1Controller _e1Controller;
+        private CtiController _ctiController;
 
         private readonly TextBox _txtMessages = new TextBox { Name = "txtMessages", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
         private readonly ToolStripStatusLabel _lblProviders = new ToolStripStatusLabel { Name = "lblProviders" };
@@ -62,8 +64,43 @@ namespace MireRo.RecServer
             FormClosed += (s, e) => _notifyIcon.Dispose();
 
             OpenDataBase();
+            StartCti();
+            LoadCtiMenu();
             Shown += (s, e) => StartRecordingServer();
             FormClosing += (s, e) => StopRecordingServer();
+        }
+
+        /// <summary>
+        /// Starts the CTI imports when CTI is enabled in Config (StartCti checks it) off the UI thread,
+        /// as StartCti waits 15 s after starting each import; stops them when the window closes.
+        /// </summary>
+        private void StartCti()
+        {
+            _ctiController = new CtiController(_dataAccess);
+            System.Threading.Tasks.Task.Run(() => _ctiController.StartCti());
+            FormClosing += (s, e) => _ctiController.StopCti();
+        }
+
+        /// <summary>
+        /// One item per CTI import under the CTI menu, opening its manual run and its trunk links.
+        /// </summary>
+        private void LoadCtiMenu()
+        {
+            try
+            {
+                foreach (var settings in _dataAccess.GetAllImportSettings())
+                {
+                    var importId = settings.ImportID;
+                    var item = new ToolStripMenuItem("Importação " + importId);
+                    item.DropDownItems.Add("Execução manual", null, (s, e) => new FrmCtiManualExec(_dataAccess, importId).ShowDialog(this));
+                    item.DropDownItems.Add("Troncos e canais", null, (s, e) => new FrmCtiImportTrunksToChannels(_dataAccess, importId).ShowDialog(this));
+                    _miCti.DropDownItems.Add(item);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex, "LoadCtiMenu");
+            }
         }
 
         public string Messages

@@ -12,7 +12,7 @@ using Timer = System.Timers.Timer;
 
 namespace MireRo.CTI.Controllers
 {
-    internal class ISDNIntegrationController : IImport
+    internal class ImportController : IImport
     {
         #region Consts
 
@@ -64,6 +64,12 @@ namespace MireRo.CTI.Controllers
 
         private IDictionary<Call, List<Ticket>> _savedCallsAndTicketsBuffer;
 
+        private readonly int _initialCallID = -1;
+
+        private readonly int _initialReadPosition = -1;
+
+        private readonly string _retroactiveTicketsPath;
+
         #endregion
 
         #region Events
@@ -110,10 +116,28 @@ namespace MireRo.CTI.Controllers
         ///     Init variables
         /// </summary>
         /// <param name="dataAccess"></param>
-        public ISDNIntegrationController(IDAL dataAccess, CtiImportSettings importSettings)
+        public ImportController(IDAL dataAccess, CtiImportSettings importSettings)
         {
             DataAccess = dataAccess;
             _importSettings = importSettings;
+        }
+
+        /// <summary>
+        ///     Retroactive import: tickets from retroactiveTicketsPath, from initialReadPosition on,
+        ///     matched to the calls after initialCallID.
+        /// </summary>
+        public ImportController(IDAL dataAccess, CtiImportSettings importSettings, int initialCallID, int initialReadPosition, string retroactiveTicketsPath)
+            : this(dataAccess, importSettings)
+        {
+            _initialCallID = initialCallID;
+            _initialReadPosition = initialReadPosition;
+            _retroactiveTicketsPath = retroactiveTicketsPath;
+        }
+
+        public enum CallTypeOptions
+        {
+            Incoming = 0,
+            Outgoing = 1
         }
 
         public void StartImport(CancellationToken token, int? importId = new int?())
@@ -157,7 +181,9 @@ namespace MireRo.CTI.Controllers
         /// </summary>
         private void InitializeTicketsAccess()
         {
-            TicketsAccess = _lastTicketID > 0
+            TicketsAccess = _retroactiveTicketsPath != null
+                ? PbxSelector.InitializeTicketsAccess(_retroactiveTicketsPath, _initialReadPosition)
+                : _lastTicketID > 0
                 ? PbxSelector.InitializeTicketsAccess(null, -1)
                 : PbxSelector.InitializeTicketsAccess(null, 0);
         }
@@ -351,9 +377,9 @@ namespace MireRo.CTI.Controllers
             try
             {
                 // Get all calls that are completed or not completed
-                IList<Call> newCalls = DataAccess.GetCalls(_lastCallID,
-                    MAX_CALLS_TO_GET, 0,
-                    " CallID ASC ", " = ", " = ");
+                IList<Call> newCalls = DataAccess.GetCalls(MAX_CALLS_TO_GET,
+                    _lastCallID, 0,
+                    " CallID ASC ", " >= ", " = ");
 
                 if (!newCalls.Any())
                     return;
@@ -946,6 +972,9 @@ namespace MireRo.CTI.Controllers
                     _lastCallID = callAndTicketLastIntegrated.CallID;
                     _lastTicketID = callAndTicketLastIntegrated.TicketID;
                 }
+
+                if (_initialCallID > 0)
+                    _lastCallID = _initialCallID;
             }
             catch (Exception ex)
             {

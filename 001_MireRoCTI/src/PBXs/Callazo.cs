@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using MireRo.CTI.Interfaces;
 using MireRo.Entities;
@@ -54,6 +55,11 @@ namespace MireRo.CTI.PBXs
            {
                IntegrationTypeOptions.Diretorio_Texto.ToString(),
            };
+        }
+
+        public Ticket GetTicketEntity(IDictionary<string, string> ticket)
+        {
+            throw new NotImplementedException();
         }
 
         public string GetTicketFileName(string fileNamePrefix)

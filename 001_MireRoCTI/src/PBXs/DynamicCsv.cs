@@ -43,7 +43,7 @@ namespace MireRo.CTI.PBXs
         /// <summary>
         /// lista dos campos dos bilhetes
         /// </summary>
-        private IList<CtiTicketField> _ticketFields;
+        protected IList<CtiTicketField> _ticketFields;
 
         /// <summary>
         /// Tipo de bilhete que será recebido.
@@ -53,7 +53,7 @@ namespace MireRo.CTI.PBXs
         /// <summary>
         /// arquivo de bilhetes processado no momento
         /// </summary>
-        private string _currentFile;
+        protected string _currentFile;
 
         /// <summary>
         /// Lista de campos de bilhetes com a posição inicial e o tamanho.
@@ -267,7 +267,7 @@ namespace MireRo.CTI.PBXs
         /// <summary>
         /// Ler os bilhetes do arquivo txt.
         /// </summary>
-        private IList<IDictionary<string, string>> ReadTickets()
+        protected virtual IList<IDictionary<string, string>> ReadTickets()
         {
             try
             {
@@ -355,7 +355,7 @@ namespace MireRo.CTI.PBXs
         /// </summary>
         /// <param name="name"></param>
         /// <returns></returns>
-        private string GetFieldName(string name)
+        protected string GetFieldName(string name)
         {
             return name.Contains("TICKET_FIELD_") ? typeof(Constants).GetField(name).GetValue(new Constants()).ToString() : name;
         }

@@ -67,6 +67,11 @@ namespace MireRo.CTI.PBXs
             };
         }
 
+        public Ticket GetTicketEntity(IDictionary<string, string> ticket)
+        {
+            throw new NotImplementedException();
+        }
+
         public string GetTicketFileName(string fileNamePrefix)
         {
             return fileNamePrefix;
