@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 
 namespace MireRo.ContractsWCF
 {
@@ -14,7 +15,7 @@ namespace MireRo.ContractsWCF
                     SendTimeout = new TimeSpan(12, 0, 0),
                     MaxBufferPoolSize = 2147483647,
                     ListenBacklog = 1024,
-                    TransferMode = TransferMode.Streamed,
+                    TransferMode = TransferMode.Buffered,
                     MaxBufferSize = Int32.MaxValue,
                     MaxReceivedMessageSize = 2147483647,
                     ReaderQuotas =
@@ -26,7 +27,11 @@ namespace MireRo.ContractsWCF
                         }
                 };
 
-            return new ChannelFactory<T>(binding, endpoint);
+            // without the transaction flow element: Mono's leaves a TransactionScope on the opening thread
+            var custom = new CustomBinding(binding);
+            custom.Elements.Remove<TransactionFlowBindingElement>();
+
+            return new ChannelFactory<T>(custom, endpoint);
         }
     }
 }

@@ -8,6 +8,7 @@ using MireRo.E1;
 using MireRo.E1.BrabevanLib;
 using MireRo.Entities;
 using MireRo.RecServer.Interfaces;
+using MireRo.RecServer.Sync;
 using MireRo.RecUtils;
 using MireRo.Resources;
 using MireRo.Security;
@@ -51,6 +52,7 @@ namespace MireRo.RecServer
             _menu.Items.AddRange(new ToolStripItem[] { _miConfig, _miServers, _miCti, _miActivation, _miExit });
             _miExit.Click += (s, e) => Close();
             _miActivation.Click += (s, e) => ShowActivation();
+            _miServers.Click += (s, e) => OpenServers();
             MainMenuStrip = _menu;
             Controls.Add(_txtMessages);
             Controls.Add(_pnlE1);
@@ -111,6 +113,27 @@ namespace MireRo.RecServer
         public void UpdateProviderStatus(string ip, bool status)
         {
             if (IsHandleCreated) BeginInvoke((Action)(() => _lblProviders.Text = string.Format("Gravador {0}: {1}", ip, status ? "conectado" : "desconectado")));
+        }
+
+        /// <summary>
+        /// The servers window in the mode the data says: this server's own row is a branch (edit branch) or the
+        /// parent (edit parent); while it is not set up (id 0) the user says whether it is a branch (new branch)
+        /// or the parent (new parent).
+        /// </summary>
+        private void OpenServers()
+        {
+            var own = _dataAccess.GetFenbeVo();
+            Form frm;
+            if (own != null && !own.IsParent)
+                frm = new FrmManageFenbeVo(_dataAccess, own);
+            else if (own != null && own.FenbeVoID > 0)
+                frm = new FrmManageFenbeVo(_dataAccess, true, own.FenbeVoID);
+            else if (Utils.GetMessageBox("Este servidor é uma Filial de outro servidor (Pai)?", "Servidores", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                frm = new FrmManageFenbeVo(_dataAccess, false, (FenbeVo)null);
+            else
+                frm = new FrmManageFenbeVo(_dataAccess, true);
+            using (frm)
+                frm.ShowDialog(this);
         }
 
         /// <summary>

@@ -10,6 +10,7 @@ using MireRo.Driver.DataAccess;
 using MireRo.Entities;
 using MireRo.RecUtils;
 using MireRo.Resources;
+using Utils = MireRo.Resources.Utils;
 using System.Text.RegularExpressions;
 
 namespace MireRo.RecServer.Sync

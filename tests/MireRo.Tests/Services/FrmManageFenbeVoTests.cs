@@ -1,0 +1,73 @@
+using System.Linq;
+using System.Windows.Forms;
+using MireRo.Entities;
+using MireRo.RecServer.Sync;
+using MireRo.Service;
+using Xunit;
+
+namespace MireRo.Tests.Services
+{
+    /// <summary>
+    /// The servers window: its messages go to txtMessages (no message box while a name is given).
+    /// </summary>
+    public class FrmManageFenbeVoTests
+    {
+        private static void Save(FrmManageFenbeVo frm, string password, string confirmation)
+        {
+            frm.txtMessages.Text = "";
+            frm.txtPassword.Text = password;
+            frm.txtConfirmPassword.Text = confirmation;
+            ((Button)frm.AcceptButton).PerformClick();
+        }
+
+        [Fact]
+        public void NewParentIsSavedAndKeepsThePasswordRules()
+        {
+            using (var db = new CompactDatabase())
+            using (var frm = new FrmManageFenbeVo(db.Dal, true))
+            {
+                frm.Show();
+                var parent = db.Dal.GetFenbeVos().Single();
+                Assert.True(parent.IsParent && parent.IsOwn && parent.FenbeVoID > 0);
+                Assert.Equal("CHANGE_ME_0000", parent.Password);
+
+                Save(frm, "abc123", "abc123");
+                Assert.Contains("no mínimo 8 caracteres", frm.txtMessages.Text);
+                Save(frm, "abcdefgh", "abcdefgh");
+                Assert.Contains("A senha deve conter letras e números.", frm.txtMessages.Text);
+                Save(frm, "abcd1234", "abcd1235");
+                Assert.Contains("Senha e a confirmação devem ser iguais.", frm.txtMessages.Text);
+                Assert.Equal("CHANGE_ME_0000", db.Dal.GetFenbeVos().Single().Password);
+            }
+        }
+
+        [Fact]
+        public void PasswordAndAddressKeepOnlyTheirCharacters()
+        {
+            using (var db = new CompactDatabase())
+            using (var frm = new FrmManageFenbeVo(db.Dal, false, (FenbeVo)null))
+            {
+                Assert.Equal("abc@123", frm.ValidateTxtPassword("abc@12&3ç"));
+                Assert.Equal("127.0.0.1", frm.ValidateTxtAddress(" 127.0.0.1:"));
+                Assert.Equal("pai.local/mirero", frm.ValidateTxtAddress("pai.local/mirero ?"));
+            }
+        }
+
+        [Fact]
+        public void BranchGetsTheLoginFromTheServiceThenStopsAtTheLinkedServer()
+        {
+            var port = MgServiceTests.FreePort();
+            using (var db = new CompactDatabase())
+            using (var host = Program.Open("127.0.0.1", port))
+            using (var frm = new FrmManageFenbeVo(db.Dal, false, (FenbeVo)null))
+            {
+                frm.txtAddress.Text = "127.0.0.1";
+                frm.txtMgServicePort.Text = port.ToString();
+
+                Assert.False(frm.TestConnection());
+                Assert.Contains("Serviço de arquivos: OK", frm.txtMessages.Text);
+                Assert.Contains("Não foi possível testar a conexão.", frm.txtMessages.Text);
+            }
+        }
+    }
+}

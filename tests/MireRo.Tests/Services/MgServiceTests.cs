@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using MireRo.ContractsWCF;
+using MireRo.ServerUtil;
+using Xunit;
+
+namespace MireRo.Tests.Services
+{
+    /// <summary>
+    /// MgService hosted the way MireRo.Service.exe hosts it, asked through UtilWCF on loopback.
+    /// </summary>
+    public class MgServiceTests : IDisposable
+    {
+        private readonly CompactDatabase _db = new CompactDatabase();
+        private readonly ServiceHost _host;
+        private readonly ChannelFactory<IMgService> _factory;
+        private readonly IMgService _service;
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public MgServiceTests()
+        {
+            var port = FreePort();
+            _host = MireRo.Service.Program.Open("127.0.0.1", port);
+            _factory = UtilWCF<IMgService>.CreateService("127.0.0.1", port);
+            _service = _factory.CreateChannel();
+        }
+
+        public void Dispose()
+        {
+            _factory.Abort();
+            _host.Abort();
+            _db.Dispose();
+        }
+
+        private byte[] Read(string fileName)
+        {
+            using (var stream = _service.GetStream(fileName))
+            using (var copy = new MemoryStream())
+            {
+                stream.CopyTo(copy);
+                return copy.ToArray();
+            }
+        }
+
+        [Fact]
+        public void GivesTheDatabaseLoginOfItsSettings()
+        {
+            Assert.True(_service.TestFileServiceConnectivity());
+            Assert.Equal(ServerApplicationSettings.DataBaseServer, _service.GetDataBaseServerName());
+            Assert.Equal(ServerApplicationSettings.DataBaseUserName, _service.GetDataBaseUsername());
+            Assert.Equal(ServerApplicationSettings.DataBasePassword, _service.GetDataBasePassword());
+        }
+
+        [Fact]
+        public void UploadsAFileAndStreamsItBack()
+        {
+            var path = Path.Combine(_db.Folder, "Gravacoes", "call.wav");
+            var data = new byte[100000];
+            new Random(1).NextBytes(data);
+
+            Assert.True(_service.UploadFile(path, data));
+            Assert.Equal(data, File.ReadAllBytes(path));
+            Assert.Equal(data, Read(path));
+        }
+
+        [Fact]
+        public void StreamsTheWavOrMp3SiblingOfAMissingFile()
+        {
+            File.WriteAllBytes(Path.Combine(_db.Folder, "a.mp3"), new byte[] { 1, 2, 3 });
+            File.WriteAllBytes(Path.Combine(_db.Folder, "b.wav"), new byte[] { 4, 5 });
+
+            Assert.Equal(new byte[] { 1, 2, 3 }, Read(Path.Combine(_db.Folder, "a.wav")));
+            Assert.Equal(new byte[] { 4, 5 }, Read(Path.Combine(_db.Folder, "b.mp3")));
+            Assert.Throws<FaultException>(() => Read(Path.Combine(_db.Folder, "c.wav")));
+        }
+    }
+}
