@@ -126,6 +126,8 @@ namespace MireRo.DAL
         /// </summary>
         public void UpdateFenbeVoIdDefaultValueOnAllTables(int newFenbeVoID)
         {
+            // compact: the defaults stay; the DAL's inserts give the FenbeVoID
+            if (_dataAccess._useDataBaseCompact) return;
             Execute("DECLARE @Command NVARCHAR(MAX) = N''; " +
                     "SELECT @Command = @Command + N'ALTER TABLE ' + QUOTENAME(t.name) + N' DROP CONSTRAINT ' + QUOTENAME(d.name) + N'; ' + " +
                     "       N'ALTER TABLE ' + QUOTENAME(t.name) + N' ADD CONSTRAINT ' + QUOTENAME(d.name) + N' DEFAULT (' + CAST(@NewFenbeVoID AS NVARCHAR(10)) + N') FOR FenbeVoID; ' " +
@@ -138,11 +140,18 @@ namespace MireRo.DAL
         }
 
         /// <summary>
-        /// Moves the rows of every table but FenbeVos (UpdateFenbeVo's) from one FenbeVoID to another (SQL Server only).
+        /// Moves the rows of every table but FenbeVos (UpdateFenbeVo's) from one FenbeVoID to another.
         /// </summary>
         public void UpdateFenbeVoIdOnAllTables(int fenbeVoID, int newFenbeVoID)
         {
             FenbeVoID = -1;
+            if (_dataAccess._useDataBaseCompact)
+            {
+                foreach (string table in Query("SELECT TABLE_NAME FROM INFORMATION_SCHEMA.COLUMNS WHERE COLUMN_NAME = 'FenbeVoID' AND TABLE_NAME <> 'FenbeVos'", c => { }, r => (string)r["TABLE_NAME"]))
+                    Execute("UPDATE " + table + " SET FenbeVoID = @NewFenbeVoID WHERE FenbeVoID = @FenbeVoID",
+                            c => { c.Parameters.AddWithValue("FenbeVoID", fenbeVoID); c.Parameters.AddWithValue("NewFenbeVoID", newFenbeVoID); });
+                return;
+            }
             Execute("DECLARE @Command NVARCHAR(MAX) = N''; " +
                     "SELECT @Command = @Command + N'UPDATE ' + QUOTENAME(t.name) + N' SET FenbeVoID = @NewFenbeVoID WHERE FenbeVoID = @FenbeVoID; ' " +
                     "  FROM sys.tables t JOIN sys.columns c ON c.object_id = t.object_id " +

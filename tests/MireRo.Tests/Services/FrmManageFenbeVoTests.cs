@@ -30,6 +30,7 @@ namespace MireRo.Tests.Services
                 var parent = db.Dal.GetFenbeVos().Single();
                 Assert.True(parent.IsParent && parent.IsOwn && parent.FenbeVoID > 0);
                 Assert.Equal("CHANGE_ME_0000", parent.Password);
+                Assert.Equal(parent.FenbeVoID, new MireRo.DAL.DALSqlServer().GetUser("Admin").FenbeVoID);
 
                 Save(frm, "abc123", "abc123");
                 Assert.Contains("no mínimo 8 caracteres", frm.txtMessages.Text);
