@@ -17,7 +17,7 @@ namespace MireRo.DAL {
           using (dynamic cmd = CreateCommand("SELECT DtSchedConvertToMp3 FROM AppConfig", connection)) {
             cmd.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
             object o = cmd.ExecuteScalar();
-            return o.ToString();
+            return Convert.ToString(o);
           }
         }
       }

@@ -12,7 +12,7 @@ using MireRo.Entities;
 using MireRo.RecUtils;
 using MireRo.ServerUtil;
 using MireRo.Resources;
-using Configurador.ConfigFolder;
+using Utils = MireRo.Resources.Utils;
 
 namespace MireRo.RecServer
 {
@@ -20,93 +20,12 @@ namespace MireRo.RecServer
     {
         #region variáveis
 
-        private Button btnSave;
-        private TextBox txtTimeTriesReconnect;
-        private TabControl tcConfig;
-
-        private TabPage tpRecord;
-        private TabPage tpDataBase;
-
-        private DateTimePicker dtpDelAutTime;
-        private CheckBox chkDelAutFiles;
-        private CheckBox chkDelAutRecords;
-        private NumericUpDown nudDelManDays;
-        private NumericUpDown nudDelAutDays;
-        private DateTimePicker dtpBkpAutSchedule;
-
-        private CheckBox chkBkpAutFiles;
-        private CheckBox chkBkpAutDataBase;
-        private TextBox txtBkpAutDestFiles;
-        private ComboBox cmbBkpAutSchedOption;
-        private TextBox txtBkpManDestFiles;
-
-        public CheckBox chkStartRecording;
-        public CheckBox chkStartWithWindows;
-        public CheckBox chkKeepRecording;
-        public CheckBox chkHideSystrayIcon;
-        private NumericUpDown nudBinaInitialPosition;
-        private ComboBox cbDateTransfer;
-        private DateTimePicker dtTimeTransfer;
-        private CheckBox chkTransferFiles;
-        private CheckBox chkTransferRecords;
-        private TextBox txtNewFile;
-        private TextBox txtOldFile;
-        private CheckBox chkAgendaTransfer;
-        private ComboBox cmbRecFileType;
-        private CheckBox chkRecAvaliableSpace;
-        private NumericUpDown nudRecNotifySpace;
-        private CheckBox chkRecSchedConvertToMp3;
-        private DateTimePicker dtpRecConvertToMp3;
-        private ComboBox cmbRecTypeAudiosDirectoryTree;
-        private TextBox txtRecordMinimumTime;
-        private TextBox txtAudioFilesBasePath;
-        private TextBox txtRecordMinimumTimeForSI;
-
-        private CheckBox chkBinaShowSpecialDigits;
-        private CheckBox chkBinaValidateEndPosition;
-        private CheckBox chkBinaValidateStartPosition;
-        private NumericUpDown nudBinaFinalPosition;
-        private CheckBox chkDelAutBackUpFiles;
-
-        private TabPage tpDados;
-        private TextBox txtUserViewServerName;
-        private TextBox txtUserViewName;
-        private TextBox txtUserViewPassword;
-        private RadioButton rdoUserViewDesabilitado;
-        private RadioButton rdoUserViewHabilitado;
-        private TextBox txtUserViewBDName;
-
-        private CheckBox chkEmailSsl;
-        private TextBox txtEmlPort;
-        private TextBox txtEmlSmtpServer;
-        private TextBox txtEmlEmail;
-        private TextBox txtEmlPassword;
-        private TextBox txtIPBanco;
-        private ComboBox cbbBanco;
-
-        private readonly bool _dbConnectionOk;
-        private CheckBox chkBinaMostrarApenasBina;
-        private readonly Regex _regexIp;
-        private RadioButton rdoEmailFalhaSim;
-        private DateTimePicker dtEventoEmailSempreHora;
-        private CheckBox chkEnvioEventosDetalhado;
-        private TextBox txtLineDebounce;
-        private CheckBox chEnableNormalization;
-        private TextBox txtDefaultHeaderAudio;
-        private RegistryKey _rkApp;
         
         public event EventHandler ConfigChanged;
         public event MessageEventHandler OnMessage;
 
         public static bool ShowNoEmailConfigured = false;
 
-        private string _loadedFileType;
-        private string _loadedDataBaseIp;
-        private string _loadedTypeAudiosDirectoryTree;
-        private bool _starting;
-        private User _userLogin;
-
-        private IContainer components = null;
 
         private string rootFolder = string.Format("{0}_Backup", Texts.DefaultTitle);
 
@@ -672,7 +591,7 @@ namespace MireRo.RecServer
                     try
                     {
                         // inseri ou atualiza configurações de envio de email para quando houver tentativa de mensagens de falha
-                        DataAccess.usp_SaveConfig("ENVIAR_EMAIL_RELATORIO_FALHA", chkEnvioEventosDetalhado.Checked ? dtEventoEmailSempreHora.Value.ToString("HH:mm:ss") : "", rbCanSendEmail: true);
+                        DataAccess.usp_SaveConfig("ENVIAR_EMAIL_RELATORIO_FALHA", chkEnvioEventosDetalhado.Checked ? dtEventoEmailSempreHora.Value.ToString("HH:mm:ss") : "");
                     }
                     catch (Exception x2)
                     {

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using MireRo.Driver;
-using MireRo.Driver.DataAccess.DNR;
 using MireRo.Entities;
 using MireRo.RecServer.Transfer;
 using MireRo.RecUtils;
@@ -17,6 +16,7 @@ using System.Threading.Tasks;
 using Microsoft.Win32;
 using System.Diagnostics;
 using Utils = MireRo.Resources.Utils;
+using Enumeradores = MireRo.ServerUtil.Enumeradores;
 
 namespace MireRo.RecServer
 {

@@ -4,28 +4,21 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Configurador;
-using HotkeyLib;
 using IWshRuntimeLibrary;
 using MireRo.Driver.DataAccess;
 using MireRo.Entities;
-using MireRo.Entities.DataTransferObject;
-using MireRo.RecServer.Auxiliary;
-using MireRo.RecServer.Services;
 using MireRo.RecUtils;
 using MireRo.Resources;
 using MireRo.ServerUtil;
 using MireRo.Security;
 using File = System.IO.File;
 using Path = System.IO.Path;
-using SystemParameters = MireRo.Entities.SystemParameters;
 using Utils = MireRo.Resources.Utils;
 
 namespace MireRo.RecServer
 {
     public partial class FrmServerConfig : Form
     {
-        public static bool ShowNoEmailConfigured = false;
 
         private static void NoUpdateVirtualDirIIS()
         {

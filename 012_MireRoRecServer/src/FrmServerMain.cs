@@ -53,6 +53,7 @@ namespace MireRo.RecServer
             _miExit.Click += (s, e) => Close();
             _miActivation.Click += (s, e) => ShowActivation();
             _miServers.Click += (s, e) => OpenServers();
+            _miConfig.Click += (s, e) => ShowConfig();
             MainMenuStrip = _menu;
             Controls.Add(_txtMessages);
             Controls.Add(_pnlE1);
@@ -223,6 +224,8 @@ namespace MireRo.RecServer
             _dataAccess = new DALSqlServer();
             if (!_dataAccess.TestConnection(10))
                 Utils.GetMessageBox("Não foi possível conectar ao banco de dados. Verifique as configurações do banco de dados.", "Banco de dados");
+            else
+                LoadConfigUsedByTimerRoutines();
         }
 
         /// <summary>
@@ -230,6 +233,37 @@ namespace MireRo.RecServer
         /// </summary>
         public void LoadConfigUsedByTimerRoutines()
         {
+            _config?.Dispose();
+            _config = new FrmServerConfig(_dataAccess);
+            Arm(_tmrBackup, _config.GetScheduleBackup());
+            Arm(_tmrCallFilesCleanup, _config.GetScheduleCallFilesCleanup());
+            Arm(_tmrCleanUpBackUpFiles, _config.GetScheduleCleanUpBackUpFiles());
+            Arm(_tmrConvertToMp3, _config.GetScheduleConvertToMp3());
+            Arm(_tmrTransfer, _config.GetDtTransfer());
+        }
+
+        private FrmServerConfig _config;
+        private readonly Timer _tmrBackup = new Timer(), _tmrCallFilesCleanup = new Timer(), _tmrCleanUpBackUpFiles = new Timer(), _tmrConvertToMp3 = new Timer(), _tmrTransfer = new Timer();
+
+        /// <summary>
+        /// Starts the timer to tick at when (DateTime.MaxValue: nothing scheduled).
+        /// </summary>
+        private static void Arm(Timer timer, DateTime when)
+        {
+            timer.Stop();
+            if (when == DateTime.MaxValue) return;
+            timer.Interval = (int)Math.Max(1, Math.Min((when - DateTime.Now).TotalMilliseconds, int.MaxValue));
+            timer.Start();
+        }
+
+        private void ShowConfig()
+        {
+            using (var frm = new FrmServerConfig(_dataAccess, _dataAccess.TestConnection(5)))
+            {
+                frm.ConfigChanged += (s, e) => { if (_controller != null) _controller.AudioFilesBasePath = _dataAccess.GetAppConfig(true).AudioFilesBasePath; };
+                frm.OnMessage += message => Messages = message + Environment.NewLine;
+                frm.ShowDialog(this);
+            }
         }
     }
 }

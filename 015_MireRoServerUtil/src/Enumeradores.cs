@@ -59,4 +59,9 @@ namespace MireRo.ServerUtil.Enumeradores
     /// CallFinished is 2, the device's idle status (MG4C.ForceFinalizeCall stores it as one).
     /// </summary>
     public enum ChannelEvents { CallBegin = 1, CallFinished = 2, Data = 3, DeviceData = 4, DeviceClose = 5 }
+
+    /// <summary>
+    /// The schedule options of the backup and transfer combos (their texts without spaces); the weekdays equal DayOfWeek.
+    /// </summary>
+    public enum DaysToRun { Domingo, Segunda, Terça, Quarta, Quinta, Sexta, Sabado, NaoExecutar, TodosOsDias, DiasDaSemana, InativaBackup }
 }

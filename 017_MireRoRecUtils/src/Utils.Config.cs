@@ -30,5 +30,13 @@ namespace MireRo.RecUtils
                 return defaultValue;
             }
         }
+
+        /// <summary>
+        /// The day of the week of date (Sunday first) that falls on dayOfWeek.
+        /// </summary>
+        public static DateTime GetDateByDayOfWeek(DateTime date, DayOfWeek dayOfWeek)
+        {
+            return date.Date.AddDays(dayOfWeek - date.DayOfWeek);
+        }
     }
 }

@@ -4,6 +4,7 @@ using MireRo.RecUtils;
 using System.Windows.Forms;
 using System.Threading;
 using MireRo.Resources;
+using Utils = MireRo.Resources.Utils;
 
 namespace MireRo.RecServer.Transfer
 {
@@ -137,5 +138,23 @@ namespace MireRo.RecServer.Transfer
         }
 
 
+    }
+
+    /// <summary>
+    /// Counts the files under a folder (and its subfolders) written before the count began: the ones CopyFiles moves.
+    /// </summary>
+    public class CountFiles
+    {
+        public static DateTime _TimeNow;
+        public static int countListFilesTime;
+
+        public void CopyFileAndFolder(string Path_Source, string Path_Destination)
+        {
+            _TimeNow = DateTime.Now;
+            countListFilesTime = 0;
+            if (!Directory.Exists(Path_Source)) return;
+            foreach (var file in Directory.GetFiles(Path_Source, "*", SearchOption.AllDirectories))
+                if (File.GetLastWriteTime(file) < _TimeNow) countListFilesTime++;
+        }
     }
 }

@@ -86,5 +86,14 @@ namespace MireRo.Driver.DataAccess
         bool SaveTicket(Ticket ticket, string ticketSourceFile, string newNameTicketFile, bool checkDuplicated);
         bool SaveCtiCalls(Call call, IList<CtiCall> ctiCalls);
         IList<Provider> GetProvidersAndItsChannels();
+        System.Data.DataSet GetEmailRecebimentoNotificacoes(string emailtToFind = "");
+        List<UserEventsOption> GetUserEventsOptions(int userEventsID);
+        bool AddUpdateEmailManualRecebeNotificacoes(string email, int id = 0, string source = "");
+        int UpdateScheduleCallFilesCleanup(string dateFiles, string dateRecords, string dateBackUps, int olderThanInDays = -1);
+        int SaveScheduleConvertToMp3(string scheduleDate = null);
+        IList<Call> GetCallsOlderThan(DateTime date);
+        int RemoveCallsFilePath(string callIds);
+        DataSet GetFalhasConexaoGravadorAnalitico(DateTime dtToFilterInicial, DateTime dtToFilterFinal);
+        List<UserEvents> GetUserEvents();
     }
 }

@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MireRo.Entities;
+using MireRo.RecServer;
+using MireRo.ServerUtil;
+using Xunit;
+
+namespace MireRo.Tests.Config
+{
+    /// <summary>
+    /// FrmServerConfig over a new compact database: its own load (Init) and save (SaveChanges) code,
+    /// with the message boxes it shows closed and recorded.
+    /// </summary>
+    public sealed class ServerConfigTests : IDisposable
+    {
+        private readonly CompactDatabase _db = new CompactDatabase();
+        private readonly byte[] _settingsFile = File.Exists(ServerApplicationSettings.SettingsFile) ? File.ReadAllBytes(ServerApplicationSettings.SettingsFile) : null;
+        private readonly List<string> _messages = new List<string>();
+        private readonly Timer _closer = new Timer { Interval = 50 };
+
+        public ServerConfigTests()
+        {
+            _db.Dal.SaveAppConfig(new AppConfig
+            {
+                AudioFilesBasePath = _db.Folder, MinimumTimePerRecord = 3, MinimumTimePerRecordForSI = 15, TimeTriesReconnect = 10, LineDebounce = 100,
+                FileType = "wav", TypeAudiosDirectoryTree = "Ano, Mes, Dia, IP Gravador, Canal", BkpSchedOption = "NaoExecutar", BkpDataOptions = "", DtTransfer = "NaoExecutar", UserViewName = "Leitura"
+            });
+            // closes each message box the form shows, keeping its text
+            _closer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    var text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box);
+                    _messages.Add(box.Text + ": " + text);
+                    box.Close();
+                }
+            };
+            _closer.Start();
+        }
+
+        public void Dispose()
+        {
+            _closer.Dispose();
+            if (_settingsFile != null) File.WriteAllBytes(ServerApplicationSettings.SettingsFile, _settingsFile);
+            else File.Delete(ServerApplicationSettings.SettingsFile);
+            _db.Dispose();
+        }
+
+        private FrmServerConfig Open()
+        {
+            var frm = new FrmServerConfig(_db.Dal);
+            frm.Show();
+            return frm;
+        }
+
+        private static T Get<T>(Form frm, string name) where T : Control
+        {
+            return (T)frm.Controls.Find(name, true).Single();
+        }
+
+        private static void Save(FrmServerConfig frm)
+        {
+            typeof(FrmServerConfig).GetMethod("SaveChanges", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, null);
+        }
+
+        private static void Close(FrmServerConfig frm)
+        {
+            Get<Button>(frm, "btnSave").Enabled = false;
+            frm.Dispose();
+        }
+
+        private static void FillEmail(Form frm, string email)
+        {
+            Get<TextBox>(frm, "txtEmlEmail").Text = email;
+            Get<TextBox>(frm, "txtEmlPassword").Text = "senha-smtp";
+            Get<TextBox>(frm, "txtEmlSmtpServer").Text = "127.0.0.1";
+            Get<TextBox>(frm, "txtEmlPort").Text = "2525";
+        }
+
+        [Fact]
+        public void EveryTabSavesAndLoadsAgain()
+        {
+            var frm = Open();
+            Assert.Equal("3", Get<TextBox>(frm, "txtRecordMinimumTime").Text);
+            Assert.Equal(_db.Folder, Get<TextBox>(frm, "txtAudioFilesBasePath").Text);
+            Assert.Equal(ServerApplicationSettings.DataBaseServer, Get<TextBox>(frm, "txtIPBanco").Text);
+
+            Get<CheckBox>(frm, "chkStartRecording").Checked = true;
+            Get<TextBox>(frm, "txtLineDebounce").Text = "150";
+            Get<TextBox>(frm, "txtRecordMinimumTime").Text = "7";
+            Get<ComboBox>(frm, "cmbRecFileType").SelectedItem = "wav";
+            FillEmail(frm, "alertas@example.com");
+            Get<CheckBox>(frm, "chkEmailSsl").Checked = true;
+            Get<NumericUpDown>(frm, "nudDelAutDays").Value = 45;
+            Get<CheckBox>(frm, "chkDelAutFiles").Checked = true;
+            Get<TextBox>(frm, "txtBkpAutDestFiles").Text = Path.Combine(_db.Folder, "bkp");
+            Get<CheckBox>(frm, "chkBkpAutDataBase").Checked = true;
+            Get<ComboBox>(frm, "cmbBkpAutSchedOption").SelectedItem = "Terça";
+            Get<NumericUpDown>(frm, "nudBinaInitialPosition").Value = 3;
+            Get<CheckBox>(frm, "chkBinaMostrarApenasBina").Checked = true;
+            Get<TextBox>(frm, "txtNewFile").Text = "/tmp/novo";
+            Get<CheckBox>(frm, "chkTransferFiles").Checked = true;
+            Get<ComboBox>(frm, "cbDateTransfer").SelectedItem = "Todos os Dias";
+            Get<RadioButton>(frm, "rdoUserViewHabilitado").Checked = true;
+            Get<TextBox>(frm, "txtUserViewPassword").Text = "segredo1";
+            Get<RadioButton>(frm, "rdoEmailFalhaSim").Checked = true;
+            Get<CheckBox>(frm, "chEnableNormalization").Checked = true;
+            Get<TextBox>(frm, "txtDefaultHeaderAudio").Text = "Empresa";
+            Save(frm);
+            Assert.False(Get<Button>(frm, "btnSave").Enabled);
+            Close(frm);
+
+            var saved = _db.Dal.GetAppConfig(true);
+            Assert.True(saved.StartRecordingWhenAppOpens);
+            Assert.Equal(150, saved.LineDebounce);
+            Assert.Equal(7, saved.MinimumTimePerRecord);
+            Assert.Equal("alertas@example.com", saved.Email);
+            Assert.Equal(2525, saved.SmtpPort);
+            Assert.Equal(45, saved.OlderThanToCleanup);
+            Assert.NotEqual(DateTime.MinValue, saved.DtCallFilesCleanup);
+            Assert.Equal("Terça", saved.BkpSchedOption);
+            Assert.Equal("db;", saved.BkpDataOptions);
+            Assert.Equal(3, saved.BinaInitialPosition);
+            Assert.True(saved.BinaShowOnlyBinaDigits);
+            Assert.Equal("/tmp/novo", saved.AudioFilesDestinationPath);
+            Assert.Equal("TodosOsDias", saved.DtTransfer);
+            Assert.True(saved.UserViewEnabled);
+            Assert.True(saved.NormalizeAudioOnFinalize);
+            Assert.Equal("Empresa", saved.DefaultHeaderAudios);
+            Assert.True(_db.Dal.GetUserEventsOptions(5).Single(o => o.ControlName == "rbCantConnectEnabled").Active);
+            Assert.Contains(ServerApplicationSettings.DataBaseServer, File.ReadAllText(ServerApplicationSettings.SettingsFile));
+
+            frm = Open();
+            Assert.True(Get<CheckBox>(frm, "chkStartRecording").Checked);
+            Assert.Equal("7", Get<TextBox>(frm, "txtRecordMinimumTime").Text);
+            Assert.Equal("alertas@example.com", Get<TextBox>(frm, "txtEmlEmail").Text);
+            Assert.Equal(45, Get<NumericUpDown>(frm, "nudDelAutDays").Value);
+            Assert.True(Get<CheckBox>(frm, "chkDelAutFiles").Checked);
+            Assert.Equal("Terça", Get<ComboBox>(frm, "cmbBkpAutSchedOption").SelectedItem);
+            Assert.Equal(3, Get<NumericUpDown>(frm, "nudBinaInitialPosition").Value);
+            Assert.Equal("Todos os Dias", Get<ComboBox>(frm, "cbDateTransfer").SelectedItem);
+            Assert.True(Get<RadioButton>(frm, "rdoUserViewHabilitado").Checked);
+            Assert.True(Get<RadioButton>(frm, "rdoEmailFalhaSim").Checked);
+            Assert.True(Get<CheckBox>(frm, "chEnableNormalization").Checked);
+            Assert.False(Get<Button>(frm, "btnSave").Enabled);
+            Close(frm);
+        }
+
+        [Theory]
+        [InlineData("email", "E-mail")]
+        [InlineData("password", "A senha deve ter no mínimo 6 caracteres.")]
+        public void AWrongValueShowsItsMessageAndSavesNothing(string field, string message)
+        {
+            var frm = Open();
+            Get<TextBox>(frm, "txtRecordMinimumTime").Text = "9";
+            if (field == "email")
+                FillEmail(frm, "nao-e-um-email");
+            else
+            {
+                Get<RadioButton>(frm, "rdoUserViewHabilitado").Checked = true;
+                Get<TextBox>(frm, "txtUserViewPassword").Text = "abc";
+            }
+            Save(frm);
+            Close(frm);
+
+            Assert.Contains(_messages, m => m.Contains(message));
+            Assert.Equal(3, _db.Dal.GetAppConfig(true).MinimumTimePerRecord);
+        }
+    }
+}
