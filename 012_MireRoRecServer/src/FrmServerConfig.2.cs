@@ -100,6 +100,7 @@ namespace MireRo.RecServer
         /// <returns></returns>
         public DateTime GetScheduleCallFilesCleanup()
         {
+            ScheduleCallFilesCleanup();
             DateTime dtResult = DateTime.MaxValue;
 
             using (var reader = DataAccess.GetAppConfig())

@@ -66,6 +66,11 @@ namespace MireRo.RecServer
             _notifyIcon.DoubleClick += (s, e) => { Show(); WindowState = FormWindowState.Normal; Activate(); };
             FormClosed += (s, e) => _notifyIcon.Dispose();
 
+            _tmrBackup.Tick += (s, e) => RunRoutine(_tmrBackup, () => _config.BackupData());
+            _tmrCallFilesCleanup.Tick += (s, e) => RunRoutine(_tmrCallFilesCleanup, () => _config.CleanupCalls());
+            _tmrCleanUpBackUpFiles.Tick += (s, e) => RunRoutine(_tmrCleanUpBackUpFiles, () => _config.CleanUpBackUpFiles());
+            _tmrConvertToMp3.Tick += (s, e) => RunRoutine(_tmrConvertToMp3, () => _controller?.StartConvertingToMp3());
+            _tmrTransfer.Tick += (s, e) => RunRoutine(_tmrTransfer, () => _config.ExecuteTransfer());
             OpenDataBase();
             StartCti();
             LoadCtiMenu();
@@ -246,14 +251,34 @@ namespace MireRo.RecServer
         private readonly Timer _tmrBackup = new Timer(), _tmrCallFilesCleanup = new Timer(), _tmrCleanUpBackUpFiles = new Timer(), _tmrConvertToMp3 = new Timer(), _tmrTransfer = new Timer();
 
         /// <summary>
-        /// Starts the timer to tick at when (DateTime.MaxValue: nothing scheduled).
+        /// Starts the timer to tick at when (DateTime.MaxValue: nothing scheduled); a timer already due keeps its
+        /// tick (another routine of the same minute re-arms the timers before it runs).
         /// </summary>
         private static void Arm(Timer timer, DateTime when)
         {
+            if (timer.Enabled && timer.Tag is DateTime due && due <= DateTime.Now) return;
             timer.Stop();
             if (when == DateTime.MaxValue) return;
             timer.Interval = (int)Math.Max(1, Math.Min((when - DateTime.Now).TotalMilliseconds, int.MaxValue));
+            timer.Tag = when;
             timer.Start();
+        }
+
+        /// <summary>
+        /// Runs a scheduled routine when its timer ticks, then re-arms the timers for the next runs.
+        /// </summary>
+        private void RunRoutine(Timer timer, Action routine)
+        {
+            timer.Stop();
+            try
+            {
+                routine();
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex, "Principal.RunRoutine");
+            }
+            LoadConfigUsedByTimerRoutines();
         }
 
         private void ShowConfig()

@@ -10,6 +10,7 @@
  *   SCOPE_IDENTITY(), @@IDENTITY                       ->  last_insert_rowid()     (InsertCall)
  *   CONVERT(DATE, x)                                   ->  date(x)                 (GetTickets)
  *   'text' + x, COALESCE(x, '') + y                    ->  'text' || x, ... || y   (UpdateCall)
+ *   GETDATE() - DATEADD(ss, @s, 0)                     ->  datetime('now', 'localtime', '-' || @s || ' seconds')  (GetCallsToConvert, GetCallsToNormalize)
  *   INFORMATION_SCHEMA.COLUMNS                         ->  its TABLE_NAME, COLUMN_NAME from SQLite's catalog (UpdateFenbeVoIdOnAllTables)
  */
 using System.Text.RegularExpressions;
@@ -25,7 +26,7 @@ namespace System.Data.SqlServerCe
         private static readonly Regex Pieces = new Regex(
             @"'(?:[^']|'')*'|\s*\bWITH\s*\(\s*NOLOCK\s*\)|\bALTER\s+TABLE\s+\w+\s+(?:DISABLE|ENABLE)\s+TRIGGER\s+\w+" +
             @"|\bLEN\s*\(|\bCHARINDEX\s*\(\s*(?<what>'(?:[^']|'')*')\s*,\s*(?<in>\w+)\s*(?:,\s*\d+\s*)?\)" +
-            @"|\bINFORMATION_SCHEMA\.COLUMNS\b|\bSCOPE_IDENTITY\s*\(\s*\)|@@IDENTITY|\bCONVERT\s*\(\s*DATE\s*,|(?<='\s*\)?\s*)\+|\+(?=\s*')", RegexOptions.IgnoreCase);
+            @"|\bGETDATE\s*\(\s*\)\s*-\s*DATEADD\s*\(\s*ss\s*,\s*(?<secs>@\w+)\s*,\s*0\s*\)|\bINFORMATION_SCHEMA\.COLUMNS\b|\bSCOPE_IDENTITY\s*\(\s*\)|@@IDENTITY|\bCONVERT\s*\(\s*DATE\s*,|(?<='\s*\)?\s*)\+|\+(?=\s*')", RegexOptions.IgnoreCase);
 
         private static readonly Regex Top = new Regex(
             @"\bSELECT\s+(?:DISTINCT\s+)?(?<top>TOP\s*(?<n>\([^()]*\)|\d+)\s*)", RegexOptions.IgnoreCase);
@@ -46,6 +47,7 @@ namespace System.Data.SqlServerCe
                 if (piece.StartsWith("LEN")) return "length(";
                 if (piece.StartsWith("CHARINDEX")) return "instr(" + m.Groups["in"].Value + ", " + m.Groups["what"].Value + ")";
                 if (piece.StartsWith("CONVERT")) return "date(";
+                if (piece.StartsWith("GETDATE")) return "datetime('now', 'localtime', '-' || " + m.Groups["secs"].Value + " || ' seconds')";
                 if (piece.StartsWith("INFORMATION_SCHEMA")) return "(SELECT m.name AS TABLE_NAME, p.name AS COLUMN_NAME FROM sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type = 'table')";
                 return piece == "+" ? "||" : "last_insert_rowid()";
             });

@@ -50,7 +50,7 @@ namespace MireRo.RecServer.Transfer
                         DateTime createTime = File.GetCreationTime(file);
 
                         //Copia após passar o tempo de trasferencia ou de deslocamento de arquivos no outro server
-                        if (CountFiles._TimeNow > lastModifiedTime && lastModifiedTime > createTime)
+                        if (CountFiles._TimeNow > lastModifiedTime && lastModifiedTime >= createTime)
                         {
                             string destinationFILE = Path.Combine(Path_Destination, FileName);
 
@@ -98,8 +98,8 @@ namespace MireRo.RecServer.Transfer
             {
                 foreach (string folder in _listFolders)
                 {
-                    String name = folder.Substring(folder.LastIndexOf("\\"));
-                    String dest = (Path_Destination + "\\" + name);
+                    String name = Path.GetFileName(folder);
+                    String dest = Path.Combine(Path_Destination, name);
 
                     if (!Directory.Exists(dest))
                     {

@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using MireRo.Entities;
+using MireRo.RecServer;
+using MireRo.RecServer.Interfaces;
+using MireRo.ServerUtil;
+using Xunit;
+
+namespace MireRo.Tests.Routines
+{
+    /// <summary>
+    /// The routines run from the configuration window (cleanup, backup, transfer) and by the controller
+    /// (MP3 conversion, e-mail alerts) on calls and files made for them, and the date rules they rest on.
+    /// </summary>
+    public sealed class RoutineTests : IDisposable
+    {
+        private readonly CompactDatabase _db = new CompactDatabase();
+        private readonly byte[] _settingsFile = File.Exists(ServerApplicationSettings.SettingsFile) ? File.ReadAllBytes(ServerApplicationSettings.SettingsFile) : null;
+        private readonly System.Windows.Forms.Timer _closer = new System.Windows.Forms.Timer { Interval = 50 };
+        private readonly string _audios;
+        private readonly List<string> _closed = new List<string>();
+        private const int _channelId = 1;
+
+        private class Application : IApplication
+        {
+            public string Messages { set { } }
+            public void UpdateProviderStatus(string ip, bool status) { }
+        }
+
+        public RoutineTests()
+        {
+            _audios = Path.Combine(_db.Folder, "audios");
+            _db.Dal.SaveAppConfig(new AppConfig
+            {
+                AudioFilesBasePath = _audios, MinimumTimePerRecord = 3, TimeTriesReconnect = 10, LineDebounce = 100, FileType = "wav",
+                TypeAudiosDirectoryTree = "Ano, Mes, Dia, IP Gravador, Canal", BkpSchedOption = "NaoExecutar", BkpDataOptions = "", DtTransfer = "NaoExecutar", UserViewName = "Leitura"
+            });
+            // closes the message boxes the routines show, on the thread that shows each
+            _closer.Tick += (s, e) =>
+            {
+                foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
+                    box.BeginInvoke((Action)(() => { lock (_closed) _closed.Add(box.Text); box.Close(); }));
+            };
+            _closer.Start();
+        }
+
+        public void Dispose()
+        {
+            _closer.Dispose();
+            if (_settingsFile != null) File.WriteAllBytes(ServerApplicationSettings.SettingsFile, _settingsFile);
+            else File.Delete(ServerApplicationSettings.SettingsFile);
+            _db.Dispose();
+        }
+
+        /// <summary>
+        /// A call that began daysAgo days ago with its audio file under the audio folder.
+        /// </summary>
+        private string Call(int daysAgo, string name)
+        {
+            var file = Path.Combine(_audios, "2026", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
+            _db.Dal.InsertCall(DateTime.Now.AddDays(-daysAgo), file, _channelId);
+            return file;
+        }
+
+        private FrmServerConfig Open()
+        {
+            var frm = new FrmServerConfig(_db.Dal);
+            frm.Show();
+            return frm;
+        }
+
+        private static T Get<T>(Form frm, string name) where T : Control
+        {
+            return (T)frm.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Clicks a button of a tab not shown (PerformClick only clicks a visible one) on the window's
+        /// thread, as the server does (the handlers go back to it when their work ends).
+        /// </summary>
+        private static void Click(FrmServerConfig frm, string handler)
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            typeof(FrmServerConfig).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(frm, new object[] { null, EventArgs.Empty });
+        }
+
+        private bool Closed(string caption)
+        {
+            lock (_closed) return _closed.Any(c => c.EndsWith(caption));
+        }
+
+        /// <summary>
+        /// Waits for the window to close the progress bar it opened for the routine; closes it if it is still open.
+        /// </summary>
+        private static void CloseProgressBar()
+        {
+            Until(() => System.Windows.Forms.Application.OpenForms["FrmProgressBar"] == null, 3);
+            (System.Windows.Forms.Application.OpenForms["FrmProgressBar"] as FrmProgressBar)?.CloseForm();
+        }
+
+        private static bool Until(Func<bool> condition, int seconds = 10)
+        {
+            var timeOut = DateTime.Now.AddSeconds(seconds);
+            while (!condition() && DateTime.Now < timeOut)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            return condition();
+        }
+
+        [Fact]
+        public void CleanupDeletesTheOldCallsAndFilesAndKeepsTheNewOnes()
+        {
+            var old = Call(31, "old.wav");
+            var recent = Call(29, "new.wav");
+            var frm = Open();
+            Get<NumericUpDown>(frm, "nudDelManDays").Value = 30;
+            Get<CheckBox>(frm, "chkDelManFiles").Checked = true;
+            Get<CheckBox>(frm, "chkDelManRecords").Checked = true;
+            Click(frm, "btDelExecute_Click");
+            frm.Dispose();
+
+            Assert.False(File.Exists(old));
+            Assert.True(File.Exists(recent));
+            Assert.Equal(new[] { recent }, _db.Dal.GetCalls().Select(c => c.FilePath));
+        }
+
+        [Fact]
+        public void BackupCopiesTheDatabaseAndTheAudioFiles()
+        {
+            Call(1, "a.wav");
+            var destination = Path.Combine(_db.Folder, "bkp");
+            var frm = Open();
+            Get<CheckBox>(frm, "chkBkpManDataBase").Checked = true;
+            Get<CheckBox>(frm, "chkBkpManFiles").Checked = true;
+            Get<TextBox>(frm, "txtBkpManDestFiles").Text = destination;
+            Click(frm, "btnBkpManExecute_Click");
+                        Assert.True(Until(() => Closed("Backup")));
+            CloseProgressBar();
+            frm.Dispose();
+
+            Assert.Single(Directory.GetFiles(Path.Combine(destination, "DB"), "GravadorRamal_*.sdf"));
+            Assert.True(File.Exists(Path.Combine(destination, "Audios", "2026", "a.wav")));
+        }
+
+        [Fact]
+        public void TransferMovesTheFilesAndPointsTheRowsAtTheNewPath()
+        {
+            var file = Call(1, "a.wav");
+            var target = Directory.CreateDirectory(Path.Combine(_db.Folder, "novo")).FullName;
+            Thread.Sleep(50);
+            var frm = Open();
+            Get<TextBox>(frm, "txtOldFile").Text = _audios;
+            Get<TextBox>(frm, "txtNewFile").Text = target;
+            Get<CheckBox>(frm, "chkTransferFiles").Checked = true;
+            Get<CheckBox>(frm, "chkTransferRecords").Checked = true;
+            Click(frm, "btTransferNow_Click");
+            var moved = Path.Combine(target, "2026", "a.wav");
+            Assert.True(Until(() => File.Exists(moved) && !File.Exists(file)));
+            Assert.True(Until(() => Closed("Atenção")));
+            CloseProgressBar();
+            frm.Dispose();
+
+            Assert.Equal(moved, _db.Dal.GetCalls().Single().FilePath);
+        }
+
+        [Fact]
+        public void AFinishedWaveCallBecomesAnMp3()
+        {
+            var wav = Path.Combine(_audios, "a.wav");
+            Directory.CreateDirectory(_audios);
+            var audio = new byte[44 + 8000];
+            new Random(1).NextBytes(audio);
+            var header = new List<byte>();
+            header.AddRange(System.Text.Encoding.ASCII.GetBytes("RIFF")); header.AddRange(BitConverter.GetBytes(36 + 8000));
+            header.AddRange(System.Text.Encoding.ASCII.GetBytes("WAVEfmt ")); header.AddRange(BitConverter.GetBytes(16));
+            header.AddRange(BitConverter.GetBytes((short)1)); header.AddRange(BitConverter.GetBytes((short)1)); header.AddRange(BitConverter.GetBytes(8000));
+            header.AddRange(BitConverter.GetBytes(8000)); header.AddRange(BitConverter.GetBytes((short)1)); header.AddRange(BitConverter.GetBytes((short)8));
+            header.AddRange(System.Text.Encoding.ASCII.GetBytes("data")); header.AddRange(BitConverter.GetBytes(8000));
+            header.CopyTo(audio);
+            File.WriteAllBytes(wav, audio);
+            _db.Dal.InsertCall(DateTime.Now.AddMinutes(-5), wav, _channelId);
+            _db.Dal.UpdateCall(_channelId, DateTime.Now.AddMinutes(-4));
+
+            new Controller(new Application()).StartConvertingToMp3();
+            var mp3 = Path.ChangeExtension(wav, "mp3");
+            Assert.True(Until(() => !File.Exists(wav), 20));
+            Assert.True(new FileInfo(mp3).Length > 0);
+            Assert.Equal(mp3, _db.Dal.GetCalls().Single().FilePath);
+        }
+
+        [Fact]
+        public void AnAlertReachesTheSmtpServer()
+        {
+            var sink = new TcpListener(IPAddress.Loopback, 0);
+            sink.Start();
+            var received = new List<string>();
+            var session = System.Threading.Tasks.Task.Run(() =>
+            {
+                using (var client = sink.AcceptTcpClient())
+                using (var reader = new StreamReader(client.GetStream()))
+                using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+                {
+                    writer.WriteLine("220 sink");
+                    string line;
+                    var data = false;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        if (data) { if (line == ".") { data = false; writer.WriteLine("250 ok"); } else received.Add(line); continue; }
+                        var verb = line.Split(' ')[0].ToUpperInvariant();
+                        writer.WriteLine(verb == "DATA" ? "354 go" : verb == "QUIT" ? "221 bye" : "250 ok");
+                        data = verb == "DATA";
+                        if (verb == "QUIT") break;
+                    }
+                }
+            });
+            var config = _db.Dal.GetAppConfig(true);
+            config.Email = "alertas@example.com";
+            config.EmailPassword = "senha-smtp";
+            config.SmtpServer = "127.0.0.1";
+            config.SmtpPort = ((IPEndPoint)sink.LocalEndpoint).Port;
+            _db.Dal.SaveAppConfig(config);
+
+            new Controller(new Application()).SendMailClose();
+            Assert.True(session.Wait(10000));
+            sink.Stop();
+            Assert.Contains(received, l => l.Contains("alertas@example.com"));
+            Assert.Contains("Subject: Servidor fechado", received);
+        }
+
+        [Theory]
+        [InlineData("Segunda", DayOfWeek.Monday)]
+        [InlineData("Sabado", DayOfWeek.Saturday)]
+        public void AWeekdayScheduleRunsNextOnThatDayAtItsTime(string option, DayOfWeek day)
+        {
+            var frm = Open();
+            Get<CheckBox>(frm, "chkBkpAutDataBase").Checked = true;
+            Get<TextBox>(frm, "txtBkpAutDestFiles").Text = Path.Combine(_db.Folder, "bkp");
+            Get<ComboBox>(frm, "cmbBkpAutSchedOption").SelectedItem = option;
+            Get<DateTimePicker>(frm, "dtpBkpAutSchedule").Value = DateTime.Now.Date.AddHours(3);
+            var next = frm.GetScheduleBackup();
+            frm.Dispose();
+
+            Assert.Equal(day, next.DayOfWeek);
+            Assert.Equal(3, next.Hour);
+            Assert.InRange((next - DateTime.Now).TotalDays, 0, 7);
+        }
+    }
+}
