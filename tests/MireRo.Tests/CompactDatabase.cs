@@ -20,6 +20,9 @@ namespace MireRo.Tests
         public string Folder { get; } = Path.Combine(Path.GetTempPath(), "mirero-tests-" + Guid.NewGuid().ToString("N"));
         public IDAL Dal { get; }
 
+        // the settings file beside the exe, which the configuration window writes, is put back
+        private readonly byte[] _settingsFile = File.Exists(ServerApplicationSettings.SettingsFile) ? File.ReadAllBytes(ServerApplicationSettings.SettingsFile) : null;
+
         public CompactDatabase()
         {
             Directory.CreateDirectory(Folder);
@@ -40,6 +43,8 @@ namespace MireRo.Tests
         public void Dispose()
         {
             Dal.Dispose();
+            if (_settingsFile != null) File.WriteAllBytes(ServerApplicationSettings.SettingsFile, _settingsFile);
+            else File.Delete(ServerApplicationSettings.SettingsFile);
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
     }

@@ -18,9 +18,7 @@ namespace MireRo.Tests.Config
     public sealed class ServerConfigTests : IDisposable
     {
         private readonly CompactDatabase _db = new CompactDatabase();
-        private readonly byte[] _settingsFile = File.Exists(ServerApplicationSettings.SettingsFile) ? File.ReadAllBytes(ServerApplicationSettings.SettingsFile) : null;
-        private readonly List<string> _messages = new List<string>();
-        private readonly Timer _closer = new Timer { Interval = 50 };
+        private readonly MessageBoxCloser _messages = new MessageBoxCloser();
 
         public ServerConfigTests()
         {
@@ -29,24 +27,11 @@ namespace MireRo.Tests.Config
                 AudioFilesBasePath = _db.Folder, MinimumTimePerRecord = 3, MinimumTimePerRecordForSI = 15, TimeTriesReconnect = 10, LineDebounce = 100,
                 FileType = "wav", TypeAudiosDirectoryTree = "Ano, Mes, Dia, IP Gravador, Canal", BkpSchedOption = "NaoExecutar", BkpDataOptions = "", DtTransfer = "NaoExecutar", UserViewName = "Leitura"
             });
-            // closes each message box the form shows, keeping its text
-            _closer.Tick += (s, e) =>
-            {
-                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    var text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box);
-                    _messages.Add(box.Text + ": " + text);
-                    box.Close();
-                }
-            };
-            _closer.Start();
         }
 
         public void Dispose()
         {
-            _closer.Dispose();
-            if (_settingsFile != null) File.WriteAllBytes(ServerApplicationSettings.SettingsFile, _settingsFile);
-            else File.Delete(ServerApplicationSettings.SettingsFile);
+            _messages.Dispose();
             _db.Dispose();
         }
 
@@ -167,7 +152,7 @@ namespace MireRo.Tests.Config
             Save(frm);
             Close(frm);
 
-            Assert.Contains(_messages, m => m.Contains(message));
+            Assert.True(_messages.Any((caption, text) => (caption + ": " + text).Contains(message)));
             Assert.Equal(3, _db.Dal.GetAppConfig(true).MinimumTimePerRecord);
         }
     }

@@ -22,10 +22,8 @@ namespace MireRo.Tests.Routines
     public sealed class RoutineTests : IDisposable
     {
         private readonly CompactDatabase _db = new CompactDatabase();
-        private readonly byte[] _settingsFile = File.Exists(ServerApplicationSettings.SettingsFile) ? File.ReadAllBytes(ServerApplicationSettings.SettingsFile) : null;
-        private readonly System.Windows.Forms.Timer _closer = new System.Windows.Forms.Timer { Interval = 50 };
+        private readonly MessageBoxCloser _closed = new MessageBoxCloser();
         private readonly string _audios;
-        private readonly List<string> _closed = new List<string>();
         private const int _channelId = 1;
 
         private class Application : IApplication
@@ -42,20 +40,11 @@ namespace MireRo.Tests.Routines
                 AudioFilesBasePath = _audios, MinimumTimePerRecord = 3, TimeTriesReconnect = 10, LineDebounce = 100, FileType = "wav",
                 TypeAudiosDirectoryTree = "Ano, Mes, Dia, IP Gravador, Canal", BkpSchedOption = "NaoExecutar", BkpDataOptions = "", DtTransfer = "NaoExecutar", UserViewName = "Leitura"
             });
-            // closes the message boxes the routines show, on the thread that shows each
-            _closer.Tick += (s, e) =>
-            {
-                foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
-                    box.BeginInvoke((Action)(() => { lock (_closed) _closed.Add(box.Text); box.Close(); }));
-            };
-            _closer.Start();
         }
 
         public void Dispose()
         {
-            _closer.Dispose();
-            if (_settingsFile != null) File.WriteAllBytes(ServerApplicationSettings.SettingsFile, _settingsFile);
-            else File.Delete(ServerApplicationSettings.SettingsFile);
+            _closed.Dispose();
             _db.Dispose();
         }
 
@@ -95,7 +84,7 @@ namespace MireRo.Tests.Routines
 
         private bool Closed(string caption)
         {
-            lock (_closed) return _closed.Any(c => c.EndsWith(caption));
+            return _closed.Any((boxCaption, text) => boxCaption.EndsWith(caption));
         }
 
         /// <summary>
