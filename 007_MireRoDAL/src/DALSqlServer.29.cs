@@ -82,7 +82,7 @@ VALUES (
     @BinaBruto,
     @DtmfBruto)";
             }
-            query +=    "; SELECT SCOPE_IDENTITY() AS ID ";
+            query +=    " SELECT SCOPE_IDENTITY() AS ID ";
 
             try
             {

@@ -35,7 +35,7 @@ namespace MireRo.DAL
             if (_useDataBaseCompact) {
                 qry = INSERT_CALL_QRY_CMPT;
             }
-            qry += "; SELECT SCOPE_IDENTITY() AS ID";
+            qry += " SELECT SCOPE_IDENTITY() AS ID";
             try {
                 using (var conn = CreateConnection(GetConnectionString(null))) {
                     conn.Open();

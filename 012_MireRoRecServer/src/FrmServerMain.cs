@@ -234,7 +234,8 @@ namespace MireRo.RecServer
         }
 
         /// <summary>
-        /// Arms the timers of the scheduled routines from the configuration.
+        /// Arms the timers of the scheduled routines from the configuration; the transfer's only when it is
+        /// scheduled ("Agendar a transferência").
         /// </summary>
         public void LoadConfigUsedByTimerRoutines()
         {
@@ -244,7 +245,7 @@ namespace MireRo.RecServer
             Arm(_tmrCallFilesCleanup, _config.GetScheduleCallFilesCleanup());
             Arm(_tmrCleanUpBackUpFiles, _config.GetScheduleCleanUpBackUpFiles());
             Arm(_tmrConvertToMp3, _config.GetScheduleConvertToMp3());
-            Arm(_tmrTransfer, _config.GetDtTransfer());
+            Arm(_tmrTransfer, _dataAccess.GetAppConfig(true)?.SelectTransfer == true ? _config.GetDtTransfer() : DateTime.MaxValue);
         }
 
         private FrmServerConfig _config;

@@ -62,6 +62,8 @@ namespace MireRo.ServerUtil.Enumeradores
 
     /// <summary>
     /// The schedule options of the backup and transfer combos (their texts without spaces); the weekdays equal DayOfWeek.
+    /// InativaBackup and NaoExecutar are one value, "do not run": the schedule readers test the first, the combos store
+    /// the second. Declared in this order, the value's name (ToString, which the windows store) is NaoExecutar.
     /// </summary>
-    public enum DaysToRun { Domingo, Segunda, Terça, Quarta, Quinta, Sexta, Sabado, NaoExecutar, TodosOsDias, DiasDaSemana, InativaBackup }
+    public enum DaysToRun { Domingo, Segunda, Terça, Quarta, Quinta, Sexta, Sabado, InativaBackup, NaoExecutar = InativaBackup, TodosOsDias, DiasDaSemana }
 }

@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using MireRo.Entities;
 using MireRo.RecServer;
 using MireRo.ServerUtil;
 using Xunit;
@@ -15,38 +13,8 @@ namespace MireRo.Tests.Config
     /// FrmServerConfig over a new compact database: its own load (Init) and save (SaveChanges) code,
     /// with the message boxes it shows closed and recorded.
     /// </summary>
-    public sealed class ServerConfigTests : IDisposable
+    public sealed class ServerConfigTests : ServerConfigWindow
     {
-        private readonly CompactDatabase _db = new CompactDatabase();
-        private readonly MessageBoxCloser _messages = new MessageBoxCloser();
-
-        public ServerConfigTests()
-        {
-            _db.Dal.SaveAppConfig(new AppConfig
-            {
-                AudioFilesBasePath = _db.Folder, MinimumTimePerRecord = 3, MinimumTimePerRecordForSI = 15, TimeTriesReconnect = 10, LineDebounce = 100,
-                FileType = "wav", TypeAudiosDirectoryTree = "Ano, Mes, Dia, IP Gravador, Canal", BkpSchedOption = "NaoExecutar", BkpDataOptions = "", DtTransfer = "NaoExecutar", UserViewName = "Leitura"
-            });
-        }
-
-        public void Dispose()
-        {
-            _messages.Dispose();
-            _db.Dispose();
-        }
-
-        private FrmServerConfig Open()
-        {
-            var frm = new FrmServerConfig(_db.Dal);
-            frm.Show();
-            return frm;
-        }
-
-        private static T Get<T>(Form frm, string name) where T : Control
-        {
-            return (T)frm.Controls.Find(name, true).Single();
-        }
-
         private static void Save(FrmServerConfig frm)
         {
             typeof(FrmServerConfig).GetMethod("SaveChanges", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, null);
@@ -71,7 +39,7 @@ namespace MireRo.Tests.Config
         {
             var frm = Open();
             Assert.Equal("3", Get<TextBox>(frm, "txtRecordMinimumTime").Text);
-            Assert.Equal(_db.Folder, Get<TextBox>(frm, "txtAudioFilesBasePath").Text);
+            Assert.Equal(_audios, Get<TextBox>(frm, "txtAudioFilesBasePath").Text);
             Assert.Equal(ServerApplicationSettings.DataBaseServer, Get<TextBox>(frm, "txtIPBanco").Text);
 
             Get<CheckBox>(frm, "chkStartRecording").Checked = true;

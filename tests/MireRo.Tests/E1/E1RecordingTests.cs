@@ -3,19 +3,20 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
-using System.Threading;
+using System.Windows.Forms;
 using MireRo.DAL;
 using MireRo.E1;
 using MireRo.Entities;
+using MireRo.RecServer;
 using Xunit;
+using static MireRo.Tests.TestHelpers;
 
 namespace MireRo.Tests.E1
 {
     /// <summary>
     /// The server records E1 calls from the card stand-in (stubs/AxgarreVia), with the E1
-    /// controller created and joined to its status tiles the way FrmServerMain does once the
-    /// licence is checked.
+    /// controller started and joined to its status tiles by FrmServerMain's own code, which it
+    /// runs once the licence is checked.
     /// </summary>
     public class E1RecordingTests
     {
@@ -58,7 +59,7 @@ namespace MireRo.Tests.E1
         {
             using var db = new CompactDatabase();
             var dal = (DALSqlServer)db.Dal;
-            dal.SaveAppConfig(new AppConfig { AudioFilesBasePath = Path.Combine(db.Folder, "audios"), MinimumTimePerRecord = 1, FileType = "wav" });
+            dal.SaveAppConfig(new AppConfig { AudioFilesBasePath = Path.Combine(db.Folder, "audios"), MinimumTimePerRecord = 1, FileType = "wav", BkpSchedOption = "NaoExecutar", BkpDataOptions = "", DtTransfer = "NaoExecutar" });
             var audio = new byte[16000];
             new Random(1).NextBytes(audio);
             File.WriteAllBytes(Path.Combine(db.Folder, "a.raw"), audio);
@@ -66,22 +67,16 @@ namespace MireRo.Tests.E1
             File.WriteAllText(Path.Combine(db.Folder, "BrabevanLib4", "Axvoicerlib.cfg"), "card 4E01 60\ncard 4E01 60\n" + string.Format(script, Path.Combine(db.Folder, "a.raw")));
             var folder = Directory.GetCurrentDirectory();
             Directory.SetCurrentDirectory(db.Folder);
-            E1Controller e1 = null;
+            IE1Controller e1 = null;
             try
             {
                 new E1Controller().SaveE1Providers(new[] { 1, 2 }.Select(n => new Provider { ProviderNumber = (short)n, Name = "E1 " + n, Model = "E1", Protocol = "R2D MFC", Active = true }).ToList(), new List<Channel>());
 
-                // FrmServerMain, after the licence check when E1Enabled:
-                e1 = new E1Controller();
-                var tiles = e1.GetE1Providers().Select(p => new UcE1ProviderModule(p.ProviderID, p.ProviderNumber, p.Name)).ToList();
-                e1.OnMessage += (type, parameter) =>
-                {
-                    var alarm = Regex.Match(Convert.ToString(parameter), @"^E1Alarm Placa: (\d+);");
-                    foreach (var tile in tiles.Where(t => alarm.Success && t.ProviderNumber.ToString() == alarm.Groups[1].Value))
-                        tile.SetConnectionStatus(false);
-                };
-                e1.StartE1Cards();
-                tiles.ForEach(t => t.SetConnectionStatus(e1.E1CardsConnected));
+                // the main window's own start of the E1 cards, which it runs after the licence check when E1Enabled
+                using var main = new FrmServerMain();
+                typeof(FrmServerMain).GetMethod("StartE1", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+                e1 = (IE1Controller)typeof(FrmServerMain).GetField("_e1Controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                var tiles = ((FlowLayoutPanel)typeof(FrmServerMain).GetField("_pnlE1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Controls.Cast<UcE1ProviderModule>().ToList();
                 e1.StartRecording();
 
                 Assert.True(e1.IsRecording);
@@ -93,13 +88,6 @@ namespace MireRo.Tests.E1
                 if (e1 != null) { e1.StopRecording(); e1.StopE1Cards(); }
                 Directory.SetCurrentDirectory(folder);
             }
-        }
-
-        private static bool Until(Func<bool> condition, int seconds)
-        {
-            var timeOut = DateTime.Now.AddSeconds(seconds);
-            while (!condition() && DateTime.Now < timeOut) Thread.Sleep(100);
-            return condition();
         }
     }
 }

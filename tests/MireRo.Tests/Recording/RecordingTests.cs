@@ -4,14 +4,13 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using MireRo.DAL;
 using MireRo.Entities;
 using MireRo.RecServer;
 using MireRo.RecServer.Interfaces;
 using Xunit;
+using static MireRo.Tests.TestHelpers;
 
 namespace MireRo.Tests.Recording
 {
@@ -89,15 +88,6 @@ namespace MireRo.Tests.Recording
             }
         }
 
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         private static string AudioFile(string folder, string name, int length, int seed)
         {
             var audio = new byte[length];
@@ -105,13 +95,6 @@ namespace MireRo.Tests.Recording
             var path = Path.Combine(folder, name);
             File.WriteAllBytes(path, audio);
             return path;
-        }
-
-        private static bool Until(Func<bool> condition, int seconds)
-        {
-            var timeOut = DateTime.Now.AddSeconds(seconds);
-            while (!condition() && DateTime.Now < timeOut) Thread.Sleep(100);
-            return condition();
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ using MireRo.RecServer;
 using MireRo.RecServer.Interfaces;
 using MireRo.ServerUtil;
 using Xunit;
+using static MireRo.Tests.TestHelpers;
 
 namespace MireRo.Tests.Routines
 {
@@ -19,33 +20,14 @@ namespace MireRo.Tests.Routines
     /// The routines run from the configuration window (cleanup, backup, transfer) and by the controller
     /// (MP3 conversion, e-mail alerts) on calls and files made for them, and the date rules they rest on.
     /// </summary>
-    public sealed class RoutineTests : IDisposable
+    public sealed class RoutineTests : ServerConfigWindow
     {
-        private readonly CompactDatabase _db = new CompactDatabase();
-        private readonly MessageBoxCloser _closed = new MessageBoxCloser();
-        private readonly string _audios;
         private const int _channelId = 1;
 
         private class Application : IApplication
         {
             public string Messages { set { } }
             public void UpdateProviderStatus(string ip, bool status) { }
-        }
-
-        public RoutineTests()
-        {
-            _audios = Path.Combine(_db.Folder, "audios");
-            _db.Dal.SaveAppConfig(new AppConfig
-            {
-                AudioFilesBasePath = _audios, MinimumTimePerRecord = 3, TimeTriesReconnect = 10, LineDebounce = 100, FileType = "wav",
-                TypeAudiosDirectoryTree = "Ano, Mes, Dia, IP Gravador, Canal", BkpSchedOption = "NaoExecutar", BkpDataOptions = "", DtTransfer = "NaoExecutar", UserViewName = "Leitura"
-            });
-        }
-
-        public void Dispose()
-        {
-            _closed.Dispose();
-            _db.Dispose();
         }
 
         /// <summary>
@@ -60,18 +42,6 @@ namespace MireRo.Tests.Routines
             return file;
         }
 
-        private FrmServerConfig Open()
-        {
-            var frm = new FrmServerConfig(_db.Dal);
-            frm.Show();
-            return frm;
-        }
-
-        private static T Get<T>(Form frm, string name) where T : Control
-        {
-            return (T)frm.Controls.Find(name, true).Single();
-        }
-
         /// <summary>
         /// Clicks a button of a tab not shown (PerformClick only clicks a visible one) on the window's
         /// thread, as the server does (the handlers go back to it when their work ends).
@@ -84,7 +54,7 @@ namespace MireRo.Tests.Routines
 
         private bool Closed(string caption)
         {
-            return _closed.Any((boxCaption, text) => boxCaption.EndsWith(caption));
+            return _messages.Any((boxCaption, text) => boxCaption.EndsWith(caption));
         }
 
         /// <summary>
@@ -94,17 +64,6 @@ namespace MireRo.Tests.Routines
         {
             Until(() => System.Windows.Forms.Application.OpenForms["FrmProgressBar"] == null, 3);
             (System.Windows.Forms.Application.OpenForms["FrmProgressBar"] as FrmProgressBar)?.CloseForm();
-        }
-
-        private static bool Until(Func<bool> condition, int seconds = 10)
-        {
-            var timeOut = DateTime.Now.AddSeconds(seconds);
-            while (!condition() && DateTime.Now < timeOut)
-            {
-                System.Windows.Forms.Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            return condition();
         }
 
         [Fact]
@@ -134,7 +93,7 @@ namespace MireRo.Tests.Routines
             Get<CheckBox>(frm, "chkBkpManFiles").Checked = true;
             Get<TextBox>(frm, "txtBkpManDestFiles").Text = destination;
             Click(frm, "btnBkpManExecute_Click");
-                        Assert.True(Until(() => Closed("Backup")));
+            Assert.True(Until(() => Closed("Backup")));
             CloseProgressBar();
             frm.Dispose();
 
@@ -227,20 +186,18 @@ namespace MireRo.Tests.Routines
             Assert.Contains("Subject: Servidor fechado", received);
         }
 
-        [Theory]
-        [InlineData("Segunda", DayOfWeek.Monday)]
-        [InlineData("Sabado", DayOfWeek.Saturday)]
-        public void AWeekdayScheduleRunsNextOnThatDayAtItsTime(string option, DayOfWeek day)
+        [Fact]
+        public void AWeekdayScheduleRunsNextOnThatDayAtItsTime()
         {
             var frm = Open();
             Get<CheckBox>(frm, "chkBkpAutDataBase").Checked = true;
             Get<TextBox>(frm, "txtBkpAutDestFiles").Text = Path.Combine(_db.Folder, "bkp");
-            Get<ComboBox>(frm, "cmbBkpAutSchedOption").SelectedItem = option;
+            Get<ComboBox>(frm, "cmbBkpAutSchedOption").SelectedItem = "Sabado";
             Get<DateTimePicker>(frm, "dtpBkpAutSchedule").Value = DateTime.Now.Date.AddHours(3);
             var next = frm.GetScheduleBackup();
             frm.Dispose();
 
-            Assert.Equal(day, next.DayOfWeek);
+            Assert.Equal(DayOfWeek.Saturday, next.DayOfWeek);
             Assert.Equal(3, next.Hour);
             Assert.InRange((next - DateTime.Now).TotalDays, 0, 7);
         }

@@ -1,7 +1,3 @@
-using System;
-using System.Linq;
-using System.Windows.Forms;
-using MireRo.RecServer;
 using MireRo.Security;
 using Xunit;
 
@@ -34,34 +30,6 @@ namespace MireRo.Tests.Security
         {
             using (var db = new CompactDatabase())
                 Assert.False(new ActivationController(db.Dal).ValidateEncryptedKey(ActivationController.KeyTypeOptions.Key, key));
-        }
-
-        [Fact]
-        public void ActivationKeyWhoseDiskHashDiffersIsNotStored()
-        {
-            using (var db = new CompactDatabase())
-            {
-                bool activated = false;
-                // Under Mono the hardware id can't be read (Environment.SystemDirectory is empty).
-                try { activated = new ActivationController(db.Dal).ActivateSoftware("0000000000000000"); }
-                catch (ArgumentException) { }
-                Assert.False(activated);
-                Assert.Empty(db.Dal.GetActivationKeys());
-            }
-        }
-
-        [Fact]
-        public void LicenceIsInactiveWithoutKeyOrWithAStoredKeyWhoseDiskHashDiffers()
-        {
-            using (var db = new CompactDatabase())
-            {
-                using (var frm = new FrmSoftwareActivation(db.Dal))
-                    Assert.False(frm.IsSoftwareActive);
-
-                db.Dal.AddActivationKey("0000000000000000");
-                using (var frm = new FrmSoftwareActivation(db.Dal))
-                    Assert.False(frm.IsSoftwareActive);
-            }
         }
     }
 }

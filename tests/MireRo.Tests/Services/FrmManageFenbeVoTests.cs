@@ -4,6 +4,7 @@ using MireRo.Entities;
 using MireRo.RecServer.Sync;
 using MireRo.Service;
 using Xunit;
+using static MireRo.Tests.TestHelpers;
 
 namespace MireRo.Tests.Services
 {
@@ -57,7 +58,7 @@ namespace MireRo.Tests.Services
         [Fact]
         public void BranchGetsTheLoginFromTheServiceThenStopsAtTheLinkedServer()
         {
-            var port = MgServiceTests.FreePort();
+            var port = FreePort();
             using (var db = new CompactDatabase())
             using (var host = Program.Open("127.0.0.1", port))
             using (var frm = new FrmManageFenbeVo(db.Dal, false, (FenbeVo)null))

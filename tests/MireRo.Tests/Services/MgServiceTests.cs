@@ -1,11 +1,10 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using MireRo.ContractsWCF;
 using MireRo.ServerUtil;
 using Xunit;
+using static MireRo.Tests.TestHelpers;
 
 namespace MireRo.Tests.Services
 {
@@ -18,15 +17,6 @@ namespace MireRo.Tests.Services
         private readonly ServiceHost _host;
         private readonly ChannelFactory<IMgService> _factory;
         private readonly IMgService _service;
-
-        public static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
 
         public MgServiceTests()
         {

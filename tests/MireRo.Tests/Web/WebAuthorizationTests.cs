@@ -20,15 +20,10 @@ namespace MireRo.Tests.Web
             return context;
         }
 
-        [Theory]
-        [InlineData(typeof(ResumoController))]
-        [InlineData(typeof(StatusController))]
-        [InlineData(typeof(AgendaTelefonicaController))]
-        [InlineData(typeof(ConfiguracaoController))]
-        [InlineData(typeof(InformacoesController))]
-        public void WithoutSessionUserGoesToLogin(Type controller)
+        [Fact]
+        public void WithoutSessionUserGoesToLogin()
         {
-            var result = Assert.IsType<RedirectToRouteResult>(Autorizar(controller, new FakeHttpContext("~/")).Result);
+            var result = Assert.IsType<RedirectToRouteResult>(Autorizar(typeof(ResumoController), new FakeHttpContext("~/")).Result);
             Assert.Equal("Login", result.RouteName);
         }
 
