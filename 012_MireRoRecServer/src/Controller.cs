@@ -318,12 +318,14 @@ namespace MireRo.RecServer
                 foreach (var call in _dataAccess.GetCallsToConvert(60, normalize))
                 {
                     if (converting.IsCancellationRequested) break;
-                    var mp3 = Path.ChangeExtension(call.Value, "mp3");
-                    var lame = Process.Start(new ProcessStartInfo("lame", string.Format("--quiet \"{0}\" \"{1}\"", call.Value, mp3)) { UseShellExecute = false });
+                    // lame opens the files itself: the E1 paths are built with '\', which only Mono's own file calls map
+                    var wav = call.Value.Replace('\\', Path.DirectorySeparatorChar);
+                    var mp3 = Path.ChangeExtension(wav, "mp3");
+                    var lame = Process.Start(new ProcessStartInfo("lame", string.Format("--quiet \"{0}\" \"{1}\"", wav, mp3)) { UseShellExecute = false });
                     lame.WaitForExit();
                     if (lame.ExitCode != 0) continue;
                     _dataAccess.UpdateCall(call.Key, mp3);
-                    File.Delete(call.Value);
+                    File.Delete(wav);
                 }
             });
         }

@@ -34,7 +34,11 @@ namespace MireRo.RecServer
                 Utils.GetMessageBox("As senhas não conferem.", "Alterar senha");
                 return;
             }
-            ServerApplicationSettings.DataBasePassword = new Crypt(CryptProvider.Rijndael) { Key = "CRYPT_KEY_PLACEHOLDER" }.Encrypt(txtPassword.Text);
+            // Crypt lengthens its key on each call, and the data layer decrypts the user before the password with one
+            // instance: the password is encrypted with the key as it stands after one call.
+            var crypt = new Crypt(CryptProvider.Rijndael) { Key = "CRYPT_KEY_PLACEHOLDER" };
+            crypt.GetKey();
+            ServerApplicationSettings.DataBasePassword = crypt.Encrypt(txtPassword.Text);
             ValueUpdated?.Invoke(this, new ValueUpdatedEventArgs(true));
             Close();
         }

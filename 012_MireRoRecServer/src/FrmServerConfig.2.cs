@@ -298,7 +298,7 @@ namespace MireRo.RecServer
             _loadedFileType = AppConfig.FileType;
             cmbRecFileType.SelectedItem = _loadedFileType;
             chkRecAvaliableSpace.Checked = AppConfig.NotifySpace;
-            nudRecNotifySpace.Text = AppConfig.SpaceAlert.ToString();
+            nudRecNotifySpace.Value = AppConfig.SpaceAlert;
             txtLineDebounce.Text = AppConfig.LineDebounce.ToString();
 
             var dt = DateTime.Now;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using MireRo.Entities;
 using MireRo.RecServer;
@@ -43,6 +44,17 @@ namespace MireRo.Tests
         protected static T Get<T>(Form frm, string name) where T : Control
         {
             return (T)frm.Controls.Find(name, true).Single();
+        }
+
+        protected static void Save(FrmServerConfig frm)
+        {
+            typeof(FrmServerConfig).GetMethod("SaveChanges", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, null);
+        }
+
+        protected static void Close(FrmServerConfig frm)
+        {
+            Get<Button>(frm, "btnSave").Enabled = false;
+            frm.Dispose();
         }
     }
 }

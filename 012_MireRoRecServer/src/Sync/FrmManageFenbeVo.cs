@@ -600,9 +600,11 @@ namespace MireRo.RecServer.Sync
 
                     // carrega novamente do db
                     this.LoadFenbeVo(true);
+                    this.WinMode = WindowMode.EditParent;
                 }
                 else if (this.WinMode == WindowMode.EditParent)
                 {
+                    this.FenbeVo.Password = this.txtPassword.Text;
                     int res = this.DataAccess.UpdateFenbeVo(this.FenbeVo, -1);
                     this.SetMessage(res > 0 ? "Atualizado com sucesso." : "Não foi possível atualizar os dados do Server. Tente novamente.");
                 }

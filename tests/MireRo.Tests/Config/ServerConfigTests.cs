@@ -15,17 +15,6 @@ namespace MireRo.Tests.Config
     /// </summary>
     public sealed class ServerConfigTests : ServerConfigWindow
     {
-        private static void Save(FrmServerConfig frm)
-        {
-            typeof(FrmServerConfig).GetMethod("SaveChanges", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, null);
-        }
-
-        private static void Close(FrmServerConfig frm)
-        {
-            Get<Button>(frm, "btnSave").Enabled = false;
-            frm.Dispose();
-        }
-
         private static void FillEmail(Form frm, string email)
         {
             Get<TextBox>(frm, "txtEmlEmail").Text = email;
@@ -44,6 +33,8 @@ namespace MireRo.Tests.Config
 
             Get<CheckBox>(frm, "chkStartRecording").Checked = true;
             Get<TextBox>(frm, "txtLineDebounce").Text = "150";
+            Get<CheckBox>(frm, "chkRecAvaliableSpace").Checked = true;
+            Get<NumericUpDown>(frm, "nudRecNotifySpace").Value = 2000;
             Get<TextBox>(frm, "txtRecordMinimumTime").Text = "7";
             Get<ComboBox>(frm, "cmbRecFileType").SelectedItem = "wav";
             FillEmail(frm, "alertas@example.com");
@@ -70,6 +61,7 @@ namespace MireRo.Tests.Config
             var saved = _db.Dal.GetAppConfig(true);
             Assert.True(saved.StartRecordingWhenAppOpens);
             Assert.Equal(150, saved.LineDebounce);
+            Assert.Equal(2000, saved.SpaceAlert);
             Assert.Equal(7, saved.MinimumTimePerRecord);
             Assert.Equal("alertas@example.com", saved.Email);
             Assert.Equal(2525, saved.SmtpPort);
@@ -90,6 +82,7 @@ namespace MireRo.Tests.Config
             frm = Open();
             Assert.True(Get<CheckBox>(frm, "chkStartRecording").Checked);
             Assert.Equal("7", Get<TextBox>(frm, "txtRecordMinimumTime").Text);
+            Assert.Equal(2000, Get<NumericUpDown>(frm, "nudRecNotifySpace").Value);
             Assert.Equal("alertas@example.com", Get<TextBox>(frm, "txtEmlEmail").Text);
             Assert.Equal(45, Get<NumericUpDown>(frm, "nudDelAutDays").Value);
             Assert.True(Get<CheckBox>(frm, "chkDelAutFiles").Checked);
@@ -101,6 +94,29 @@ namespace MireRo.Tests.Config
             Assert.True(Get<CheckBox>(frm, "chEnableNormalization").Checked);
             Assert.False(Get<Button>(frm, "btnSave").Enabled);
             Close(frm);
+        }
+
+        [Fact]
+        public void ADatabasePasswordChangedInItsWindowIsReadByTheDataLayer()
+        {
+            var frm = Open();
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var change = Application.OpenForms.OfType<FrmChangePassword>().FirstOrDefault();
+                    if (change == null) return;
+                    timer.Stop();
+                    Get<TextBox>(change, "txtPassword").Text = Get<TextBox>(change, "txtConfirm").Text = "nova-senha";
+                    Get<Button>(change, "btnOk").PerformClick();
+                };
+                timer.Start();
+                typeof(FrmServerConfig).GetMethod("btnChangePassword_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { null, EventArgs.Empty });
+            }
+            Assert.True(Get<Button>(frm, "btnSave").Enabled);
+            Close(frm);
+
+            Assert.EndsWith(";Password=nova-senha", new MireRo.DAL.DALSqlServer().GetConnectionString("127.0.0.1"));
         }
 
         [Theory]

@@ -125,8 +125,9 @@ namespace MireRo.Tests.Routines
         [Fact]
         public void AFinishedWaveCallBecomesAnMp3()
         {
-            var wav = Path.Combine(_audios, "a.wav");
-            Directory.CreateDirectory(_audios);
+            // an E1 call's path, which BrabevanLibAL builds with '\'
+            var wav = _audios + @"\E1\a.wav";
+            Directory.CreateDirectory(Path.Combine(_audios, "E1"));
             var audio = new byte[44 + 8000];
             new Random(1).NextBytes(audio);
             var header = new List<byte>();
@@ -141,7 +142,7 @@ namespace MireRo.Tests.Routines
             _db.Dal.UpdateCall(_channelId, DateTime.Now.AddMinutes(-4));
 
             new Controller(new Application()).StartConvertingToMp3();
-            var mp3 = Path.ChangeExtension(wav, "mp3");
+            var mp3 = Path.Combine(_audios, "E1", "a.mp3");
             Assert.True(Until(() => !File.Exists(wav), 20));
             Assert.True(new FileInfo(mp3).Length > 0);
             Assert.Equal(mp3, _db.Dal.GetCalls().Single().FilePath);
@@ -184,6 +185,36 @@ namespace MireRo.Tests.Routines
             sink.Stop();
             Assert.Contains(received, l => l.Contains("alertas@example.com"));
             Assert.Contains("Subject: Servidor fechado", received);
+        }
+
+        [Fact]
+        public void TheMainWindowArmsTheTransferOnlyWhenItIsScheduled()
+        {
+            using var main = new FrmServerMain();
+            var timer = (System.Windows.Forms.Timer)typeof(FrmServerMain).GetField("_tmrTransfer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+            var target = Directory.CreateDirectory(Path.Combine(_db.Folder, "novo")).FullName;
+            var at = DateTime.Now.AddMinutes(1);
+            void Schedule(bool scheduled, string day)
+            {
+                var frm = Open();
+                Get<TextBox>(frm, "txtNewFile").Text = target;
+                Get<CheckBox>(frm, "chkTransferFiles").Checked = true;
+                Get<CheckBox>(frm, "chkAgendaTransfer").Checked = scheduled;
+                Get<ComboBox>(frm, "cbDateTransfer").SelectedItem = day;
+                Get<DateTimePicker>(frm, "dtTimeTransfer").Value = at;
+                Save(frm);
+                Close(frm);
+                main.LoadConfigUsedByTimerRoutines();
+            }
+
+            Schedule(false, "Todos os Dias");
+            Assert.False(timer.Enabled);
+            Schedule(true, "Nao Executar");
+            Assert.False(timer.Enabled);
+            Schedule(true, "Todos os Dias");
+            Assert.True(timer.Enabled);
+            timer.Stop();
+            Assert.Equal(at.ToString("yyyy-MM-dd HH:mm"), ((DateTime)timer.Tag).ToString("yyyy-MM-dd HH:mm"));
         }
 
         [Fact]

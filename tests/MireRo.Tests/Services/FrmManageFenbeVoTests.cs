@@ -25,21 +25,36 @@ namespace MireRo.Tests.Services
         public void NewParentIsSavedAndKeepsThePasswordRules()
         {
             using (var db = new CompactDatabase())
-            using (var frm = new FrmManageFenbeVo(db.Dal, true))
             {
-                frm.Show();
-                var parent = db.Dal.GetFenbeVos().Single();
-                Assert.True(parent.IsParent && parent.IsOwn && parent.FenbeVoID > 0);
-                Assert.Equal("CHANGE_ME_0000", parent.Password);
-                Assert.Equal(parent.FenbeVoID, new MireRo.DAL.DALSqlServer().GetUser("Admin").FenbeVoID);
+                db.Dal.SaveAppConfig(new AppConfig { AudioFilesBasePath = db.Folder, FileType = "wav" });
+                ((MireRo.DAL.DALSqlServer)db.Dal).InsertAudioProvider("Gravador 1", "MG4C", "127.0.0.1", 5000, "255.0.0.0", "127.0.0.1", "00:00:00:00:00:01");
+                using (var frm = new FrmManageFenbeVo(db.Dal, true))
+                {
+                    frm.Show();
+                    var parent = db.Dal.GetFenbeVos().Single();
+                    Assert.True(parent.IsParent && parent.IsOwn && parent.FenbeVoID > 0);
+                    Assert.Equal("CHANGE_ME_0000", parent.Password);
+                    Assert.Equal(parent.FenbeVoID, new MireRo.DAL.DALSqlServer().GetUser("Admin").FenbeVoID);
 
-                Save(frm, "abc123", "abc123");
-                Assert.Contains("no mínimo 8 caracteres", frm.txtMessages.Text);
-                Save(frm, "abcdefgh", "abcdefgh");
-                Assert.Contains("A senha deve conter letras e números.", frm.txtMessages.Text);
-                Save(frm, "abcd1234", "abcd1235");
-                Assert.Contains("Senha e a confirmação devem ser iguais.", frm.txtMessages.Text);
-                Assert.Equal("CHANGE_ME_0000", db.Dal.GetFenbeVos().Single().Password);
+                    Save(frm, "abc123", "abc123");
+                    Assert.Contains("no mínimo 8 caracteres", frm.txtMessages.Text);
+                    Save(frm, "abcdefgh", "abcdefgh");
+                    Assert.Contains("A senha deve conter letras e números.", frm.txtMessages.Text);
+                    Save(frm, "abcd1234", "abcd1235");
+                    Assert.Contains("Senha e a confirmação devem ser iguais.", frm.txtMessages.Text);
+                    Assert.Equal("CHANGE_ME_0000", db.Dal.GetFenbeVos().Single().Password);
+
+                    // the first good save edits the parent saved when the window opened
+                    frm.txtName.Text = "Matriz";
+                    Save(frm, "abcd1234", "abcd1234");
+                    parent = db.Dal.GetFenbeVos().Single();
+                    Assert.Equal("Matriz", parent.Name);
+                    Assert.Equal("abcd1234", parent.Password);
+                    var dal = new MireRo.DAL.DALSqlServer();
+                    Assert.Equal(parent.FenbeVoID, dal.GetFenbeVo().FenbeVoID);
+                    Assert.NotNull(dal.GetAppConfig(true));
+                    Assert.Single(dal.GetProvidersAndItsChannels());
+                }
             }
         }
 
