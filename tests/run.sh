@@ -3,7 +3,7 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build MireRo.slnx -nologo -v q
-export MONO_IOMAP=all
+export MONO_IOMAP=all LANG=pt_BR.UTF-8   # the server's locale, as README's start command sets it
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=$(mktemp -d)
 rc=0

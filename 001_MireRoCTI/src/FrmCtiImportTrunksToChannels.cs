@@ -102,7 +102,7 @@ namespace MireRo.CTI {
                     _isFirst = true;
 
                     foreach (CtiImportTrunksToChannels trunksToChannels in _listChannels) {
-                        foreach (DataGridViewRow row in _dgvSelectedRows.Rows) {
+                        foreach (DataGridViewRow row in _dgvSelectedRows.Rows.Cast<DataGridViewRow>().ToList()) {
                             Channel channel = allChannels.First(c => c.ChannelID == trunksToChannels.ChannelID);
                             int providerID = channel.ProviderID;
 

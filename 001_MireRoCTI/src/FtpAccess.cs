@@ -59,8 +59,11 @@ namespace MireRo.CTI
                 using (CreateRequest(filepath, WebRequestMethods.Ftp.GetFileSize).GetResponse())
                     return true;
             }
-            catch (WebException)
+            catch (WebException ex)
             {
+                // a missing file (550) is the usual answer between tickets; any other failure, such as a refused login (530), is logged
+                if ((ex.Response as FtpWebResponse)?.StatusCode != FtpStatusCode.ActionNotTakenFileUnavailable)
+                    Logger.Error(ex, "FileExists");
                 return false;
             }
         }

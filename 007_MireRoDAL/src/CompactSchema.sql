@@ -515,3 +515,19 @@ VALUES ((SELECT IFNULL(FenbeVoID, 0) FROM FenbeVos WHERE IsOwn = 1), 'SOCKET_KEE
 
 INSERT INTO Config (FenbeVoID, Name, Value, Description, ConfigID)
 VALUES ((SELECT IFNULL(FenbeVoID, 0) FROM FenbeVos WHERE IsOwn = 1), 'SOCKET_RETRY_INTERVAL', '1000', 'Valor em miliseconds', (SELECT IFNULL(MAX(ConfigID), 0) + 1 FROM Config));
+
+-- CTI: what the ticket readers read from Config (no window writes them)
+INSERT INTO Config (FenbeVoID, Name, Value, Description, ConfigID)
+VALUES ((SELECT IFNULL(FenbeVoID, 0) FROM FenbeVos WHERE IsOwn = 1), 'E1_IDENTIFIER_CHAR_TO_REPLACE', '-', 'Caracteres tirados do número do bilhete, separados por vírgula', (SELECT IFNULL(MAX(ConfigID), 0) + 1 FROM Config));
+
+INSERT INTO Config (FenbeVoID, Name, Value, Description, ConfigID)
+VALUES ((SELECT IFNULL(FenbeVoID, 0) FROM FenbeVos WHERE IsOwn = 1), 'E1_DURATION_CHAR_TO_REPLACE', '.', 'Caracteres da duração do bilhete trocados por dois-pontos, separados por vírgula', (SELECT IFNULL(MAX(ConfigID), 0) + 1 FROM Config));
+
+INSERT INTO Config (FenbeVoID, Name, Value, Description, ConfigID)
+VALUES ((SELECT IFNULL(FenbeVoID, 0) FROM FenbeVos WHERE IsOwn = 1), 'E1_INCOMING_CALL', 'E', 'Tipos de ligação de entrada nos bilhetes genéricos, separados por vírgula', (SELECT IFNULL(MAX(ConfigID), 0) + 1 FROM Config));
+
+INSERT INTO Config (FenbeVoID, Name, Value, Description, ConfigID)
+VALUES ((SELECT IFNULL(FenbeVoID, 0) FROM FenbeVos WHERE IsOwn = 1), 'E1_INCOMING_TRANSFER_CALL', 'T', 'Tipos de ligação de entrada transferida nos bilhetes genéricos, separados por vírgula', (SELECT IFNULL(MAX(ConfigID), 0) + 1 FROM Config));
+
+INSERT INTO Config (FenbeVoID, Name, Value, Description, ConfigID)
+VALUES ((SELECT IFNULL(FenbeVoID, 0) FROM FenbeVos WHERE IsOwn = 1), 'E1_OUTGOING_CALL', 'S', 'Tipos de ligação de saída nos bilhetes genéricos, separados por vírgula', (SELECT IFNULL(MAX(ConfigID), 0) + 1 FROM Config));

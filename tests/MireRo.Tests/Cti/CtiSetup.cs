@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Globalization;
 using System.Linq;
 using MireRo.DAL;
 using MireRo.Entities;
@@ -9,22 +8,16 @@ using MireRo.ServerUtil.Enumeradores;
 namespace MireRo.Tests.Cti
 {
     /// <summary>
-    /// A compact database with one CTI import stored through the DAL, in the server's locale.
+    /// A compact database with one CTI import stored through the DAL.
     /// </summary>
     public sealed class CtiSetup : IDisposable
     {
         private readonly CompactDatabase _db = new CompactDatabase();
-        private readonly CultureInfo _culture = CultureInfo.CurrentCulture;
         public DALSqlServer Dal => (DALSqlServer)_db.Dal;
         public string Folder => _db.Folder;
         private int _channelId;
         public CtiImport Import { get; private set; }
         public CtiImportSettings Settings { get; private set; }
-
-        public CtiSetup()
-        {
-            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
-        }
 
         public void NewImport(int exchangeId, string type, string connectionString, string prefix, string auxiliaryPath = "", string user = null, string password = null)
         {
@@ -80,8 +73,6 @@ namespace MireRo.Tests.Cti
 
         public void Dispose()
         {
-            CultureInfo.DefaultThreadCurrentCulture = null;
-            CultureInfo.CurrentCulture = _culture;
             _db.Dispose();
         }
     }

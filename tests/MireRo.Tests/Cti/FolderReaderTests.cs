@@ -17,6 +17,9 @@ namespace MireRo.Tests.Cti
         private static readonly string Queue = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bilhetes_Processar");
         private static readonly string Done = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bilhetes");
 
+        // a recorded call: the DAL hands out the tickets from the first call's day on
+        public FolderReaderTests() => _cti.NewCall("11987654321", CallType.Incoming, new DateTime(2026, 12, 17, 10, 14, 0), 95);
+
         public void Dispose()
         {
             _cti.Dispose();
@@ -24,15 +27,6 @@ namespace MireRo.Tests.Cti
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
         }
 
-        private void Configs()
-        {
-            _cti.Dal.usp_SaveConfig("E1_INCOMING_CALL", "E");
-            _cti.Dal.usp_SaveConfig("E1_INCOMING_TRANSFER_CALL", "T");
-            _cti.Dal.usp_SaveConfig("E1_OUTGOING_CALL", "S");
-            _cti.Dal.usp_SaveConfig("E1_IDENTIFIER_CHAR_TO_REPLACE", "-");
-            _cti.Dal.usp_SaveConfig("E1_DURATION_CHAR_TO_REPLACE", ".");
-            _cti.NewCall("11987654321", CallType.Incoming, new DateTime(2026, 12, 17, 10, 14, 0), 95);
-        }
 
         private void AssertStoredAndMoved(int saved, string extension)
         {
@@ -50,7 +44,6 @@ namespace MireRo.Tests.Cti
         [Fact]
         public void CsvTicketsAreReadStoredAndTheFileMoved()
         {
-            Configs();
             _cti.NewImport(8, "Diretorio_Texto", "", "bilhetes.csv");
             _cti.Field("ID do Usuário", 0, ";");
             _cti.Field("TICKET_FIELD_IDENTIFIER", 1, ";");
@@ -74,7 +67,6 @@ namespace MireRo.Tests.Cti
         [Fact]
         public void XmlTicketsAreReadByTheirNodes()
         {
-            Configs();
             _cti.NewImport(9, "Diretorio_Xml", "", "bilhetes.xml");
             var fields = new[] { "Ramal", "Numero", "Inicio", "Duracao", "Tipo", "Tronco" };
             var names = new[] { "ID do Usuário", "TICKET_FIELD_IDENTIFIER", "Data e Hora Inicial", "Duração", "Tipo da Ligação", "ID do Tronco" };

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using MireRo.CTI;
+using MireRo.RecUtils;
 using Xunit;
 
 namespace MireRo.Tests.Cti
@@ -16,12 +17,6 @@ namespace MireRo.Tests.Cti
         private const string Remote = "/home/cti/tickets";
         private readonly CtiSetup _cti = new CtiSetup();
         private static readonly string Done = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bilhetes");
-
-        public RemoteSourceTests()
-        {
-            _cti.Dal.usp_SaveConfig("E1_IDENTIFIER_CHAR_TO_REPLACE", "-");
-            _cti.Dal.usp_SaveConfig("E1_DURATION_CHAR_TO_REPLACE", ".");
-        }
 
         public void Dispose()
         {
@@ -59,6 +54,20 @@ namespace MireRo.Tests.Cti
             Assert.Equal(2, saved);
             Assert.Equal("201|11987654321|Incoming|00:01:30", Stored(1));
             Assert.Equal("203|2135550000|Outgoing|00:00:45", Stored(2));
+        }
+
+        [Fact]
+        public void AWrongFtpPasswordIsLoggedAndTheFileStays()
+        {
+            _cti.NewImport(3, "FTP_Texto", "127.0.0.1", "bilhetes.txt", "tickets/", "cti", "errada");
+            _cti.Field("Identificador", 0, position: 0, length: 12);
+            File.WriteAllText(Path.Combine(Remote, "bilhetes.txt"), "11987654321");
+            var logged = File.Exists(Logger.LogFile) ? new FileInfo(Logger.LogFile).Length : 0;
+
+            Assert.Equal(0, new PbxSelector(_cti.Dal, _cti.Import, _cti.Settings).InitializeTicketsAccess().GetTickets());
+
+            Assert.True(File.Exists(Path.Combine(Remote, "bilhetes.txt")));
+            Assert.Contains("(530)", File.ReadAllText(Logger.LogFile).Substring((int)logged));
         }
 
         [Fact]
