@@ -35,7 +35,7 @@ namespace Ninject.Web.Common
         }
     }
 
-    public static class RequestScopeExtensionMethod
+    public static class RequestScope
     {
         /// <summary>
         /// One instance per HTTP request.
