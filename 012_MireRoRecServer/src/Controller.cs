@@ -16,6 +16,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using MireRo.DAL;
 using MireRo.Driver;
+using MireRo.Driver.Extensions;
 using MireRo.Driver.Interfaces;
 using MireRo.RecServer.Extensions;
 using MireRo.RecServer.Interfaces;
@@ -38,6 +39,7 @@ namespace MireRo.RecServer
         /// </summary>
         private readonly Dictionary<IAudioChannel, FileStream> _files = new Dictionary<IAudioChannel, FileStream>();
         private readonly Dictionary<IAudioChannel, string> _lastFiles = new Dictionary<IAudioChannel, string>();
+        private readonly Dictionary<IAudioChannel, ChannelEvents> _callStatuses = new Dictionary<IAudioChannel, ChannelEvents>();
         private string _audioFilesBasePath;
         private SocketAccess _socket;
         private CancellationTokenSource _converting;
@@ -108,6 +110,7 @@ namespace MireRo.RecServer
                     channel.OnData += ChannelOnData;
                     channel.OnDisconnect += ChannelOnDisconnect;
                     channel.OnStatusChanged += c => OnStatusChanged?.Invoke(c, c.Dtmf);
+                    channel.OnStatusChanged += ChannelOnStatusChanged;
                     channel.OnDtmf += (c, dtmf) => OnDtmf?.Invoke(c, dtmf);
                 }
                 ProvidersList.Add(provider);
@@ -252,6 +255,27 @@ namespace MireRo.RecServer
                 lock (_files) _lastFiles.Remove(channel);
             }
             OnCall?.Invoke();
+        }
+
+        /// <summary>
+        /// Keeps the line's ChannelsStatus row, which the web client's Status page reads, in the
+        /// numbers of the board's events: CallBegin (with the call's start and caller) when a status
+        /// event finds the line in a call, CallFinished when it finds it idle. The board reports each
+        /// line several times a second: the row is written only when that changes.
+        /// </summary>
+        private void ChannelOnStatusChanged(IAudioChannel channel)
+        {
+            var callStatus = channel.Connected ? ChannelEvents.CallBegin : ChannelEvents.CallFinished;
+            lock (_callStatuses)
+            {
+                ChannelEvents written;
+                if (_callStatuses.TryGetValue(channel, out written) && written == callStatus) return;
+                _callStatuses[channel] = callStatus;
+            }
+            if (channel.Connected)
+                _dataAccess.UpdateChannelsStatus(channel.ChannelID, channel.ConnectionDate, channel.Dtmf.DtmfToString(), 1, (short)callStatus);
+            else
+                _dataAccess.UpdateChannelsStatus(channel.ChannelID, DateTime.MinValue, "", 0, (short)callStatus);
         }
 
         /// <summary>

@@ -57,8 +57,13 @@ namespace MireRo.Tests.Recording
                 controller = new Controller(application);
                 controller.BeginRecord();
                 Assert.True(controller.IsRecording);
+                // The Status page's rows (ChannelsStatus, 1 in a call, 2 idle): channel 0 in its call
+                // while the board plays it, every line idle after.
+                Assert.True(Until(() => dal.GetChannelsStatusClient().Single(s => s.ChannelID == channelIds[0]).CallStatus == 1, 10));
+                lock (output) Assert.DoesNotContain(output, l => l.Contains("channel 0 idle"));
                 Assert.True(Until(() => output.Count(l => l.Contains(" idle")) == 3, 40));
                 Thread.Sleep(1000);
+                Assert.Equal(new[] { 2, 2, 2, 2 }, dal.GetChannelsStatusClient().OrderBy(s => s.ChannelID).Select(s => s.CallStatus));
 
                 var calls = dal.GetCalls(0, 0, 0, " CallID ASC ", " > ");
                 Assert.Equal(new[] { channelIds[0], channelIds[1] }, calls.Select(call => call.ChannelID).OrderBy(id => id));
