@@ -27,7 +27,6 @@ namespace MireRo.Tests.Cti
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
         }
 
-
         private void AssertStoredAndMoved(int saved, string extension)
         {
             Assert.Equal(2, saved);
