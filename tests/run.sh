@@ -7,8 +7,11 @@ export MONO_IOMAP=all LANG=pt_BR.UTF-8   # the server's locale, as README's star
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=$(mktemp -d)
 rc=0
-xvfb-run -a mono "$runner" tests/MireRo.Tests/bin/Debug/net48/MireRo.Tests.dll -xml "$out/results.xml" "$@" || rc=$?
-total=$(grep -o 'total="[0-9]*"' "$out/results.xml" | head -1 | tr -dc 0-9)
-failed=$(grep -o 'failed="[0-9]*"' "$out/results.xml" | head -1 | tr -dc 0-9)
+# each assembly runs in its own AppDomain: the server's tests, the web client's tests
+xvfb-run -a mono "$runner" tests/MireRo.Tests/bin/Debug/net48/MireRo.Tests.dll tests/MireRo.Web.Tests/bin/Debug/net48/MireRo.Web.Tests.dll \
+    -xml "$out/results.xml" "$@" || rc=$?
+sum() { grep -o '<assembly [^>]*' "$out/results.xml" | grep -o " $1=\"[0-9]*\"" | tr -dc '0-9\n' | awk '{s+=$1} END{print s+0}'; }
+total=$(sum total)
+failed=$(sum failed)
 echo "xunit: $((total - failed)) passed, $failed failed"
 exit $rc
