@@ -245,7 +245,7 @@ namespace MireRo.RecServer
             Arm(_tmrCallFilesCleanup, _config.GetScheduleCallFilesCleanup());
             Arm(_tmrCleanUpBackUpFiles, _config.GetScheduleCleanUpBackUpFiles());
             Arm(_tmrConvertToMp3, _config.GetScheduleConvertToMp3());
-            Arm(_tmrTransfer, _dataAccess.GetAppConfig(true)?.SelectTransfer == true ? _config.GetDtTransfer() : DateTime.MaxValue);
+            Arm(_tmrTransfer, _dataAccess.GetAppConfig(false)?.SelectTransfer == true ? _config.GetDtTransfer() : DateTime.MaxValue);
         }
 
         private FrmServerConfig _config;
