@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 
 namespace MireRo.Tests
@@ -22,6 +23,14 @@ namespace MireRo.Tests
                 Thread.Sleep(50);
             }
             return condition();
+        }
+
+        /// <summary>
+        /// A private field of a window or control, as the window itself holds it.
+        /// </summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         public static int FreePort()

@@ -7,14 +7,12 @@ using MireRo.CTI;
 using MireRo.Entities;
 using MireRo.ServerUtil.Enumeradores;
 using Xunit;
+using static MireRo.Tests.TestHelpers;
 
 namespace MireRo.Tests.Cti
 {
     public class TrunksWindowTests
     {
-        private static object Member(object form, string name) =>
-            form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
         [Fact]
         public void TheWindowShowsAndSavesTheChannelTrunkLinks()
         {
@@ -32,8 +30,8 @@ namespace MireRo.Tests.Cti
                     var selection = Application.OpenForms.OfType<FrmCtiChannelsSelection>().FirstOrDefault(f => f.Visible);
                     if (selection == null) return;
                     selecting.Stop();
-                    ((DataGridView)Member(selection, "dgvChannels")).SelectAll();
-                    ((Button)Member(selection, "btnConfirm")).PerformClick();
+                    Field<DataGridView>(selection, "dgvChannels").SelectAll();
+                    Field<Button>(selection, "btnConfirm").PerformClick();
                 };
                 selecting.Start();
 

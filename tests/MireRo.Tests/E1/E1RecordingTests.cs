@@ -33,7 +33,7 @@ namespace MireRo.Tests.E1
                 Assert.Equal("0", call.CallType);
                 Assert.Equal(string.Format(@"\E1\{0:yyyy\\M\\d}\E1-1\Canal 3\3-0-3133334444-{0:yyyyMMdd-HHmmss}.wav", call.BeginDate), call.FilePath.Substring(call.FilePath.IndexOf(@"\E1\")));
                 Assert.Equal(audio, File.ReadAllBytes(call.FilePath).Skip(44));
-                Assert.True(Until(() => !(bool)typeof(UcE1ProviderModule).GetField("_connected", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tile), 5));
+                Assert.True(Until(() => !Field<bool>(tile, "_connected"), 5));
             });
         }
 
@@ -75,8 +75,8 @@ namespace MireRo.Tests.E1
                 // the main window's own start of the E1 cards, which it runs after the licence check when E1Enabled
                 using var main = new FrmServerMain();
                 typeof(FrmServerMain).GetMethod("StartE1", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
-                e1 = (IE1Controller)typeof(FrmServerMain).GetField("_e1Controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-                var tiles = ((FlowLayoutPanel)typeof(FrmServerMain).GetField("_pnlE1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Controls.Cast<UcE1ProviderModule>().ToList();
+                e1 = Field<IE1Controller>(main, "_e1Controller");
+                var tiles = Field<FlowLayoutPanel>(main, "_pnlE1").Controls.Cast<UcE1ProviderModule>().ToList();
                 e1.StartRecording();
 
                 Assert.True(e1.IsRecording);

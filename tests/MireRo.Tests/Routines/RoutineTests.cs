@@ -191,7 +191,7 @@ namespace MireRo.Tests.Routines
         public void TheMainWindowArmsTheTransferOnlyWhenItIsScheduled()
         {
             using var main = new FrmServerMain();
-            var timer = (System.Windows.Forms.Timer)typeof(FrmServerMain).GetField("_tmrTransfer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+            var timer = Field<System.Windows.Forms.Timer>(main, "_tmrTransfer");
             var target = Directory.CreateDirectory(Path.Combine(_db.Folder, "novo")).FullName;
             var at = DateTime.Now.AddMinutes(1);
             void Schedule(bool scheduled, string day)
