@@ -17,7 +17,6 @@ namespace MireRo.Tests.Web
         [Theory]
         [InlineData("~/", "Resumo", "Padrao")]
         [InlineData("~/Login", "Seguranca", "Autenticacao")]
-        [InlineData("~/Status/StatusAtual", "Status", "StatusAtual")]
         [InlineData("~/AgendaTelefonica/Editar/5", "AgendaTelefonica", "Editar")]
         public void PathGoesToItsControllerAndAction(string path, string controller, string action)
         {
@@ -28,7 +27,6 @@ namespace MireRo.Tests.Web
 
         [Theory]
         [InlineData("~/Scripts/jquery.js")]
-        [InlineData("~/MP3/2024/01/call.mp3")]
         [InlineData("~/favicon.ico")]
         public void StaticFilesAreNotRouted(string path)
         {

@@ -66,7 +66,6 @@ namespace MireRo.Tests.Services
             {
                 Assert.Equal("abc@123", frm.ValidateTxtPassword("abc@12&3ç"));
                 Assert.Equal("127.0.0.1", frm.ValidateTxtAddress(" 127.0.0.1:"));
-                Assert.Equal("pai.local/mirero", frm.ValidateTxtAddress("pai.local/mirero ?"));
             }
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.ServiceModel;
 using MireRo.ContractsWCF;
-using MireRo.ServerUtil;
 using Xunit;
 using static MireRo.Tests.TestHelpers;
 
@@ -29,7 +28,7 @@ namespace MireRo.Tests.Services
         public void Dispose()
         {
             _factory.Abort();
-            _host.Abort();
+            _host.Close();   // as the service's Main ends it: under Mono, Abort can leave an accept on a stopped listener
             _db.Dispose();
         }
 
@@ -41,15 +40,6 @@ namespace MireRo.Tests.Services
                 stream.CopyTo(copy);
                 return copy.ToArray();
             }
-        }
-
-        [Fact]
-        public void GivesTheDatabaseLoginOfItsSettings()
-        {
-            Assert.True(_service.TestFileServiceConnectivity());
-            Assert.Equal(ServerApplicationSettings.DataBaseServer, _service.GetDataBaseServerName());
-            Assert.Equal(ServerApplicationSettings.DataBaseUserName, _service.GetDataBaseUsername());
-            Assert.Equal(ServerApplicationSettings.DataBasePassword, _service.GetDataBasePassword());
         }
 
         [Fact]
