@@ -24,7 +24,7 @@ namespace MireRo.RecServer
             txtTimeTriesReconnect = new TextBox { Name = "txtTimeTriesReconnect", Location = new Point(166, 140), Size = new Size(60, 23) };
             lblTimeTryReconnectSeconds = new Label { Name = "lblTimeTryReconnectSeconds", Text = "segundos", Location = new Point(232, 140), Size = new Size(150, 23) };
             lblDebounce = new Label { Name = "lblDebounce", Text = "Debounce da linha (ms)", Location = new Point(10, 170), Size = new Size(150, 23) };
-            txtLineDebounce = new TextBox { Name = "txtLineDebounce", Location = new Point(166, 170), Size = new Size(60, 23) };
+            txtLineDebounce = new TextBox { Name = "txtLineDebounce", Text = "100", Location = new Point(166, 170), Size = new Size(60, 23) };
             tpRecord = new TabPage { Name = "tpRecord", Text = "Gravação" };
             groupBox4 = new GroupBox { Name = "groupBox4", Text = "Arquivos", Location = new Point(5, 5), Size = new Size(600, 150) };
             lblRecBaseFilePath = new Label { Name = "lblRecBaseFilePath", Text = "Pasta dos áudios", Location = new Point(10, 20), Size = new Size(150, 23) };
@@ -36,7 +36,7 @@ namespace MireRo.RecServer
             txtRecordMinimumTime = new TextBox { Name = "txtRecordMinimumTime", Location = new Point(166, 80), Size = new Size(60, 23) };
             lblRecSeconds = new Label { Name = "lblRecSeconds", Text = "segundos", Location = new Point(232, 80), Size = new Size(150, 23) };
             label18 = new Label { Name = "label18", Text = "Tempo mínimo (sem Bina)", Location = new Point(10, 110), Size = new Size(150, 23) };
-            txtRecordMinimumTimeForSI = new TextBox { Name = "txtRecordMinimumTimeForSI", Location = new Point(166, 110), Size = new Size(60, 23) };
+            txtRecordMinimumTimeForSI = new TextBox { Name = "txtRecordMinimumTimeForSI", Text = "15", Location = new Point(166, 110), Size = new Size(60, 23) };
             label20 = new Label { Name = "label20", Text = "segundos", Location = new Point(232, 110), Size = new Size(150, 23) };
             textBox3 = new TextBox { Name = "textBox3", Location = new Point(388, 110), Size = new Size(60, 23), Visible = false };
             groupBox5 = new GroupBox { Name = "groupBox5", Text = "Formato", Location = new Point(5, 160), Size = new Size(600, 150) };

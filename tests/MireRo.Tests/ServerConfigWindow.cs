@@ -9,8 +9,8 @@ using MireRo.RecServer;
 namespace MireRo.Tests
 {
     /// <summary>
-    /// FrmServerConfig over a new compact database with an AppConfig row, with the message boxes it
-    /// shows closed and recorded: shared by the configuration and routine tests.
+    /// FrmServerConfig over a new compact database, with or without an AppConfig row, with the message
+    /// boxes it shows closed and recorded: shared by the configuration and routine tests.
     /// </summary>
     public abstract class ServerConfigWindow : IDisposable
     {
@@ -18,9 +18,15 @@ namespace MireRo.Tests
         protected readonly MessageBoxCloser _messages = new MessageBoxCloser();
         protected readonly string _audios;
 
-        protected ServerConfigWindow()
+        protected ServerConfigWindow() : this(true)
+        {
+        }
+
+        /// <param name="appConfigRow">false: no AppConfig row, as the server's start leaves a new database</param>
+        protected ServerConfigWindow(bool appConfigRow)
         {
             _audios = Path.Combine(_db.Folder, "audios");
+            if (!appConfigRow) return;
             _db.Dal.SaveAppConfig(new AppConfig
             {
                 AudioFilesBasePath = _audios, MinimumTimePerRecord = 3, MinimumTimePerRecordForSI = 15, TimeTriesReconnect = 10, LineDebounce = 100,

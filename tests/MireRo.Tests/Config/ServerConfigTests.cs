@@ -10,11 +10,22 @@ using Xunit;
 namespace MireRo.Tests.Config
 {
     /// <summary>
-    /// FrmServerConfig over a new compact database: its own load (Init) and save (SaveChanges) code,
-    /// with the message boxes it shows closed and recorded.
+    /// FrmServerConfig over a new compact database with no AppConfig row yet: its own load (Init) and
+    /// save (SaveChanges) code, with the message boxes it shows closed and recorded.
     /// </summary>
     public sealed class ServerConfigTests : ServerConfigWindow
     {
+        public ServerConfigTests() : base(false)
+        {
+        }
+
+        /// <summary>The fields the save's own messages ask for on a new database.</summary>
+        private static void FillAsked(Form frm, string minimumTime)
+        {
+            Get<TextBox>(frm, "txtRecordMinimumTime").Text = minimumTime;
+            Get<TextBox>(frm, "txtTimeTriesReconnect").Text = "10";
+        }
+
         private static void FillEmail(Form frm, string email)
         {
             Get<TextBox>(frm, "txtEmlEmail").Text = email;
@@ -27,10 +38,17 @@ namespace MireRo.Tests.Config
         public void EveryTabSavesAndLoadsAgain()
         {
             var frm = Open();
-            Assert.Equal("3", Get<TextBox>(frm, "txtRecordMinimumTime").Text);
-            Assert.Equal(_audios, Get<TextBox>(frm, "txtAudioFilesBasePath").Text);
             Assert.Equal(ServerApplicationSettings.DataBaseServer, Get<TextBox>(frm, "txtIPBanco").Text);
+            FillAsked(frm, "3");
+            Save(frm);
+            Assert.False(Get<Button>(frm, "btnSave").Enabled);
+            Close(frm);
+            var first = _db.Dal.GetAppConfig(true);
+            Assert.Equal(100, first.LineDebounce);
+            Assert.Equal(15, first.MinimumTimePerRecordForSI);
 
+            frm = Open();
+            Assert.Equal("3", Get<TextBox>(frm, "txtRecordMinimumTime").Text);
             Get<CheckBox>(frm, "chkStartRecording").Checked = true;
             Get<TextBox>(frm, "txtLineDebounce").Text = "150";
             Get<CheckBox>(frm, "chkRecAvaliableSpace").Checked = true;
@@ -125,7 +143,7 @@ namespace MireRo.Tests.Config
         public void AWrongValueShowsItsMessageAndSavesNothing(string field, string message)
         {
             var frm = Open();
-            Get<TextBox>(frm, "txtRecordMinimumTime").Text = "9";
+            FillAsked(frm, "9");
             if (field == "email")
                 FillEmail(frm, "nao-e-um-email");
             else
@@ -137,7 +155,7 @@ namespace MireRo.Tests.Config
             Close(frm);
 
             Assert.True(_messages.Any((caption, text) => (caption + ": " + text).Contains(message)));
-            Assert.Equal(3, _db.Dal.GetAppConfig(true).MinimumTimePerRecord);
+            Assert.Null(_db.Dal.GetAppConfig(true));
         }
     }
 }
