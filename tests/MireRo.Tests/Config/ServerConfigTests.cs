@@ -20,9 +20,9 @@ namespace MireRo.Tests.Config
         }
 
         /// <summary>The fields the save's own messages ask for on a new database.</summary>
-        private static void FillAsked(Form frm, string minimumTime)
+        private static void FillAsked(Form frm)
         {
-            Get<TextBox>(frm, "txtRecordMinimumTime").Text = minimumTime;
+            Get<TextBox>(frm, "txtRecordMinimumTime").Text = "3";
             Get<TextBox>(frm, "txtTimeTriesReconnect").Text = "10";
         }
 
@@ -39,7 +39,7 @@ namespace MireRo.Tests.Config
         {
             var frm = Open();
             Assert.Equal(ServerApplicationSettings.DataBaseServer, Get<TextBox>(frm, "txtIPBanco").Text);
-            FillAsked(frm, "3");
+            FillAsked(frm);
             Save(frm);
             Assert.False(Get<Button>(frm, "btnSave").Enabled);
             Close(frm);
@@ -143,7 +143,7 @@ namespace MireRo.Tests.Config
         public void AWrongValueShowsItsMessageAndSavesNothing(string field, string message)
         {
             var frm = Open();
-            FillAsked(frm, "9");
+            FillAsked(frm);
             if (field == "email")
                 FillEmail(frm, "nao-e-um-email");
             else
