@@ -979,6 +979,8 @@ namespace MireRo.CTI.Controllers
             catch (Exception ex)
             {
                 Logger.Error(ex, "Initialize");
+
+                throw;
             }
 
             InitializeTicketsAccess();
@@ -1104,6 +1106,8 @@ namespace MireRo.CTI.Controllers
             for (int callIndex = 0; callIndex < _calls.Count; callIndex++)
             {
                 var call = _calls[callIndex];
+
+                _currCallIndex = callIndex;
 
                 #region Check ifFinalize or Remove Current Call
 
@@ -1265,9 +1269,11 @@ namespace MireRo.CTI.Controllers
 
                     IList<CtiCall> ctiCalls = SetTicketsIntoCtiCalls(tickets);
 
+                    var saved = true;
+
                     if (ctiCalls.Any())
                     {
-                        var saved = DataAccess.SaveCtiCalls(call, ctiCalls);
+                        saved = DataAccess.SaveCtiCalls(call, ctiCalls);
 
                         if (saved)
                         {
@@ -1301,7 +1307,7 @@ namespace MireRo.CTI.Controllers
 
                     #region Remover quando acabar chamada atrasada ou não finalizada
 
-                    if (!CallExistsInBuffer(call))
+                    if (saved && !CallExistsInBuffer(call))
                     {
                         RemoveFromSavedCallsAndTicketsBuffer(call);
 
