@@ -20,6 +20,8 @@ namespace MireRo.CTI
 
         private IList<IImport> _imports;
         private readonly IDictionary<IImport, CancellationTokenSource> _activeImports;
+        private readonly object _syncRoot = new object();
+        private bool _stopRequested;
         private IList<CtiImportSettings> _listImportSettings;
         private IDAL DataAccess { get; set; }
 
@@ -66,12 +68,17 @@ namespace MireRo.CTI
 
         public void StopCti()
         {
-            foreach (var activeImport in _activeImports)
+            lock (_syncRoot)
             {
-                activeImport.Value.Cancel();
-            }
+                _stopRequested = true;
 
-            _activeImports.Clear();
+                foreach (var activeImport in _activeImports)
+                {
+                    activeImport.Value.Cancel();
+                }
+
+                _activeImports.Clear();
+            }
 
             if (Ended != null)
             {
@@ -88,10 +95,23 @@ namespace MireRo.CTI
         private void CreateAndStartTasks()
         {
             //Start a managed task for each CTI import
-            foreach (var import in _imports.Where(x => !_activeImports.ContainsKey(x)))
+            List<IImport> pendingImports;
+            lock (_syncRoot)
+            {
+                _stopRequested = false;
+                pendingImports = _imports.Where(x => !_activeImports.ContainsKey(x)).ToList();
+            }
+
+            foreach (var import in pendingImports)
             {
                 var cts = new CancellationTokenSource();
-                _activeImports.Add(import, cts);
+                lock (_syncRoot)
+                {
+                    if (_stopRequested)
+                        break;
+
+                    _activeImports.Add(import, cts);
+                }
 
                 var importId = import.ImportSettings.ImportID;
                 
