@@ -68,7 +68,7 @@ namespace MireRo.CTI
                         break;
                 }
                 
-                var filename = lstFiles.FirstOrDefault().ToString();
+                var filename = lstFiles.FirstOrDefault() ?? string.Empty;
 
                 return filename;
             }
