@@ -67,7 +67,10 @@ namespace MireRo.CTI {
                 var controlsCollection = flpUcTrunksToChannels.Controls.OfType<UcTrunkToChannel>();
                 IOrderedEnumerable<UcTrunkToChannel> sortedControlCollection = controlsCollection.OrderBy(toChannel => toChannel.ChannelID);
 
+                _isFirst = true;
                 foreach(UcTrunkToChannel toChannel in sortedControlCollection) {
+                    toChannel.SetLabelsVisibility(_isFirst);
+                    _isFirst = false;
                     flpUcTrunksToChannels.Controls.Add(toChannel);
                 }
                 
@@ -89,7 +92,9 @@ namespace MireRo.CTI {
 
             if (frmSelectChannels.CloseConfirm) {
                 try {
+                    List<Control> oldControls = flpUcTrunksToChannels.Controls.Cast<Control>().ToList();
                     flpUcTrunksToChannels.Controls.Clear();
+                    foreach (Control oldControl in oldControls) oldControl.Dispose();
 
                     _listChannels = DataAccess.GetImportTrunksToChannels(_ctiImportID);
                     IList<Provider> providersWithChannels = DataAccess.GetProvidersAndItsChannels();
@@ -151,6 +156,7 @@ namespace MireRo.CTI {
                     Utils.GetMessageBox("Erro ao carregar os relacionamentos de canais e troncos.", "CTI", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
+            frmSelectChannels.Dispose();
         }
 
         private void btnSave_Click(object sender, EventArgs e) {
