@@ -68,7 +68,7 @@ namespace MireRo.CTI
 
             // With no loaded import, or an ID of zero or less, the boxes keep the values set in
             // InitializeComponent.
-            if (_ctiImport != null && _ctiImport.ID > 0)
+            if (LoadCtiImportSettings(_ctiImportID) && _ctiImport != null && _ctiImport.ID > 0 && _ctiImportSettings != null)
             {
                 txtTicketsPath.Text = _ctiImportSettings.ConnectionString;
                 txtInitialCallID.Text = _ctiImportSettings.Prefix;
@@ -77,7 +77,7 @@ namespace MireRo.CTI
         }
 
         /// <summary>
-        /// Reads the import and then its settings for the given ID and returns true. If SQL Server
+        /// Reads the import and then its settings for the given ID and returns true. If the database
         /// reports an error, it logs it, shows an error box and returns false. If the second read
         /// fails, _ctiImport keeps the value from the first. Other exception types are not caught
         /// and reach the caller.
@@ -91,7 +91,7 @@ namespace MireRo.CTI
 
                 return true;
             }
-            catch (System.Data.SqlClient.SqlException exception)
+            catch (System.Data.Common.DbException exception)
             {
                 Logger.Error(exception,
                     "LoadCtiImportSettings");
@@ -112,16 +112,15 @@ namespace MireRo.CTI
         }
 
         /// <summary>
-        /// OpenFolderDialog returns null on cancel, and a TextBox stores a null Text as an empty
-        /// string, so cancelling clears any path already typed.
+        /// OpenFolderDialog returns null on cancel, in which case any path already typed is kept.
         /// </summary>
         private void btnOpenDialog_Click(object sender, EventArgs e)
         {
-            txtTicketsPath.Text = OpenFolderDialog();
+            string selectedPath = OpenFolderDialog();
 
-            if (string.IsNullOrWhiteSpace(txtTicketsPath.Text))
+            if (!string.IsNullOrWhiteSpace(selectedPath))
             {
-                txtTicketsPath.Text = "";
+                txtTicketsPath.Text = selectedPath;
             }
         }
 
@@ -153,9 +152,8 @@ namespace MireRo.CTI
 
         /// <summary>
         /// Does nothing, and shows no message, while any of the three boxes is blank. Text is
-        /// trimmed before parsing, so "  15 " becomes 15. Non-numeric text makes Convert.ToInt32
-        /// throw a FormatException, and values outside the Int32 range throw an OverflowException;
-        /// neither is caught here.
+        /// trimmed before parsing, so "  15 " becomes 15. Non-numeric text or values outside the
+        /// Int32 range also make it return without a message.
         /// </summary>
         private void btnCtiManualExec_Click(object sender, EventArgs e)
         {
@@ -174,8 +172,12 @@ namespace MireRo.CTI
                 return;
             }
 
-            int initialCallID = Convert.ToInt32(txtInitialCallID.Text.Trim());
-            int startIndex = Convert.ToInt32(txtStartIndex.Text.Trim());
+            int initialCallID;
+            int startIndex;
+            if (!int.TryParse(txtInitialCallID.Text.Trim(), out initialCallID) || !int.TryParse(txtStartIndex.Text.Trim(), out startIndex))
+            {
+                return;
+            }
 
             // A new controller is created on each click. The path is passed as typed, without
             // trimming.
