@@ -195,7 +195,7 @@ namespace MireRo.CTI.PBXs
 
                     _currentXmlElementPosition = elementsCount - 1;
                 }
-                catch (NullReferenceException ex)
+                catch (Exception ex) when (ex is NullReferenceException || ex is XmlException)
                 {
                     Thread.Sleep(5000);
 
@@ -220,7 +220,7 @@ namespace MireRo.CTI.PBXs
             Logger.Verbose("Begin", "InitializeXmlElementsFromFirstFile");
             var xmlFiles = GetXmlFilesInFolder();
 
-            foreach (var filepath in xmlFiles)
+            foreach (var filepath in xmlFiles ?? Enumerable.Empty<string>())
             {
                 try
                 {
@@ -305,6 +305,8 @@ namespace MireRo.CTI.PBXs
         private string FindFileWhichContainsCurrentXmlElement()
         {
             var xmlFiles = GetXmlFilesInFolder();
+            if (xmlFiles == null)
+                return null;
 
             foreach (var file in xmlFiles.Reverse())
             {
@@ -510,7 +512,10 @@ namespace MireRo.CTI.PBXs
         private XElement GetAllAfterCurrentXmlElement()
         {
             var startFile = FindFileWhichContainsCurrentXmlElement();
-            var filesInFolder = new List<string>(GetXmlFilesInFolder());
+            var filesFound = GetXmlFilesInFolder();
+            if (filesFound == null)
+                return null;
+            var filesInFolder = new List<string>(filesFound);
             XElement returnBufferXml = null;
 
             filesInFolder = filesInFolder.SkipWhile(x => x != startFile).ToList(); //select only new files
@@ -567,6 +572,7 @@ namespace MireRo.CTI.PBXs
                 {
                     using (Stream inputStream = new FileStream(filepath, FileMode.Open, FileAccess.Read))
                     {
+                        stream.SetLength(0);
                         inputStream.CopyTo(stream);
                         stream.Position = 0;
                         break; // success
@@ -725,7 +731,7 @@ namespace MireRo.CTI.PBXs
                 $"position {sourceElementsCount}, _currentXmlElementPosition: {_currentXmlElementPosition}",
                 "HasSourceFileEnded");
 
-            if (sourceElementsCount < _currentXmlElementPosition)
+            if (_currentXmlElementPosition < 0 || sourceElementsCount < _currentXmlElementPosition)
                 return true;
 
             var elementToComare = sourceElements.Elements().ElementAt(_currentXmlElementPosition);
