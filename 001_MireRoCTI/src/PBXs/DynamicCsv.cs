@@ -121,6 +121,7 @@ namespace MireRo.CTI.PBXs
             if (_currentFile == null) return 0;
 
             var newTickets = ReadTickets();
+            if (newTickets == null) return -1;
             Logger.SaveLog("ReadTickets:"+ newTickets.Count,"ReadTickets");
 
             DataAccess.SaveCurrentFileAndCurrentTicket(_importSettings, _importSettings.CurrentFile, null);
@@ -398,7 +399,7 @@ namespace MireRo.CTI.PBXs
             {
                 try
                 {
-                    foreach (var tronco in ((string)Utils.GetConfig("E1_IDENTIFIER_CHAR_TO_REPLACE", "")).Split(','))
+                    foreach (var tronco in ((string)Utils.GetConfig("E1_IDENTIFIER_CHAR_TO_REPLACE", "")).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         ticket["Identificador"] = ticket["Identificador"].Replace(tronco, "");
                     }
@@ -470,7 +471,7 @@ namespace MireRo.CTI.PBXs
                 dateCall = String.Format("{0} {1}",DateWithShlash,arrDateCall[1]);
             }
             var duration = ticket["Duração"];
-            foreach (var tronco in Utils.GetConfig("E1_DURATION_CHAR_TO_REPLACE", "").ToString().Split(','))
+            foreach (var tronco in Utils.GetConfig("E1_DURATION_CHAR_TO_REPLACE", "").ToString().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 duration = duration.Replace(tronco.ToString(), ":");
             }
@@ -481,7 +482,7 @@ namespace MireRo.CTI.PBXs
             {
                 DialledNumber = ticket["Identificador"],
                 Extension = ticket["ID do Usuário"],
-                CallDateTime = Convert.ToDateTime(Convert.ToDateTime(dateCall).ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)),
+                CallDateTime = DateTime.ParseExact(Convert.ToDateTime(dateCall).ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), "dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
                 CallType = Pbx.GetCallType(ticket["Tipo da Ligação"], defaultCallType),
                 Duration = Convert.ToDateTime(duration).TimeOfDay,
                 TrunkID = ticket["ID do Tronco"]
