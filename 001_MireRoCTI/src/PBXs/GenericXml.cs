@@ -34,6 +34,9 @@ namespace MireRo.CTI.PBXs
 
         public string GetCallType(string type, string defaultCallType = null)
         {
+            if (type == null)
+                return defaultCallType;
+
             var dalSqLserver = new DAL.DALSqlServer();
 
             var outgoingCallType = dalSqLserver.GetConfig("E1_INCOMING_CALL").Value;
