@@ -155,7 +155,11 @@ namespace MireRo.CTI
                 case 6:
                     _pbx = new Leucotron();
                     return _pbx;
+                case 7:
+                    _pbx = new Aastra();
+                    return _pbx;
                 case 8:
+                case 9:
                     _pbx = new GenericText();
                     return _pbx;
             }
@@ -187,7 +191,8 @@ namespace MireRo.CTI
                PbxOptions.Callazo_Impacta.ToString().Replace("_", " "),
                PbxOptions.Leucotron_ActiveIP_IsionIP.ToString().Replace("_", " "),
                PbxOptions.Aastra_MX_One.ToString().Replace("_", " "),
-               PbxOptions.GenericText.ToString().Replace("_", " ")
+               PbxOptions.GenericText.ToString().Replace("_", " "),
+               PbxOptions.GenericXml.ToString().Replace("_", " ")
            };
         }
 
