@@ -7,7 +7,7 @@ using MireRo.RecUtils;
 
 namespace MireRo.CTI
 {
-    public class SftpAccess : IFAL
+    public class SftpAccess : IFAL, IDisposable
     {
         private SftpClient _sftpClient;
 
@@ -71,7 +71,7 @@ namespace MireRo.CTI
             {
                 ConnectSftp();
 
-                using (FileStream fileStream = File.OpenWrite(localFileName))
+                using (FileStream fileStream = File.Create(localFileName))
                 {
                     _sftpClient.DownloadFile(remoteFile, fileStream);
                 }
@@ -79,6 +79,7 @@ namespace MireRo.CTI
             catch (Exception ex)
             {
                 Logger.Error(ex, "Download");
+                throw;
             }
 
         }
@@ -198,6 +199,12 @@ namespace MireRo.CTI
             Logger.Info("SshCmd: " + CommandSafeRenameFile, "SshClient");
             Logger.Info("SSH Command result: " + cmd.Result, "SshClient");
             return;
+        }
+
+        public void Dispose()
+        {
+            _sftpClient?.Dispose();
+            _sshClient?.Dispose();
         }
 
     }
