@@ -6,11 +6,13 @@ namespace MireRo.CTI
     public partial class UcTrunkToChannel : UserControl
     {
         private int _ucControlTotalHeight;
+        private bool _labelsVisibles;
         public UcTrunkToChannel()
         {
             InitializeComponent();
             SetToolTips();
             _ucControlTotalHeight = Height;
+            _labelsVisibles = lblChannelName.Visible;
         }
 
         public void SetAllValues(string providerName, string channelNumber,  string channelName, string trunkId, string trunkType, string trunkName)
@@ -27,7 +29,7 @@ namespace MireRo.CTI
         {
             get
             {
-                return lblChannelName.Visible;
+                return _labelsVisibles;
             }
             set
             {
@@ -37,6 +39,7 @@ namespace MireRo.CTI
         
         public void SetLabelsVisibility(bool state)
         {
+            _labelsVisibles = state;
             lblChannelName.Visible = state;
             lblChannelNumber.Visible = state;
             lblProvider.Visible = state;
