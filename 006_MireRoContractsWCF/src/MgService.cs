@@ -15,8 +15,8 @@ namespace MireRo.ContractsWCF
         private readonly string _userName;
         private readonly string _password;
 
-        private static string _path = string.Empty;
-        private static string Path
+        private string _path = string.Empty;
+        private string Path
         {
             get { return _path; }
             set { _path = value; }
@@ -63,7 +63,7 @@ namespace MireRo.ContractsWCF
                 }
                 catch (IOException)
                 {
-                    retry = true;
+                    retry = File.Exists(fileName);
                 }
             }
 
