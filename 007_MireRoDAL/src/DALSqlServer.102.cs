@@ -37,10 +37,12 @@ namespace MireRo.DAL
         using (var conn = CreateConnection(GetConnectionString(null)))
             {
                 conn.Open();
-                var cmd = CreateCommand("SELECT ID, Type FROM CtiImport WHERE ID = @ImportID", conn);
+                using (var cmd = CreateCommand("SELECT ID, Type FROM CtiImport WHERE ID = @ImportID", conn))
+                {
                 cmd.Parameters.AddWithValue("ImportID", importID);
                 MireRo.Entities.CtiImport import = null;
-                IDataReader reader = cmd.ExecuteReader();
+                using (IDataReader reader = cmd.ExecuteReader())
+                {
                 if (reader.Read())
                 {
                   import = new MireRo.Entities.CtiImport
@@ -50,7 +52,9 @@ namespace MireRo.DAL
                   };
                 }
                 reader.Close();
+                }
                 return import;
+                }
             }
         
     }
