@@ -15,20 +15,22 @@ namespace MireRo.DAL
                 cn.Open();
 
                 string stql = "SELECT TOP 1 ID, Type FROM CtiImport ORDER BY ID DESC";
-                var cmd = CreateCommand(stql, cn);
-                IDataReader r = cmd.ExecuteReader();
-                CtiImport c = null;
-
-                if (r.Read())
+                using (var cmd = CreateCommand(stql, cn))
+                using (IDataReader r = cmd.ExecuteReader())
                 {
-                    c = new CtiImport()
-                    {
-                        ID = Convert.ToInt32(r["ID"]),
-                        Type = Convert.ToString(r["Type"])
-                    };
-                }
+                    CtiImport c = null;
 
-                return c;
+                    if (r.Read())
+                    {
+                        c = new CtiImport()
+                        {
+                            ID = Convert.ToInt32(r["ID"]),
+                            Type = Convert.ToString(r["Type"])
+                        };
+                    }
+
+                    return c;
+                }
             }
         }
 
