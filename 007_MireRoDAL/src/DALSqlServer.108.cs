@@ -21,7 +21,7 @@ namespace MireRo.DAL
 
             try
             {
-                sql.AppendFormat(" SELECT {0} C.* ", (initialCallID > 0) ? string.Format("TOP {0}", qtToGet) : "");
+                sql.AppendFormat(" SELECT {0} C.* ", (qtToGet > 0) ? string.Format("TOP {0}", qtToGet) : "");
                 sql.Append(" FROM Calls C ");
                 sql.Append(" WHERE ");
                 sql.Append("     EXISTS(SELECT NULL FROM CtiCalls CC WHERE CC.CallID = C.CallID) ");
@@ -65,7 +65,7 @@ namespace MireRo.DAL
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex) { MireRo.RecUtils.Logger.Error(ex, "GetCallsForCti"); }
             return retValue;
         }
 
