@@ -24,7 +24,7 @@ namespace MireRo.DAL
             sbQuery.Append("CONVERT(NVARCHAR, Date, 103) + ' ' + CONVERT(NVARCHAR, Date, 114)");
             sbQuery.AppendLine("FROM SyncLogs");
 
-            var sbWhere = new StringBuilder(" WHERE 1=1 ");
+            var sbWhere = new StringBuilder(" WHERE 1=1 AND FenbeVoID = @FenbeVoID ");
 
             try
             {
@@ -60,7 +60,7 @@ namespace MireRo.DAL
 
                     if (!String.IsNullOrWhiteSpace(description))
                     {
-                        sbWhere.AppendLine("AND ErrorMessage LIKE '%'+@ErrorMessage+'%'");
+                        sbWhere.AppendLine("AND Description LIKE '%'+@ErrorMessage+'%'");
                         cmd.Parameters.AddWithValue("ErrorMessage", description);
                     }
 
