@@ -15,6 +15,7 @@ namespace MireRo.DAL
                 using (dynamic conn = CreateConnection(GetConnectionString()))
                 {
                     conn.Open();
+                    var allDenied = true;
 
                     // Verificar se já existe Login com esse username (Essa validação é a mesma para updates, já que update não permite alteração do username)
                     var query = "SELECT 1 FROM sys.server_principals WHERE TYPE = 'S' AND UPPER(LTRIM(RTRIM(name))) = UPPER(LTRIM(RTRIM(@userName)))";
@@ -67,6 +68,8 @@ namespace MireRo.DAL
                                 }
                                 catch (System.Exception exc)
                                 {
+                                    MireRo.RecUtils.Logger.Error(exc, "DAL");
+                                    allDenied = false;
                                 }
                                 connLocal.Close();
                             }
@@ -81,12 +84,12 @@ namespace MireRo.DAL
                     }
                     else
                     {
-                        CreateCommand("ALTER LOGIN " + QuoteIdentifier(userName) + " WITH PASSWORD = '" + QuoteLiteral(userPassword) + "'", conn).ExecuteNonQuery();
+                        CreateCommand("ALTER LOGIN " + QuoteIdentifier(userName) + " WITH PASSWORD = N'" + QuoteLiteral(userPassword) + "'", conn).ExecuteNonQuery();
                     }
 
                     CreateCommand("ALTER LOGIN " + QuoteIdentifier(userName) + " " + (enabled == true ? "ENABLE" : "DISABLE"), conn).ExecuteNonQuery();
                     
-                    return true;
+                    return allDenied;
                 }
             }
             catch (System.Exception exc)
