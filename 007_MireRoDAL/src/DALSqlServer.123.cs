@@ -60,6 +60,7 @@ namespace MireRo.DAL
                 strSql.AppendLine("WHILE @@FETCH_STATUS = 0 ");
                 strSql.AppendLine("BEGIN ");
                 strSql.AppendLine("     DECLARE @CallID2 AS INT ");
+                strSql.AppendLine("     SET @CallID2 = NULL ");
                 strSql.AppendLine("     SELECT @CallID2 = CallID FROM Calls WITH (NOLOCK) WHERE CallID = @CallID + 1 AND Outgoing = @Outgoing AND UPPER(LTRIM(RTRIM(ProviderName))) = UPPER(@ProviderName) AND UPPER(LTRIM(RTRIM(ChannelName))) = UPPER(@ChannelName) AND LEN(LTRIM(RTRIM(Dtmf))) > 0 AND DtEnd - DtBegin > 0 AND Completed = 1 ");    
                 strSql.AppendLine("     IF (@CallID2 > 0) "); 
                 strSql.AppendLine("     BEGIN "); 
