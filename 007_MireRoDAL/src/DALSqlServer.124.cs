@@ -25,10 +25,6 @@ namespace MireRo.DAL
         {
             var lista = ufn_CallAccessRules(userFenbeVoID, userID, Convert.ToDateTime(dateBegin), Convert.ToDateTime(dateEnd), tipoDeCentral, orderby);
 
-            var total = lista.Count;
-
-            lista.ForEach(q => q.Total = total);
-
             var where = (from q in lista select q);
 
             if (fenbeVoID > -1) where = where.Where(q => q.FenbeVoID == fenbeVoID);
@@ -59,6 +55,10 @@ namespace MireRo.DAL
 
             if (minDuration > 0) where = where.Where(q => q.Duration >= minDuration);
             if (maxDuration > 0) where = where.Where(q => q.Duration <= maxDuration);
+
+            var total = where.Count();
+
+            lista.ForEach(q => q.Total = total);
 
             var skip = (pageNumber - 1) * rowsPerPaginate;
 
