@@ -36,7 +36,7 @@ namespace MireRo.DAL
                 else
                 {
                     sb.AppendLine($@"ALTER TABLE Config DISABLE TRIGGER tr_Config_Insert");
-                    sb.AppendLine($@"INSERT INTO Config(FenbeVoID, Name, Value, ConfigID) VALUES(@FenbeVoID, @SaveName, @SaveValue, (SELECT MAX(ConfigID) + 1 FROM Config))");
+                    sb.AppendLine($@"INSERT INTO Config(FenbeVoID, Name, Value, ConfigID) VALUES(@FenbeVoID, @SaveName, @SaveValue, (SELECT COALESCE(MAX(ConfigID), 0) + 1 FROM Config WITH (UPDLOCK, HOLDLOCK)))");
                     sb.AppendLine($@"ALTER TABLE Config ENABLE TRIGGER tr_Config_Insert");
 
                 }

@@ -3,7 +3,7 @@
  * the DAL's compact paths send (007_MireRoDAL); the rest of the text goes to SQLite as written.
  *   IF OBJECT_ID('T') IS NOT NULL s, IF EXISTS (q) s  ->  s   (GetActivationKeys, DeleteLog)
  *   SELECT [DISTINCT] TOP n | TOP (x) ...             ->  SELECT ... LIMIT n, also in subqueries
- *   WITH (NOLOCK)                                      ->  (nothing)               (GetConfig, DeleteLog)
+ *   WITH (NOLOCK), WITH (UPDLOCK, HOLDLOCK)            ->  (nothing)               (GetConfig, DeleteLog, usp_SaveConfig)
  *   ALTER TABLE T DISABLE|ENABLE TRIGGER t             ->  (nothing: no triggers)  (usp_SaveConfig)
  *   LEN(x)                                             ->  length(x)               (GetEmailRecebimentoNotificacoes)
  *   CHARINDEX('c', Column, 0)                          ->  instr(Column, 'c')      (GetFalhasConexaoGravador...)
@@ -24,7 +24,7 @@ namespace System.Data.SqlServerCe
 
         // String literals are matched (and kept) first, so nothing inside them is rewritten.
         private static readonly Regex Pieces = new Regex(
-            @"'(?:[^']|'')*'|\s*\bWITH\s*\(\s*NOLOCK\s*\)|\bALTER\s+TABLE\s+\w+\s+(?:DISABLE|ENABLE)\s+TRIGGER\s+\w+" +
+            @"'(?:[^']|'')*'|\s*\bWITH\s*\(\s*(?:NOLOCK|UPDLOCK\s*,\s*HOLDLOCK)\s*\)|\bALTER\s+TABLE\s+\w+\s+(?:DISABLE|ENABLE)\s+TRIGGER\s+\w+" +
             @"|\bLEN\s*\(|\bCHARINDEX\s*\(\s*(?<what>'(?:[^']|'')*')\s*,\s*(?<in>\w+)\s*(?:,\s*\d+\s*)?\)" +
             @"|\bGETDATE\s*\(\s*\)\s*-\s*DATEADD\s*\(\s*ss\s*,\s*(?<secs>@\w+)\s*,\s*0\s*\)|\bINFORMATION_SCHEMA\.COLUMNS\b|(?:;\s*)?\bSELECT\s+SCOPE_IDENTITY\s*\(\s*\)|\bCONVERT\s*\(\s*DATE\s*,|(?<='\s*\)?\s*)\+|\+(?=\s*')", RegexOptions.IgnoreCase);
 
