@@ -115,7 +115,7 @@ namespace MireRo.DAL
                 }
                 return call;
             }
-            catch (Exception) { return new Call(); }
+            catch (Exception) { throw; }
         }
     
 
