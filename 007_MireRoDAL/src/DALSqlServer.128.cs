@@ -55,8 +55,8 @@ namespace MireRo.DAL
             using (dynamic EDB = new EntitiesServerDB())
             {
                 IList objListIn =  ((string)"SELECT [ID],[USERLOGINID],[NAME],[RULES],[TYPEFILTER],[DTMF],[CONTACT],[ENABLED] FROM [CAllAcessRules] WHERE ([USERLOGINID] = " + UserLoginId.ToString() + ")").AsQueryAtComp((EntitiesServerDB)EDB, false, "");
-                if (objListIn.Count == 0 && UserLoginId != int.MinValue)
-                    return IsDBAuthorized();
+                if (objListIn.Count == 0)
+                    return UserLoginId != int.MinValue && IsDBAuthorized();
 
                 List<CallAcessRulesVM> rules = GetCallAcessRules((IList)objListIn);
                 if (rules.TrueForAll(E => (
