@@ -18,8 +18,9 @@ namespace MireRo.DAL {
 			sb.AppendLine(" WHERE ProviderID = @ProviderID AND FenbeVoID = @FenbeVoID");
 			sb.AppendLine(" ORDER BY ChannelID");
 
+			dynamic conn = null;
 			try {
-				dynamic conn = CreateConnection(GetConnectionString(null));
+				conn = CreateConnection(GetConnectionString(null));
 				conn.Open();
 
 				CloseDataReader();
@@ -27,11 +28,12 @@ namespace MireRo.DAL {
 				comando = CreateCommand(sb.ToString(), conn);
 				comando.Parameters.AddWithValue("ProviderID", providerID);
 				comando.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
-				_dr = comando.ExecuteReader();
+				_dr = comando.ExecuteReader(CommandBehavior.CloseConnection);
 
 				return _dr;
 			}
 			catch (Exception x) {
+				if (conn != null) conn.Dispose();
 				Logger.Error(x, "DAL");
 				throw;
 			}
