@@ -19,7 +19,7 @@ namespace MireRo.DAL
             int IDProvider = 0;
             int ChannelID = 0;
 
-            string stSqlMaxProvider = "SELECT MAX(ProviderId) FROM Providers";
+            string stSqlMaxProvider = "SELECT MAX(ProviderId) FROM Providers WHERE IP = @audioProviderIp AND FenbeVoID = @FenbeVoID";
             string stSqlMaxChannel = "SELECT MAX(ChannelID) + 1 FROM Channels";
             
             System.Text.StringBuilder stSQL = new
@@ -51,7 +51,10 @@ namespace MireRo.DAL
 
                     if (_useDataBaseCompact)
                     {
-                        object idMax = CreateCommand(stSqlMaxProvider, conn).ExecuteScalar();
+                        var cmdProvider = CreateCommand(stSqlMaxProvider, conn);
+                        cmdProvider.Parameters.AddWithValue("audioProviderIp", audioProviderIp);
+                        cmdProvider.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
+                        object idMax = cmdProvider.ExecuteScalar();
                         IDProvider = Convert.ToInt32((idMax is DBNull) ? 1 : idMax);
 
                         object result_maxchannel = CreateCommand(stSqlMaxChannel, conn).ExecuteScalar();
