@@ -47,7 +47,7 @@ namespace MireRo.DAL
             catch (Exception ex)
             {
                 Logger.Error(ex, "DAL");
-                return null;
+                throw;
             }
         }
     }
