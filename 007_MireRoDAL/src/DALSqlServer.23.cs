@@ -41,9 +41,10 @@ namespace MireRo.DAL
 
             sb.AppendLine(" ORDER BY CallID DESC");
 
+            dynamic conn = null;
             try
             {
-                dynamic conn = CreateConnection(GetConnectionString(null));
+                conn = CreateConnection(GetConnectionString(null));
                 conn.Open();
                 dynamic cmd = CreateCommand(sb.ToString(), conn);
 
@@ -80,6 +81,7 @@ namespace MireRo.DAL
             }
             catch (Exception ex) {
                 Logger.Error(ex, "DAL");
+                if (conn != null) conn.Close();
                 throw;
             }
         }
