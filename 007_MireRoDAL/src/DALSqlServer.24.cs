@@ -19,7 +19,7 @@ namespace MireRo.DAL
             {
                 cn.Open();
                 var cmd = CreateCommand("SELECT CallID, DtBegin, FilePath FROM Calls WITH (NOLOCK) WHERE DtBegin <= @Date ORDER BY CallID ASC", cn);
-                cmd.Parameters.AddWithValue("Date", date.ToString("yyyy-MM-dd HH:mm:ss"));
+                cmd.Parameters.AddWithValue("Date", date);
 
                 var resultado = new List<Call>();
                 using (IDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection))
@@ -43,13 +43,21 @@ namespace MireRo.DAL
             try
             {
                 var cn = CreateConnection(GetConnectionString());
-                cn.Open();
-                CloseDataReader();
-                var cmd = CreateCommand("SELECT DISTINCT CallID, DtBegin, FilePath FROM Calls WHERE DtBegin BETWEEN @DateStart AND @DateEnd " +
-                                        "   OR DtDtmf BETWEEN @DateStart AND @DateEnd", cn);
-                cmd.Parameters.AddWithValue("DateStart", date.ToString("yyyy-MM-dd HH:mm:ss"));
-                cmd.Parameters.AddWithValue("DateEnd", dateEnd.ToString("yyyy-MM-dd HH:mm:ss"));
-                return _dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                try
+                {
+                    cn.Open();
+                    CloseDataReader();
+                    var cmd = CreateCommand("SELECT DISTINCT CallID, DtBegin, FilePath FROM Calls WHERE DtBegin BETWEEN @DateStart AND @DateEnd " +
+                                            "   OR DtDtmf BETWEEN @DateStart AND @DateEnd", cn);
+                    cmd.Parameters.AddWithValue("DateStart", date);
+                    cmd.Parameters.AddWithValue("DateEnd", dateEnd);
+                    return _dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                }
+                catch
+                {
+                    cn.Dispose();
+                    throw;
+                }
             }
             catch (Exception ex)
             {
