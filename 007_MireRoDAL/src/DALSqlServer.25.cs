@@ -16,7 +16,7 @@ namespace MireRo.DAL
         {
             try
             {
-                string consult = string.Format("SELECT DISTINCT TOP 250 CallID, FilePath FROM Calls WHERE FilePath LIKE '%.wav' AND DtEnd < (GETDATE() - DATEADD(ss, @Seconds, 0))   AND Completed = 1 {0} ORDER BY CallID DESC", normalize ? "AND Normalized=1" : "");
+                string consult = string.Format("SELECT DISTINCT TOP {1} CallID, FilePath FROM Calls WHERE FilePath LIKE '%.wav' AND DtEnd < (GETDATE() - DATEADD(ss, @Seconds, 0))   AND Completed = 1 {0} ORDER BY CallID DESC", normalize ? "AND Normalized=1" : "", qtOfResults < 0 ? 250 : qtOfResults);
                 var dic = new Dictionary<int, string>();
                 using (var connection = CreateConnection(GetConnectionString()))
                 {
