@@ -82,7 +82,10 @@ VALUES (
     @BinaBruto,
     @DtmfBruto)";
             }
-            query +=    " SELECT SCOPE_IDENTITY() AS ID ";
+            else
+            {
+                query +=    " SELECT SCOPE_IDENTITY() AS ID ";
+            }
 
             try
             {
@@ -113,6 +116,11 @@ VALUES (
                             }
                             command.Parameters.AddWithValue("pName", pName);
                             command.Parameters.AddWithValue("cName", cName);
+                            command.ExecuteNonQuery();
+                            using (var identityCommand = CreateCommand("SELECT @@IDENTITY", connection))
+                            {
+                                return Convert.ToInt32(identityCommand.ExecuteScalar());
+                            }
                         }
                         return Convert.ToInt32(command.ExecuteScalar());
                     }

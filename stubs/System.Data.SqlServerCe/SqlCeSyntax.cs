@@ -7,7 +7,7 @@
  *   ALTER TABLE T DISABLE|ENABLE TRIGGER t             ->  (nothing: no triggers)  (usp_SaveConfig)
  *   LEN(x)                                             ->  length(x)               (GetEmailRecebimentoNotificacoes)
  *   CHARINDEX('c', Column, 0)                          ->  instr(Column, 'c')      (GetFalhasConexaoGravador...)
- *   [;] SELECT SCOPE_IDENTITY()                        ->  ; SELECT last_insert_rowid()  (both InsertCall: a new statement)
+ *   @@IDENTITY                                         ->  last_insert_rowid()     (both InsertCall)
  *   CONVERT(DATE, x)                                   ->  date(x)                 (GetTickets)
  *   'text' + x, COALESCE(x, '') + y                    ->  'text' || x, ... || y   (UpdateCall)
  *   GETDATE() - DATEADD(ss, @s, 0)                     ->  datetime('now', 'localtime', '-' || @s || ' seconds')  (GetCallsToConvert, GetCallsToNormalize)
@@ -26,7 +26,7 @@ namespace System.Data.SqlServerCe
         private static readonly Regex Pieces = new Regex(
             @"'(?:[^']|'')*'|\s*\bWITH\s*\(\s*(?:NOLOCK|UPDLOCK\s*,\s*HOLDLOCK)\s*\)|\bALTER\s+TABLE\s+\w+\s+(?:DISABLE|ENABLE)\s+TRIGGER\s+\w+" +
             @"|\bLEN\s*\(|\bCHARINDEX\s*\(\s*(?<what>'(?:[^']|'')*')\s*,\s*(?<in>\w+)\s*(?:,\s*\d+\s*)?\)" +
-            @"|\bGETDATE\s*\(\s*\)\s*-\s*DATEADD\s*\(\s*ss\s*,\s*(?<secs>@\w+)\s*,\s*0\s*\)|\bINFORMATION_SCHEMA\.COLUMNS\b|(?:;\s*)?\bSELECT\s+SCOPE_IDENTITY\s*\(\s*\)|\bCONVERT\s*\(\s*DATE\s*,|(?<='\s*\)?\s*)\+|\+(?=\s*')", RegexOptions.IgnoreCase);
+            @"|\bGETDATE\s*\(\s*\)\s*-\s*DATEADD\s*\(\s*ss\s*,\s*(?<secs>@\w+)\s*,\s*0\s*\)|\bINFORMATION_SCHEMA\.COLUMNS\b|@@IDENTITY\b|\bCONVERT\s*\(\s*DATE\s*,|(?<='\s*\)?\s*)\+|\+(?=\s*')", RegexOptions.IgnoreCase);
 
         private static readonly Regex Top = new Regex(
             @"\bSELECT\s+(?:DISTINCT\s+)?(?<top>TOP\s*(?<n>\([^()]*\)|\d+)\s*)", RegexOptions.IgnoreCase);
@@ -50,7 +50,7 @@ namespace System.Data.SqlServerCe
                 if (piece.StartsWith("GETDATE")) return "datetime('now', 'localtime', '-' || " + m.Groups["secs"].Value + " || ' seconds')";
                 if (piece.StartsWith("INFORMATION_SCHEMA")) return "(SELECT m.name AS TABLE_NAME, p.name AS COLUMN_NAME FROM sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type = 'table')";
                 if (piece == "+") return "||";
-                return "; SELECT last_insert_rowid()";
+                return "last_insert_rowid()";
             });
 
             for (var top = Top.Match(sql); top.Success; top = Top.Match(sql))
