@@ -20,9 +20,10 @@ namespace MireRo.DAL
         /// <returns></returns>
         public IDataReader GetAudioProvider(int providerID)
         {
+            dynamic myConn = null;
             try
             {
-                dynamic myConn = CreateConnection(GetConnectionString());
+                myConn = CreateConnection(GetConnectionString());
                 myConn.Open();
 
                 CloseDataReader();
@@ -42,6 +43,8 @@ namespace MireRo.DAL
             catch (Exception ex)
             {
                 MireRo.RecUtils.Logger.Error(ex, "DAL");
+                if (myConn != null)
+                    myConn.Close();
                 throw;
             }
         }
@@ -54,9 +57,10 @@ namespace MireRo.DAL
         /// <returns></returns>
         public IDataReader GetAudioProvider(string ip)
         {
+            dynamic myConn = null;
             try
             {
-                dynamic myConn = CreateConnection(GetConnectionString());
+                myConn = CreateConnection(GetConnectionString());
                 myConn.Open();
                 CloseDataReader();
                 dynamic myCommand = CreateCommand(
@@ -77,6 +81,8 @@ namespace MireRo.DAL
             catch (Exception ex)
             {
                 MireRo.RecUtils.Logger.Error(ex, "DAL");
+                if (myConn != null)
+                    myConn.Close();
                 throw;
             }
 
