@@ -120,15 +120,17 @@ namespace MireRo.DAL
                         }
                         if (_useDataBaseCompact)
                         {
-                            var c = CreateCommand(sInfo, cx);
-                            c.Parameters.AddWithValue("ChannelID", channelID);
-                            c.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
-                            using (var rd = c.ExecuteReader())
+                            using (var c = CreateCommand(sInfo, cx))
                             {
-                                if (rd.Read())
+                                c.Parameters.AddWithValue("ChannelID", channelID);
+                                c.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
+                                using (var rd = c.ExecuteReader())
                                 {
-                                    cName = Convert.ToString(rd["cName"]);
-                                    pName = Convert.ToString(rd["pName"]);
+                                    if (rd.Read())
+                                    {
+                                        cName = Convert.ToString(rd["cName"]);
+                                        pName = Convert.ToString(rd["pName"]);
+                                    }
                                 }
                             }
                             cmd.Parameters.AddWithValue("pName", pName );
