@@ -87,9 +87,11 @@ namespace MireRo.DAL
                             
                             using (dynamic dr = cmdProvChann.ExecuteReader())
                             {
-                                dr.Read();                                
-                                pName = Convert.ToString(dr["pName"]);
-                                cName = Convert.ToString(dr["cName"]);
+                                if (dr.Read())
+                                {
+                                    pName = Convert.ToString(dr["pName"]);
+                                    cName = Convert.ToString(dr["cName"]);
+                                }
                             }
 
                             cmd.Parameters.AddWithValue("pName", pName);
