@@ -22,7 +22,8 @@ namespace MireRo.DAL
                 {
                     sqlConn.Open();
 
-                    dynamic cmd = CreateCommand("UPDATE Calls SET FilePath = @FilePath, DtBegin = @DtBegin, Outgoing = @CallType WHERE CallID = (select top 1 CallID from Calls where ChannelID = @ChannelID        and FenbeVoID = @FenbeVoID order by CallID desc) AND FenbeVoID = @FenbeVoID", sqlConn);
+                    using (dynamic cmd = CreateCommand("UPDATE Calls SET FilePath = @FilePath, DtBegin = @DtBegin, Outgoing = @CallType WHERE CallID = (select top 1 CallID from Calls where ChannelID = @ChannelID        and FenbeVoID = @FenbeVoID order by CallID desc) AND FenbeVoID = @FenbeVoID", sqlConn))
+                    {
                     cmd.Parameters.AddWithValue("ChannelID", channelID);
                     cmd.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
                     cmd.Parameters.AddWithValue("CallType", (int)callType);
@@ -36,6 +37,7 @@ namespace MireRo.DAL
                         cmd.Parameters.AddWithValue("DtBegin", dtBegin);
                     }
                     return cmd.ExecuteNonQuery();
+                    }
                 }
             }
             catch (Exception ex)
