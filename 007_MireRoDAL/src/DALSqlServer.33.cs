@@ -35,7 +35,7 @@ namespace MireRo.DAL
                             {
                                 if (!string.IsNullOrEmpty(dtmf_.ToString()))
                                 {
-                                    if (dtmf != null) dtmf = dtmf.Replace(dtmf_.ToString(), "");
+                                    if (dtmf != null && dtmf.StartsWith(dtmf_.ToString(), StringComparison.Ordinal)) dtmf = dtmf.Substring(dtmf_.ToString().Length);
                                 }
                             }
 
