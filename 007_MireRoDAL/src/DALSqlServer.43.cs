@@ -47,11 +47,19 @@ namespace MireRo.DAL
             try
             {
                 var cn = CreateConnection(GetConnectionString());
-                cn.Open();
-                CloseDataReader();
-                var cm = CreateCommand("SELECT * FROM AppConfig WHERE FenbeVoID = @FenbeVoID", cn);
-                cm.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
-                return cm.ExecuteReader(CommandBehavior.CloseConnection);
+                try
+                {
+                    cn.Open();
+                    CloseDataReader();
+                    var cm = CreateCommand("SELECT * FROM AppConfig WHERE FenbeVoID = @FenbeVoID", cn);
+                    cm.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
+                    return cm.ExecuteReader(CommandBehavior.CloseConnection);
+                }
+                catch
+                {
+                    cn.Dispose();
+                    throw;
+                }
             }
             catch (Exception e)
             {
