@@ -27,7 +27,7 @@ namespace MireRo.DAL
                             WHERE FenbeVoID = @FenbeVoID";
                     using (var sqlcmd = CreateCommand(sql, sqlCnn))
                     {
-                        sqlcmd.Parameters.AddWithValue("BkpDataOptions", bkpDataOptions);
+                        sqlcmd.Parameters.AddWithValue("BkpDataOptions", (object)bkpDataOptions ?? DBNull.Value);
                         sqlcmd.Parameters.AddWithValue("FenbeVoID", this.FenbeVoID);
                         if (bkpSchedOption == null)
                             sqlcmd.Parameters.AddWithValue("BkpSchedOption", DBNull.Value);
