@@ -72,21 +72,23 @@ namespace MireRo.DAL
         {
             try
             {
-                var cn = CreateConnection(GetConnectionString(null));
-                cn.Open();
-                CloseDataReader();
-
-                var cmd = CreateCommand("SELECT MinimumTimePerRecord FROM AppConfig WHERE FenbeVoID = @FenbeVoID", cn);
-                cmd.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
-
-                _dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-
-                if (_dr.Read())
+                using (var cn = CreateConnection(GetConnectionString(null)))
                 {
-                    return Convert.ToInt16(_dr[0]);
-                }
+                    cn.Open();
+                    CloseDataReader();
 
-                return -1;
+                    var cmd = CreateCommand("SELECT MinimumTimePerRecord FROM AppConfig WHERE FenbeVoID = @FenbeVoID", cn);
+                    cmd.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
+
+                    _dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+
+                    if (_dr.Read())
+                    {
+                        return Convert.ToInt16(_dr[0]);
+                    }
+
+                    return -1;
+                }
             }
             catch (Exception ex)
             {
