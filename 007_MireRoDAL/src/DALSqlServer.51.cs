@@ -31,7 +31,15 @@ namespace MireRo.DAL
 
                 dcmd.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
 
-                _dr = dcmd.ExecuteReader(CommandBehavior.CloseConnection);
+                try
+                {
+                    _dr = dcmd.ExecuteReader(CommandBehavior.CloseConnection);
+                }
+                catch
+                {
+                    sqlConnection.Dispose();
+                    throw;
+                }
 
                 if (_dr.Read())
                 {
