@@ -42,7 +42,9 @@ namespace MireRo.DAL
 
                         if (_useDataBaseCompact)
                         {
-                            object o = CreateCommand(queryID, cc).ExecuteScalar();
+                            object o;
+                            using (var idCmd = CreateCommand(queryID, cc))
+                                o = idCmd.ExecuteScalar();
                             int macID = (o == null || o == DBNull.Value) ? 1 : Convert.ToInt32(o);
                             cmd.Parameters.AddWithValue("MacID", macID);
                         }
