@@ -41,8 +41,9 @@ namespace MireRo.DAL
                     connection.Open();
                     var command = CreateCommand(
                         "SELECT FenbeVoID, ContactID, Name, Number "
-                        + " FROM Contacts WHERE Name LIKE '%' + @Name + '%' "
+                        + " FROM Contacts WHERE FenbeVoID = @FenbeVoID AND Name LIKE '%' + @Name + '%' "
                         + "  AND Number LIKE '%' + @Number + '%' ORDER BY ContactID ASC", connection);
+                    command.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
                     command.Parameters.AddWithValue("Name", name ?? "");
                     command.Parameters.AddWithValue("Number", number ?? "");
                     _dr = command.ExecuteReader();
