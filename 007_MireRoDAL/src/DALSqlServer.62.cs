@@ -85,7 +85,7 @@ namespace MireRo.DAL
   AND FenbeVoID = @FenbeVoID", conn);
 
                command.Parameters.AddWithValue("ContactID", contactID);
-               command.Parameters.AddWithValue("FenbeVoID", this.FenbeVoID);
+               command.Parameters.AddWithValue("FenbeVoID", fenbeVoID);
                Contact contact = null;
                IDataReader reader = command.ExecuteReader(CommandBehavior.CloseConnection);
                if (reader.Read())
