@@ -6,6 +6,7 @@ using MireRo.RecUtils;
 namespace MireRo.DAL {
     public partial class DALSqlServer : Driver.DataAccess.IDAL, IDisposable {
          public int UpdateContact(int contactID, string name, string number) {
+            if (name == null && number == null) return 0;
             string sql = "UPDATE Contacts SET";
             if (name!=null) sql += " Name = @Name"; 
             if (number != null) sql += (name != null ? ", Number = @Number" : " Number = @Number");
