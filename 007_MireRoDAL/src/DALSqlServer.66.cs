@@ -97,7 +97,6 @@ namespace MireRo.DAL
                     if (!String.IsNullOrWhiteSpace(user.Password)) sb.Append(" AND Password = @Password ");
                     if (!String.IsNullOrWhiteSpace(user.Email)) sb.Append(" AND Email = @Email ");
                     if (user.ReceberEmailNotificacao) sb.Append(" AND (ReceberEmailNotificacao = 1) ");
-                    else sb.Append(" AND (ReceberEmailNotificacao = 0 OR ReceberEmailNotificacao IS NULL) ");
 
                     // Query a ser enviada 
                     var command = this.CreateCommand(sb.ToString(), connection);
