@@ -21,6 +21,7 @@ namespace MireRo.DAL
                 using (var conn = CreateConnection(GetConnectionString()))
                 {
                     conn.Open();
+                    var tx = conn.BeginTransaction();
 
                     var cmm = CreateCommand("INSERT INTO Users ( FenbeVoID, Name, UserName, Password, Email, ReceberEmailNotificacao ) " +
                                             "VALUES ( @FenbeVoID, @Name, @UserName, @Password, @Email, @ReceberEmailNotificacao )", conn);
@@ -31,14 +32,17 @@ namespace MireRo.DAL
                     cmm.Parameters.AddWithValue("ReceberEmailNotificacao", receberEmailNotificacao);
                     cmm.Parameters.AddWithValue("RoleID", roleID);
                     cmm.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
+                    cmm.Transaction = tx;
 
                     if (!Convert.ToBoolean(cmm.ExecuteNonQuery())) return false;//se falhar o primeiro, devolver falso
 
                     cmm.CommandText = "INSERT INTO UsersToRoles (FenbeVoID, UserID, RoleID) VALUES (@FenbeVoID, "
-                        + "(SELECT TOP 1 UserID FROM Users WHERE UserName = @UserName), @RoleID )";
+                        + "(SELECT TOP 1 UserID FROM Users WHERE UserName = @UserName AND FenbeVoID = @FenbeVoID), @RoleID )";
 
                     //devolver resultado do 2o comando
-                    return Convert.ToBoolean(cmm.ExecuteNonQuery());
+                    var ok = Convert.ToBoolean(cmm.ExecuteNonQuery());
+                    if (ok) tx.Commit();
+                    return ok;
                 }
 
 
