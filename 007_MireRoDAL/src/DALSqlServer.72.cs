@@ -48,12 +48,17 @@ namespace MireRo.DAL
                 using (var conn = this.CreateConnection(GetConnectionString()))
                 {
                     conn.Open();
-                    foreach (var commandStr in commands)
+                    using (var tx = conn.BeginTransaction())
                     {
-                        var cmd = this.CreateCommand(commandStr, conn);
-                        cmd.Parameters.AddWithValue("FenbeVoID", fenbeVoID);
-                        cmd.Parameters.AddWithValue("UserID", userID);
-                        cmd.ExecuteNonQuery();
+                        foreach (var commandStr in commands)
+                        {
+                            var cmd = this.CreateCommand(commandStr, conn);
+                            cmd.Transaction = tx;
+                            cmd.Parameters.AddWithValue("FenbeVoID", fenbeVoID);
+                            cmd.Parameters.AddWithValue("UserID", userID);
+                            cmd.ExecuteNonQuery();
+                        }
+                        tx.Commit();
                     }
                 }
 
