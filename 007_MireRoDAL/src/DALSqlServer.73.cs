@@ -36,12 +36,17 @@ namespace MireRo.DAL
         using (var con = CreateConnection(GetConnectionString(null)))
         {
           con.Open();
-          foreach (var s in sql)
+          using (var tran = con.BeginTransaction())
           {
-            var cmd = CreateCommand(s, con);
-            cmd.Parameters.AddWithValue("UserID", user.UserID);
-            cmd.Parameters.AddWithValue("FenbeVoID", user.FenbeVoID);
-            cmd.ExecuteNonQuery();
+            foreach (var s in sql)
+            {
+              var cmd = CreateCommand(s, con);
+              cmd.Transaction = tran;
+              cmd.Parameters.AddWithValue("UserID", user.UserID);
+              cmd.Parameters.AddWithValue("FenbeVoID", user.FenbeVoID);
+              cmd.ExecuteNonQuery();
+            }
+            tran.Commit();
           }
           return true;
         }
@@ -63,8 +68,8 @@ namespace MireRo.DAL
         "     SELECT DISTINCT ChannelID " +
         "       FROM CallsAccessRules " +
         "      WHERE UserID = @UserID " +
-        "        AND @DayOfYear BETWEEN DATEPART(DY, ISNULL(DtCallsPeriodBegin, GETDATE())) " +
-        "     					     AND DATEPART(DY, ISNULL(DtCallsPeriodEnd, GETDATE())) " +
+        "        AND CAST(GETDATE() AS date) BETWEEN CAST(ISNULL(DtCallsPeriodBegin, GETDATE()) AS date) " +
+        "     					     AND CAST(ISNULL(DtCallsPeriodEnd, GETDATE()) AS date) " +
         "END " +
         "ELSE " +
         "BEGIN " +
