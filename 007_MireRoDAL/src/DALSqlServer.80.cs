@@ -30,9 +30,11 @@ namespace MireRo.DAL
 
 					_dr = p.ExecuteReader(CommandBehavior.CloseConnection);                    
                     var result = new List<string>();
-                    _dr.Read();
-                    result.Add(_dr[0].ToString());
-                    result.Add(_dr[1].ToString());
+                    if (_dr.Read())
+                    {
+                        result.Add(_dr[0].ToString());
+                        result.Add(_dr[1].ToString());
+                    }
                     return result.ToArray();
 
 				}
@@ -71,7 +73,8 @@ namespace MireRo.DAL
 
             try
             {
-                using (var c = CreateConnection(GetConnectionString(null)))
+                var c = CreateConnection(GetConnectionString(null));
+                try
                 {
                     c.Open(); 
                     CloseDataReader();
@@ -84,6 +87,11 @@ namespace MireRo.DAL
 
                     _dr = p.ExecuteReader(CommandBehavior.CloseConnection);
                     return _dr;
+                }
+                catch
+                {
+                    c.Dispose();
+                    throw;
                 }
             }
             catch (Exception ex)
