@@ -27,7 +27,8 @@ namespace MireRo.DAL
         {
             try
             {
-                dynamic connection = CreateConnection(GetConnectionString(null));
+                using (dynamic connection = CreateConnection(GetConnectionString(null)))
+                {
                 connection.Open();
 
                 CloseDataReader();
@@ -78,6 +79,7 @@ ORDER BY c.[Application], c.IsParent DESC, p.Name, pr.[Type] DESC", connection);
                     }
                 }
                 return permissions;
+                }
             }
             catch (Exception e)
             {
