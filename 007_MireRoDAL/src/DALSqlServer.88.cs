@@ -17,7 +17,8 @@ namespace MireRo.DAL
         {
             try
             {
-                dynamic conn = CreateConnection(GetConnectionString(null));
+                using (dynamic conn = CreateConnection(GetConnectionString(null)))
+                {
 
                 conn.Open();
                 CloseDataReader();
@@ -69,6 +70,7 @@ namespace MireRo.DAL
                 }
 
                 return lstResult;
+                }
             }
             catch (Exception ex)
             {
