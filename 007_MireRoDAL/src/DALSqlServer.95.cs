@@ -195,12 +195,20 @@ namespace MireRo.DAL
             {
                 var dbConnection = CreateConnection(GetConnectionString());
 
-                dbConnection.Open(); CloseDataReader();
-                var dbCommand = CreateCommand(@"SELECT * FROM AppConfig WHERE FenbeVoID = @FenbeVoID", dbConnection);
+                try
+                {
+                    dbConnection.Open(); CloseDataReader();
+                    var dbCommand = CreateCommand(@"SELECT * FROM AppConfig WHERE FenbeVoID = @FenbeVoID", dbConnection);
 
-                dbCommand.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
+                    dbCommand.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
 
-                return dbCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                    return dbCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                }
+                catch
+                {
+                    dbConnection.Dispose();
+                    throw;
+                }
             }
             catch (Exception ex)
             {
