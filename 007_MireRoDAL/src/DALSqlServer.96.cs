@@ -38,7 +38,7 @@ namespace MireRo.DAL
             catch (Exception ex)
             {
                 Logger.Error(ex, "DAL");
-                return null;
+                throw;
             }
         }
     }
