@@ -34,7 +34,7 @@ namespace MireRo.DAL
                     connection.Open();
                     var cmd = CreateCommand(query.ToString(), connection);
                     AddNotificationEmailParameter(cmd, email);
-                    return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
+                    return cmd.ExecuteNonQuery() > 0;
                 }
             }
             catch (Exception ex)
@@ -65,7 +65,7 @@ namespace MireRo.DAL
                     var cmd = CreateCommand(query.ToString(), connection);
                     if (filterByEmail)
                         AddNotificationEmailParameter(cmd, email);
-                    return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
+                    return cmd.ExecuteNonQuery() > 0;
                 }
             }
             catch (Exception ex)
