@@ -35,7 +35,9 @@ namespace MireRo.DAL
             if (_useDataBaseCompact) {
                 qry = INSERT_CALL_QRY_CMPT;
             }
-            qry += " SELECT SCOPE_IDENTITY() AS ID";
+            if (!_useDataBaseCompact) {
+                qry += " SELECT SCOPE_IDENTITY() AS ID";
+            }
             try {
                 using (var conn = CreateConnection(GetConnectionString(null))) {
                     conn.Open();
@@ -55,6 +57,10 @@ namespace MireRo.DAL
                             }
                             cmd.Parameters.AddWithValue("pName", strPName);
                             cmd.Parameters.AddWithValue("cName", strCName);
+                            cmd.ExecuteScalar();
+                            using (var cmdId = CreateCommand("SELECT @@IDENTITY", conn)) {
+                                return Convert.ToInt32(cmdId.ExecuteScalar());
+                            }
                         }
                         return Convert.ToInt32(cmd.ExecuteScalar());
                     }
