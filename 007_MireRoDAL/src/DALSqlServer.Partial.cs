@@ -17,9 +17,8 @@ namespace MireRo.DAL {
 
 			queryBuilder.AppendLine("WITH SQLPaging AS (");
 			queryBuilder.AppendLine("    SELECT Top(@RowsPerPage * @PageNum) ");
-			queryBuilder.AppendLine("           ResultNum = ROW_NUMBER() OVER (ORDER BY CallID), *");
-			queryBuilder.AppendLine("      FROM ufn_CallAccessRules(@UserFenbeVoID, @UserID, @DtBegin, @DtEnd)");
-			queryBuilder.AppendLine(") SELECT * FROM SQLPaging WHERE ResultNum > ((@PageNum - 1) * @RowsPerPage)");
+			queryBuilder.AppendLine("           ResultNum = ROW_NUMBER() OVER (ORDER BY CallID DESC), *");
+			queryBuilder.AppendLine("      FROM ufn_CallAccessRules(@UserFenbeVoID, @UserID, @DtBegin, @DtEnd) WHERE 1 = 1");
 
 			StringBuilder filterBuilder = new StringBuilder();
 
@@ -35,10 +34,14 @@ namespace MireRo.DAL {
 
 			if (filterBuilder.Length > 0) queryBuilder.AppendLine(filterBuilder.ToString());
 
+			queryBuilder.AppendLine("     ORDER BY CallID DESC");
+			queryBuilder.AppendLine(") SELECT * FROM SQLPaging WHERE ResultNum > ((@PageNum - 1) * @RowsPerPage)");
+
 			queryBuilder.AppendLine(" ORDER BY CallID DESC");
 
+			dynamic connection = null;
 			try {
-				dynamic connection = this.CreateConnection(this.GetConnectionString(null));
+				connection = this.CreateConnection(this.GetConnectionString(null));
 				connection.Open();
 
 				dynamic cmd = this.CreateCommand(queryBuilder.ToString(), connection);
@@ -70,6 +73,7 @@ namespace MireRo.DAL {
 				return calls;
 			} catch (Exception ex) {
 				Logger.Error(ex, "DAL");
+				if (connection != null) connection.Close();
 				throw;
 			}
 		}
