@@ -205,7 +205,7 @@ namespace MireRo.DAL
                 script.AppendLine(" 	   from INFORMATION_SCHEMA.Columns ");
                 script.AppendLine(" 	  where column_name = 'DbVersion' and table_name = 'AppConfig') < 11)");
                 script.AppendLine(" BEGIN ");
-                script.AppendLine(" 	IF NOT EXISTS (SELECT 1 FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'ChannelsStatus' AND COLUMN_NAME = 'FenbeVoID')");
+                script.AppendLine(" 	IF (OBJECT_ID('df_channelsStatus_fenbeVoID') IS NULL)");
                 script.AppendLine(" 		ALTER TABLE ChannelsStatus ADD CONSTRAINT df_channelsStatus_fenbeVoID DEFAULT ({0}) FOR FenbeVoID; ");
                 script.AppendLine(" END ");
                 script.AppendLine(" GO; ");
