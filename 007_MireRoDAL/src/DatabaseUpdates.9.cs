@@ -19,6 +19,11 @@ namespace MireRo.DAL
                 sql.AppendLine(@"                                   @contact int, @minDuration int, @maxDuration int, @startID int, @finalID int, @pageNumber int, @rowsPerPaginate int, @orderby nvarchar(25), @tipoDeCentral nvarchar(1) ) ");
                 sql.AppendLine(@"  AS BEGIN ");
                 sql.AppendLine(@"  	SET NOCOUNT ON; ");
+                sql.AppendLine(@"  	IF ( @orderby IS NULL OR @orderby LIKE '%[^a-zA-Z0-9_ ,.]%' ) ");
+                sql.AppendLine(@"  	BEGIN ");
+                sql.AppendLine(@"  	    RAISERROR('Invalid sort order.', 16, 1) ");
+                sql.AppendLine(@"  	    RETURN ");
+                sql.AppendLine(@"  	END ");
                 sql.AppendLine(@"  	DECLARE @sql nvarchar(4000) ");
                 sql.AppendLine(@"      DECLARE @vProviderName nvarchar(50), ");
                 sql.AppendLine(@"              @vNumber nvarchar(50), ");
