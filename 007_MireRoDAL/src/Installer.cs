@@ -105,6 +105,7 @@ namespace MireRo.DAL
             // Descriptografa a senha para poder alterar no SQL.
             var c = new Crypt(CryptProvider.TripleDES) { Key = "<CRYPT_KEY>" };
             var newPass = c.Decrypt(ServerApplicationSettings.DataBasePassword);
+            if (newPass == null) return null;
             var escapedPass = newPass == null ? null : newPass.Replace("'", "''");
             var query = "";
 
@@ -127,7 +128,8 @@ namespace MireRo.DAL
 
             try
             {
-                var connString = _dataAccess.GetConnectionStringForInstallation(ip, "sa", "<SA_DEFAULT_PASSWORD>");
+                var loginPass = passwordTest == 1 ? newPass : passwordTest == 2 ? "<SA_ALTERNATE_PASSWORD>" : "<SA_DEFAULT_PASSWORD>";
+                var connString = _dataAccess.GetConnectionStringForInstallation(ip, "sa", loginPass);
                 _connection = _dataAccess.CreateConnection(connString);
                 _connection.Open();
                 var sqlCommand = _dataAccess.CreateCommand("ALTER LOGIN [sa] WITH CHECK_POLICY = OFF", _connection, _transaction);
@@ -135,7 +137,11 @@ namespace MireRo.DAL
                 sqlCommand = _dataAccess.CreateCommand(query, _connection, _transaction);
                 var changed = Convert.ToBoolean(sqlCommand.ExecuteNonQuery());
 
-                if (passwordTest > 0) return changed ? newPass : "<SA_ALTERNATE_PASSWORD>";
+                if (passwordTest > 0)
+                {
+                    passwordTest = 0;
+                    return changed ? newPass : "<SA_ALTERNATE_PASSWORD>";
+                }
                 
                 passwordTest = 0;
                 return changed ? newPass : "<SA_DEFAULT_PASSWORD>";
@@ -151,8 +157,8 @@ namespace MireRo.DAL
                     return null;
                 }
 
-                ChangePasswordIfStandard(ip);
-                return null;
+                if (_connection != null) _connection.Close();
+                return ChangePasswordIfStandard(ip);
             }
             finally
             {
@@ -1802,7 +1808,7 @@ namespace MireRo.DAL
                     command.AppendLine("INSERT INTO IndexCounters (TableName, Value) VALUES('AppConfig', (select ISNULL(MAX(AppConfigID), 0) from AppConfig))");
                     command.AppendLine("INSERT INTO IndexCounters (TableName, Value) VALUES('Config', (select ISNULL(MAX(ConfigID), 0) from Config))");
                     command.AppendLine("INSERT INTO IndexCounters (TableName, Value) VALUES('UserEvents', (select ISNULL(MAX(UserEventID),0) from UserEvents))");
-                    command.AppendLine("INSERT INTO IndexCounters (TableName, Value) VALUES('UserEventsOptions', (select ISNULL(MAX(UserEventID),0) from UserEventsOptions))");
+                    command.AppendLine("INSERT INTO IndexCounters (TableName, Value) VALUES('UserEventsOptions', (select ISNULL(MAX(ID),0) from UserEventsOptions))");
                     
                     command.AppendLine("IF NOT EXISTS(SELECT 1 FROM FenbeVos)");
                     command.AppendLine("\tINSERT INTO FenbeVos (FenbeVoID, Name, Password, Address, DatabasePort, MgServicePort, IsParent, IsOwn, ScheduleValue, DtRunSync)");
