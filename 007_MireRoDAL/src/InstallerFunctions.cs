@@ -92,6 +92,15 @@ namespace MireRo.DAL
                 sb.AppendLine("           FROM CtiCalls cti");
                 sb.AppendLine("                INNER JOIN Calls c ON (cti.FenbeVoID = c.FenbeVoID AND cti.CallID = c.CallID)");
                 sb.AppendLine("          WHERE cti.CallDateTime BETWEEN @DtBegin AND @DtEnd ");
+                sb.AppendLine("            AND ( EXISTS ( SELECT 1 FROM UsersToRoles ");
+                sb.AppendLine("                            WHERE UserID = @UserID AND FenbeVoID = @UserFenbeVoID AND RoleID = 1 )");
+                sb.AppendLine("                  OR EXISTS ( SELECT 1 FROM CallsAccessRules car");
+                sb.AppendLine("                               WHERE car.UserID = @UserID");
+                sb.AppendLine("                                 AND car.FenbeVoID = @UserFenbeVoID");
+                sb.AppendLine("                                 AND car.ChannelID = c.ChannelID");
+                sb.AppendLine("                                 AND car.TargetFenbeVoID = c.FenbeVoID");
+                sb.AppendLine("                                 AND c.DtBegin >= ISNULL(car.DtCallsPeriodBegin, c.DtBegin)");
+                sb.AppendLine("                                 AND c.DtBegin <= ISNULL(car.DtCallsPeriodEnd, c.DtBegin) ) )");
                 sb.AppendLine("     END");
                 sb.AppendLine("     RETURN;");
                 sb.AppendLine(" END");
