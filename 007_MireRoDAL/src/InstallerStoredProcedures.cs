@@ -51,7 +51,7 @@ namespace MireRo.DAL
                 saveConfig.AppendLine("\t\t   ,@ErrorMessage = ('ErrorNumber: ' + RTRIM(LTRIM(STR(ERROR_NUMBER())))");
                 saveConfig.AppendLine("\t\t\t\t\t\t\t+ ' - ErrorSeverity: ' + LTRIM(STR(ERROR_SEVERITY()))");
                 saveConfig.AppendLine("\t\t\t\t\t\t\t+ ' - ErrorState: ' + LTRIM(STR(ERROR_STATE()))");
-                saveConfig.AppendLine("\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ERROR_PROCEDURE()");
+                saveConfig.AppendLine("\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ISNULL(ERROR_PROCEDURE(), '')");
                 saveConfig.AppendLine("\t\t\t\t\t\t\t+ ' - ErrorLine: ' + LTRIM(STR(ERROR_LINE()))");
                 saveConfig.AppendLine("\t\t\t\t\t\t\t+ ' - ErrorMessage: ' + ERROR_MESSAGE());");
                 saveConfig.AppendLine("\tINSERT INTO SyncLogs(FenbeVoID, TableSource, Action, Description)");
@@ -133,9 +133,9 @@ namespace MireRo.DAL
                 syncAppConfig.AppendLine("\t\t WHERE a.FenbeVoID = @FenbeVoID ");
                 syncAppConfig.AppendLine("\t\t   AND ( la.AppConfigID IS NOT NULL )");
 
-                syncAppConfig.AppendLine("\t\tSELECT @FirstID = MIN(la.AppConfigID), @LastID = MAX(la.AppConfigID)");
+                syncAppConfig.AppendLine("\t\tSELECT @FirstID = MIN(a.AppConfigID), @LastID = MAX(a.AppConfigID)");
                 syncAppConfig.AppendLine("\t\t  FROM AppConfig a ");
-                syncAppConfig.AppendLine("\t\t\t\tINNER JOIN linkedServer.GravadorRamal.dbo.AppConfig la ");
+                syncAppConfig.AppendLine("\t\t\t\tLEFT JOIN linkedServer.GravadorRamal.dbo.AppConfig la ");
                 syncAppConfig.AppendLine("\t\t\t\t\tON a.FenbeVoID = la.FenbeVoID ");
                 syncAppConfig.AppendLine("\t\t\t\t\tAND a.AppConfigID = la.AppConfigID ");
                 syncAppConfig.AppendLine("\t\t WHERE ( la.AppConfigID IS NULL )");
@@ -240,7 +240,7 @@ namespace MireRo.DAL
                 syncAppConfig.AppendLine("                  ,a.NotifySpace ");
                 
                 syncAppConfig.AppendLine("\t\t\t  FROM AppConfig a ");
-                syncAppConfig.AppendLine("\t\t\t\t\tINNER JOIN linkedServer.GravadorRamal.dbo.AppConfig la ");
+                syncAppConfig.AppendLine("\t\t\t\t\tLEFT JOIN linkedServer.GravadorRamal.dbo.AppConfig la ");
                 syncAppConfig.AppendLine("\t\t\t\t\t\tON a.FenbeVoID = la.FenbeVoID ");
                 syncAppConfig.AppendLine("\t\t\t\t\t\tAND a.AppConfigID = la.AppConfigID");
                 syncAppConfig.AppendLine("\t\t\t WHERE ( la.AppConfigID IS NULL )");
@@ -395,6 +395,7 @@ namespace MireRo.DAL
                 syncCalls.AppendLine("\t\t   AND c.FenbeVoID = @FenbeVoID");
                 syncCalls.AppendLine("\t\t   AND c.CallID >= @FirstID");
                 syncCalls.AppendLine("\t\t   AND (c.Completed = 1 OR c.Outgoing = 2)/* Para capturar as ligações não atendidas também */");
+                syncCalls.AppendLine("\t\t ORDER BY c.CallID");
                 syncCalls.AppendLine("");
                 syncCalls.AppendLine("\t\t-- Pega o último CallID local que foi replicado para o Parent Server");
                 syncCalls.AppendLine("\t\tSET @LastID = (SELECT ISNULL(MAX(FilialCallID),0)");
@@ -457,6 +458,7 @@ namespace MireRo.DAL
                 syncCallsAccessRules.AppendLine("\t\t\t\tAND ar.CallsAccessRuleID = lar.CallsAccessRuleID");
                 syncCallsAccessRules.AppendLine("\t\t\t\tAND ar.ChannelID = lar.ChannelID");
                 syncCallsAccessRules.AppendLine("\t WHERE lar.FenbeVoID = @FenbeVoID");
+                syncCallsAccessRules.AppendLine("\t   AND ( ar.CallsAccessRuleID IS NULL )");
                 syncCallsAccessRules.AppendLine("\tDELETE linkedServer.GravadorRamal.dbo.CallsAccessRules");
                 syncCallsAccessRules.AppendLine("\t  FROM CallsAccessRules ar ");
                 syncCallsAccessRules.AppendLine("\t\t\tRIGHT OUTER JOIN linkedServer.GravadorRamal.dbo.CallsAccessRules lar ");
@@ -753,7 +755,7 @@ namespace MireRo.DAL
                 syncContacts.AppendLine("\t\t\t   ,@ErrorMessage = ('ErrorNumber: ' + LTRIM(STR(ERROR_NUMBER()))");
                 syncContacts.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorSeverity: ' + LTRIM(STR(ERROR_SEVERITY()))");
                 syncContacts.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorState: ' + LTRIM(STR(ERROR_STATE()))");
-                syncContacts.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ERROR_PROCEDURE()");
+                syncContacts.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ISNULL(ERROR_PROCEDURE(), '')");
                 syncContacts.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorLine: ' + LTRIM(STR(ERROR_LINE()))");
                 syncContacts.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorMessage: ' + ERROR_MESSAGE());");
                 syncContacts.AppendLine("\t");
@@ -926,7 +928,7 @@ namespace MireRo.DAL
                 syncControlsToPermissions.AppendLine("\t\t\t   ,@ErrorMessage = ('ErrorNumber: ' + LTRIM(STR(ERROR_NUMBER()))");
                 syncControlsToPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorSeverity: ' + LTRIM(STR(ERROR_SEVERITY()))");
                 syncControlsToPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorState: ' + LTRIM(STR(ERROR_STATE()))");
-                syncControlsToPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ERROR_PROCEDURE()");
+                syncControlsToPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ISNULL(ERROR_PROCEDURE(), '')");
                 syncControlsToPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorLine: ' + LTRIM(STR(ERROR_LINE()))");
                 syncControlsToPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorMessage: ' + ERROR_MESSAGE());");
                 syncControlsToPermissions.AppendLine("\t");
@@ -981,6 +983,7 @@ namespace MireRo.DAL
                 syncIndexCounters.AppendLine("\t\t  FROM IndexCounters i ");
                 syncIndexCounters.AppendLine("\t\t\t\tLEFT JOIN linkedServer.GravadorRamal.dbo.IndexCounters li ");
                 syncIndexCounters.AppendLine("\t\t\t\t\tON i.FenbeVoID = li.FenbeVoID ");
+                syncIndexCounters.AppendLine("\t\t\t\t\tAND i.TableName = li.TableName");
                 syncIndexCounters.AppendLine("\t\t WHERE i.FenbeVoID = @FenbeVoID");
                 syncIndexCounters.AppendLine("\t\t   AND ( li.TableName IS NULL )");
                 syncIndexCounters.AppendLine("\t\t\t\t\t");
@@ -1035,14 +1038,14 @@ namespace MireRo.DAL
                 procedure.AppendLine("\t\t   AND ( lm.MacID IS NOT NULL )");
                 procedure.AppendLine("\t\t");
                 procedure.AppendLine("\t\t-- Pega o primeiro e último IDs a serem replicados");
-                procedure.AppendLine("\t\tSELECT @FirstID = MIN(lm.MacID), @LastID = MAX(lm.MacID)");
+                procedure.AppendLine("\t\tSELECT @FirstID = MIN(m.MacID), @LastID = MAX(m.MacID)");
                 procedure.AppendLine("\t\t  FROM Macs m ");
                 procedure.AppendLine("\t\t\t\tLEFT JOIN linkedServer.GravadorRamal.dbo.Macs lm ");
                 procedure.AppendLine("\t\t\t\t\tON m.FenbeVoID = lm.FenbeVoID ");
                 procedure.AppendLine("\t\t\t\t\tAND m.ProviderID = lm.ProviderID");
                 procedure.AppendLine("\t\t\t\t\tAND m.MacID = lm.MacID");
                 procedure.AppendLine("\t\t WHERE ( lm.MacID IS NULL ) --OR lm.ProviderID IS NULL)");
-                procedure.AppendLine("\t\t   AND lm.FenbeVoID = @FenbeVoID");
+                procedure.AppendLine("\t\t   AND m.FenbeVoID = @FenbeVoID");
                 procedure.AppendLine("");
                 procedure.AppendLine("\t\tIF @FirstID IS NOT NULL");
                 procedure.AppendLine("\t\tBEGIN");
@@ -1066,7 +1069,7 @@ namespace MireRo.DAL
                 procedure.AppendLine("\t\t\t\t\t\tAND m.ProviderID = lm.ProviderID");
                 procedure.AppendLine("\t\t\t\t\t\tAND m.MacID = lm.MacID");
                 procedure.AppendLine("\t\t\t WHERE ( lm.MacID IS NULL ) --OR lm.ProviderID IS NULL)");
-                procedure.AppendLine("\t\t\t   AND lm.FenbeVoID = @FenbeVoID");
+                procedure.AppendLine("\t\t\t   AND m.FenbeVoID = @FenbeVoID");
                 procedure.AppendLine("");
                 procedure.AppendLine("\t\t\t-- Log");
                 procedure.AppendLine("\t\t\tINSERT INTO linkedServer.GravadorRamal.dbo.SyncLogs(FenbeVoID, TableSource, ID, Action, Description)");
@@ -1185,7 +1188,7 @@ namespace MireRo.DAL
                 syncPermissions.AppendLine("\t\t\t   ,@ErrorMessage = ('ErrorNumber: ' + LTRIM(STR(ERROR_NUMBER()))");
                 syncPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorSeverity: ' + LTRIM(STR(ERROR_SEVERITY()))");
                 syncPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorState: ' + LTRIM(STR(ERROR_STATE()))");
-                syncPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ERROR_PROCEDURE()");
+                syncPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ISNULL(ERROR_PROCEDURE(), '')");
                 syncPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorLine: ' + LTRIM(STR(ERROR_LINE()))");
                 syncPermissions.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorMessage: ' + ERROR_MESSAGE());");
                 syncPermissions.AppendLine("\t");
@@ -1270,7 +1273,7 @@ namespace MireRo.DAL
                 syncPermissionsToRoles.AppendLine("\t\t\t   ,@ErrorMessage = ('ErrorNumber: ' + LTRIM(STR(ERROR_NUMBER()))");
                 syncPermissionsToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorSeverity: ' + LTRIM(STR(ERROR_SEVERITY()))");
                 syncPermissionsToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorState: ' + LTRIM(STR(ERROR_STATE()))");
-                syncPermissionsToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ERROR_PROCEDURE()");
+                syncPermissionsToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ISNULL(ERROR_PROCEDURE(), '')");
                 syncPermissionsToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorLine: ' + LTRIM(STR(ERROR_LINE()))");
                 syncPermissionsToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorMessage: ' + ERROR_MESSAGE());");
                 syncPermissionsToRoles.AppendLine("\t");
@@ -1484,7 +1487,7 @@ namespace MireRo.DAL
                 syncRoles.AppendLine("\t\t\t   ,@ErrorMessage = ('ErrorNumber: ' + LTRIM(STR(ERROR_NUMBER()))");
                 syncRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorSeverity: ' + LTRIM(STR(ERROR_SEVERITY()))");
                 syncRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorState: ' + LTRIM(STR(ERROR_STATE()))");
-                syncRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ERROR_PROCEDURE()");
+                syncRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ISNULL(ERROR_PROCEDURE(), '')");
                 syncRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorLine: ' + LTRIM(STR(ERROR_LINE()))");
                 syncRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorMessage: ' + ERROR_MESSAGE());");
                 syncRoles.AppendLine("\t");
@@ -1589,7 +1592,7 @@ namespace MireRo.DAL
                 syncUsers.AppendLine("\t\t\t   ,@ErrorMessage = ('ErrorNumber: ' + LTRIM(STR(ERROR_NUMBER()))");
                 syncUsers.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorSeverity: ' + LTRIM(STR(ERROR_SEVERITY()))");
                 syncUsers.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorState: ' + LTRIM(STR(ERROR_STATE()))");
-                syncUsers.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ERROR_PROCEDURE()");
+                syncUsers.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ISNULL(ERROR_PROCEDURE(), '')");
                 syncUsers.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorLine: ' + LTRIM(STR(ERROR_LINE()))");
                 syncUsers.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorMessage: ' + ERROR_MESSAGE());");
                 syncUsers.AppendLine("");
@@ -1663,7 +1666,7 @@ namespace MireRo.DAL
                 syncUsersToRoles.AppendLine("\t\t\t   ,@ErrorMessage = ('ErrorNumber: ' + LTRIM(STR(ERROR_NUMBER())) ");
                 syncUsersToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorSeverity: ' + LTRIM(STR(ERROR_SEVERITY())) ");
                 syncUsersToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorState: ' + LTRIM(STR(ERROR_STATE())) ");
-                syncUsersToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ERROR_PROCEDURE() ");
+                syncUsersToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorProcedure: ' + ISNULL(ERROR_PROCEDURE(), '') ");
                 syncUsersToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorLine: ' + LTRIM(STR(ERROR_LINE())) ");
                 syncUsersToRoles.AppendLine("\t\t\t\t\t\t\t\t+ ' - ErrorMessage: ' + ERROR_MESSAGE()); ");
                 syncUsersToRoles.AppendLine("\t ");
