@@ -1197,10 +1197,10 @@ namespace MireRo.DAL
                 sb.AppendLine(" 				@Cursor cursor, ");
                 sb.AppendLine(" 				@LastID int	 ");
                 sb.AppendLine(" 		SET @Cursor = CURSOR LOCAL FOR ");
-                sb.AppendLine(" 		SELECT FenbeVoID, ID, Name FROM inserted ");
+                sb.AppendLine(" 		SELECT FenbeVoID, ID, UserEventID, Name, ControlName, Active FROM inserted ");
                 sb.AppendLine(" 		OPEN @Cursor ");
                 sb.AppendLine(" 		FETCH NEXT FROM @Cursor ");
-                sb.AppendLine(" 		INTO @FenbeVoID, @ID, @Name ");
+                sb.AppendLine(" 		INTO @FenbeVoID, @ID, @UserEventID, @Name, @ControlName, @Active ");
                 sb.AppendLine(" 		WHILE @@FETCH_STATUS = 0 ");
                 sb.AppendLine(" 		BEGIN ");
                 sb.AppendLine(" 			SET @ID = (SELECT CASE WHEN @ID > 0 THEN @ID ");
@@ -1225,11 +1225,11 @@ namespace MireRo.DAL
                 sb.AppendLine(" 					   AND FenbeVoID = @FenbeVoID ");
                 sb.AppendLine(" 				END ");
                 sb.AppendLine(" 			END		 ");
-                sb.AppendLine(" 			INSERT INTO UserEventsOptions(FenbeVoID, ID, Name )  ");
-                sb.AppendLine(" 			VALUES (@FenbeVoID, @ID, @Name) ");
+                sb.AppendLine(" 			INSERT INTO UserEventsOptions(FenbeVoID, ID, UserEventID, Name, ControlName, Active )  ");
+                sb.AppendLine(" 			VALUES (@FenbeVoID, @ID, @UserEventID, @Name, @ControlName, @Active) ");
                 sb.AppendLine(" 			SET @LastID = @ID ");
                 sb.AppendLine(" 			FETCH NEXT FROM @Cursor ");
-                sb.AppendLine(" 			INTO @FenbeVoID, @ID, @Name ");
+                sb.AppendLine(" 			INTO @FenbeVoID, @ID, @UserEventID, @Name, @ControlName, @Active ");
                 sb.AppendLine(" 		END ");
                 sb.AppendLine(" 		CLOSE @Cursor ");
                 sb.AppendLine(" 		DEALLOCATE @Cursor ");
@@ -1288,6 +1288,7 @@ namespace MireRo.DAL
                        "								  WHEN MAX(@ID) < 1 THEN 0 END) " +
 
                        "			SET @LastID = (SELECT Value FROM IndexCounters (XLOCK) WHERE TableName = 'Config' AND FenbeVoID = @FenbeVoID) " +
+                       "			IF (@LastID IS NULL) SET @LastID = ISNULL((SELECT MAX(ConfigID) FROM Config WHERE FenbeVoID = @FenbeVoID), 0) " +
                        "			IF @FenbeVoID = @FenbeVoIDlocal " +
                        "			BEGIN " +
                        "				IF @ID < 1 OR @ID = @LastID " +
@@ -1356,16 +1357,16 @@ namespace MireRo.DAL
                 sb.AppendLine("		  ,Name = c.Name");
                 sb.AppendLine("		  ,ChannelType = c.ChannelType");
                 sb.AppendLine("		  ,Channel = c.Channel");
-                sb.AppendLine("	  FROM ChannelsStatus cs INNER JOIN Channels c ON cs.ChannelID = c.ChannelID");
-                sb.AppendLine("	 WHERE c.FenbeVoID = @FenbeVoID");
-                sb.AppendLine("	   AND c.ChannelID = @ChannelID");
+                sb.AppendLine("	  FROM ChannelsStatus cs INNER JOIN Channels c ON cs.FenbeVoID = c.FenbeVoID AND cs.ChannelID = c.ChannelID");
+                sb.AppendLine("	 WHERE EXISTS (SELECT 1 FROM inserted i WHERE i.FenbeVoID = c.FenbeVoID");
+                sb.AppendLine("	   AND i.ChannelID = c.ChannelID)");
                 sb.AppendLine("	INSERT INTO ChannelsStatus (FenbeVoID, ChannelID, ChannelType, ChannelName, Name, Channel, CallStatus, RecordStatus)");
                 sb.AppendLine("	SELECT                      c.FenbeVoID, c.ChannelID, c.ChannelType, c.Name, c.Name, c.Channel, [CallStatus] = '-1', [RecordStatus] = 0");
                 sb.AppendLine("	  FROM Providers p ");
                 sb.AppendLine("			INNER JOIN Channels c ON c.FenbeVoID = p.FenbeVoID AND c.ProviderID = p.ProviderID");
                 sb.AppendLine("			LEFT JOIN ChannelsStatus cs ON c.FenbeVoID = cs.FenbeVoID AND c.ChannelID = cs.ChannelID");
                 sb.AppendLine("	 WHERE p.Active = 1");
-                sb.AppendLine("	   AND c.FenbeVoID = @FenbeVoID");
+                sb.AppendLine("	   AND c.FenbeVoID IN (SELECT FenbeVoID FROM inserted)");
                 sb.AppendLine("	   AND cs.ChannelID IS NULL");
                 return sb.ToString();
             }
@@ -1385,15 +1386,15 @@ namespace MireRo.DAL
                 sb.AppendLine("           @ProviderID = ProviderID,");
                 sb.AppendLine("		   @Active = Active");
                 sb.AppendLine("      from inserted");
-                sb.AppendLine("	IF (@Active = 0)");
+                sb.AppendLine("	IF EXISTS (SELECT 1 FROM inserted WHERE Active = 0)");
                 sb.AppendLine("	BEGIN");
                 sb.AppendLine("		DELETE FROM ChannelsStatus");
                 sb.AppendLine("		  FROM Providers p ");
                 sb.AppendLine("				INNER JOIN Channels c ON c.FenbeVoID = p.FenbeVoID AND c.ProviderID = p.ProviderID");
                 sb.AppendLine("				INNER JOIN ChannelsStatus cs ON c.FenbeVoID = cs.FenbeVoID AND c.ChannelID = cs.ChannelID");
                 sb.AppendLine("		 WHERE p.Active = 0");
-                sb.AppendLine("		   AND c.FenbeVoID = @FenbeVoID");
-                sb.AppendLine("		   AND c.ProviderID = @ProviderID");
+                sb.AppendLine("		   AND EXISTS (SELECT 1 FROM inserted i WHERE i.FenbeVoID = p.FenbeVoID");
+                sb.AppendLine("		               AND i.ProviderID = p.ProviderID)");
                 sb.AppendLine("		   AND cs.ChannelID IS NOT NULL");
                 sb.AppendLine("	END");
                 return sb.ToString();
@@ -1420,7 +1421,7 @@ namespace MireRo.DAL
                 sb.AppendLine("    INSERT INTO IndexCounters (TableName, Value) VALUES('CallsAccessRules', (select ISNULL(MAX(CallsAccessRuleID), 0) from CallsAccessRules))");
                 sb.AppendLine("    INSERT INTO IndexCounters (TableName, Value) VALUES('AppConfig', (select ISNULL(MAX(AppConfigID), 0) from AppConfig))");
                 sb.AppendLine("    INSERT INTO IndexCounters (TableName, Value) VALUES('UserEvents', (select ISNULL(Max(UserEventID),0) from UserEvents))");
-                sb.AppendLine("    INSERT INTO IndexCounters (TableName, Value) VALUES('UserEventsOptions', (select ISNULL(Max(UserEventID),0) from UserEventsOptions))");
+                sb.AppendLine("    INSERT INTO IndexCounters (TableName, Value) VALUES('UserEventsOptions', (select ISNULL(Max(ID),0) from UserEventsOptions))");
                 sb.AppendLine("END");
                 return sb.ToString();
             }
