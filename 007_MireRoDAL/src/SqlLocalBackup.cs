@@ -99,6 +99,18 @@ namespace MireRo.DAL
       }
       catch (Exception ex)
       {
+        try
+        {
+          var resetCmd = new SqlCommand { Connection = (SqlConnection)_conn };
+          resetCmd.CommandText = "EXEC sp_configure 'xp_cmdshell', 0" + Environment.NewLine + "EXEC sp_configure 'show advanced options', 0";
+          resetCmd.ExecuteNonQuery();
+          resetCmd.CommandText = "RECONFIGURE WITH OVERRIDE";
+          resetCmd.ExecuteNonQuery();
+        }
+        catch (Exception resetEx)
+        {
+          Logger.Error(resetEx, "DAL.SqlLocalBkp.SqlServerUserTempFolder");
+        }
         var ev = new ErrorEventArgs(ex, "SqlServerUserTempFolder");
         if (Error != null) Error(this, ev);
         Logger.Error(ex, "DAL.SqlLocalBkp.SqlServerUserTempFolder");
@@ -175,6 +187,10 @@ namespace MireRo.DAL
         Logger.Error(ex, "DAL.SqlLocalBkp.DoBackup2");
         return null;
       }
+      finally
+      {
+        if (_conn != null) _conn.Close();
+      }
     }
 
     /// <summary>
@@ -192,7 +208,7 @@ namespace MireRo.DAL
         if (_dataAccess._useDataBaseCompact)
         {
           _conn.Close();
-          File.Copy(ServerApplicationSettings.DataBaseServer, Path.Combine(localPath, (bkpFileName ?? dataBaseName)), true);
+          File.Copy(ServerApplicationSettings.DataBaseServer, Path.Combine(localPath, (bkpFileName ?? dataBaseName ?? Path.GetFileName(ServerApplicationSettings.DataBaseServer))), true);
         }
         else 
         {
@@ -252,6 +268,7 @@ namespace MireRo.DAL
             catch (Exception ax)
             {
               Logger.SaveLog(ax.Message, "DoLocalBackup");
+              throw;
             }
           }
           else
@@ -297,7 +314,6 @@ namespace MireRo.DAL
             sqlCmd.AppendLine("IF EXISTS(SELECT * FROM master.dbo.sysdatabases WHERE name = 'GravadorRamal')");
             sqlCmd.AppendLine("BEGIN");
             sqlCmd.AppendLine("    ALTER DATABASE GravadorRamal SET SINGLE_USER WITH ROLLBACK IMMEDIATE");
-            sqlCmd.AppendLine("    DROP DATABASE GravadorRamal");
             sqlCmd.AppendLine("END");
             sqlCmd.AppendLine("DECLARE @dbPath VARCHAR(270),");
             sqlCmd.AppendLine("        @dbFilePath VARCHAR(300),");
