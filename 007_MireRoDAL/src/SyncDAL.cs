@@ -283,7 +283,8 @@ namespace MireRo.DAL
                 {
                     if ((ex as SqlException).Number == 7202)
                         _isLinkedServerUp = false;
-                    return TestLinkedServer();
+                    Logger.Error(ex, GetType().Name);
+                    return false;
                 }
                 Logger.Error(ex, GetType().Name);
                 throw;
