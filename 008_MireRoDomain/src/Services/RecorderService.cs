@@ -95,7 +95,7 @@ namespace MireRo.Domain.Services
             // Take(100) runs in the database before the Completed filter, which runs in memory
             // after ToList, so fewer than 100 calls can come back. Duration is minutes as text: a
             // call from 10:00:00 to 10:01:30 gives 90 / 60 = "1.5".
-            var list = query.Take(100).ToList().Where(x => x.Completed == 1).Select(x => new RecorderResultVM
+            var list = query.OrderByDescending(x => x.CallID).Take(100).ToList().Where(x => x.Completed == 1).Select(x => new RecorderResultVM
             {
                 CallId = x.CallID,
                 ChannelName = x.ChannelName,
@@ -116,13 +116,19 @@ namespace MireRo.Domain.Services
             // Takes the longest end-minus-begin, cast to time(0), over completed calls that have
             // both timestamps and whose end time of day is later than their begin time of day.
             command.CommandText = @"SELECT MAX(CAST(c.DTEND - c.DTBEGIN as time(0))) FROM CALLS as c WHERE NOT c.DTBEGIN IS NULL AND NOT c.DTEND IS NULL AND CAST(CONVERT(VARCHAR(8), c.DTEND, 108) AS datetime) > CAST(CONVERT(VARCHAR(8), c.DTBEGIN, 108) AS datetime) AND c.Completed = 1";
-            if (conn.State != System.Data.ConnectionState.Open)
-                conn.Open();
-            var result = command.ExecuteScalar();
-
-            conn.Close();
-            conn.Dispose();
-            command.Dispose();
+            object result;
+            try
+            {
+                if (conn.State != System.Data.ConnectionState.Open)
+                    conn.Open();
+                result = command.ExecuteScalar();
+            }
+            finally
+            {
+                conn.Close();
+                conn.Dispose();
+                command.Dispose();
+            }
             TimeSpan ts;
 
             // With no qualifying row the scalar is a database null, whose text is empty, so a zero
