@@ -50,7 +50,7 @@ namespace MireRo.Domain.Services
 
             // Example: with 5 lines in the first group, 20 - 5 = 15 rows of the second group are
             // added, giving 20 entries.
-            var totalEmLiga = emLiga > 20 ? 0 : emLiga;
+            var totalEmLiga = emLiga > 20 ? 20 : emLiga;
 
             // Union drops duplicate rows, and ToList runs the query here, so the mapping below
             // runs in memory.
