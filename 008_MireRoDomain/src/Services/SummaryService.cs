@@ -87,7 +87,7 @@ namespace MireRo.Domain.Services
             var q1 = ChannelStatusRepository.AsQueryable(x => x.FenbeVoID == fenbeVoID && (x.CallStatus == "1" || x.CallStatus == "3" || x.CallStatus == "4"));
             var q2 = ChannelStatusRepository.AsQueryable(x => x.FenbeVoID == fenbeVoID && (x.CallStatus == "2" || x.CallStatus == "-1"));
             var countQ1 = q1.Count();
-            var pos = countQ1 > 20 ? 0 : countQ1;
+            var pos = countQ1 > 20 ? 20 : countQ1;
             var channels = q1.Union(q2.Take(20 - pos)).ToList();
             
             var lChannels =
