@@ -31,6 +31,10 @@ namespace MireRo.Driver
             if (!_calledMethod)
             {
                 DisconnectionTime = DateTime.Now;
+                if (_timer != null)
+                {
+                    _timer.Dispose();
+                }
                 _timer = new Timer(TimerCallBack, this, TimeOutConnection, -1);
             }
         }
