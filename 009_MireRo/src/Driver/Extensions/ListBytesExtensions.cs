@@ -26,7 +26,7 @@ namespace MireRo.Driver.Extensions
                         st.Append("<");
                         break;
                     case 14:
-                        st.Append(System.Convert.ToInt32(i).ToString());
+                        st.Append("+");
                         break;
                     case 15:
                         st.Append(">");
