@@ -679,7 +679,7 @@ public class MG4C : IAudioProvider, IEnumerable<IAudioChannel>
                             {
                                 var dtmfs = new byte[lenght];
                                 Array.ConstrainedCopy(datalist, 1, dtmfs, 0, lenght);
-                                _dtmfBuffer[chan].AddRange(dtmfs.ToList());
+                                lock (this) _dtmfBuffer[chan].AddRange(dtmfs.ToList());
                                 UpdateCallDtmf(chan);
                             }
                         }
@@ -2103,10 +2103,15 @@ public class MG4C : IAudioProvider, IEnumerable<IAudioChannel>
             }
         }
         // After cancellation, queued commands are dropped, all calls are closed through
-        // Disconnect, and the watchdog is stopped.
+        // Disconnect, and the watchdog and DTMF poll timers are stopped.
         _mxProvider.ClearBuffers();
         Disconnect();
         if (_timerWatchDog != null) _timerWatchDog.Dispose();
+        for (var i = 0; i < _timerGetDtmf.Length; i++)
+        {
+            if (_timerGetDtmf[i] != null) _timerGetDtmf[i].Dispose();
+            _timerGetDtmf[i] = null;
+        }
     }
 
     /// <summary>
@@ -2116,13 +2121,18 @@ public class MG4C : IAudioProvider, IEnumerable<IAudioChannel>
     /// </summary>
     private void UpdateCallDtmf(int channel)
     {
+        var acquired = false;
         try
         {
             if (channel >= 4) return;
             if (_smDtmf[channel] == null) _smDtmf[channel] = new SemaphoreSlim(1);
-            _smDtmf[channel].Wait(300);
-            CallEventDb(channel, ChannelEvents.DeviceData, null, _dtmfBuffer[channel], "", ((_ctrl.StatusIO[channel] & _maskCtrlBit[1]) == 0));
-            _dtmfBuffer[channel].Clear();
+            acquired = _smDtmf[channel].Wait(300);
+            if (!acquired) return;
+            lock (this)
+            {
+                CallEventDb(channel, ChannelEvents.DeviceData, null, _dtmfBuffer[channel], "", ((_ctrl.StatusIO[channel] & _maskCtrlBit[1]) == 0));
+                _dtmfBuffer[channel].Clear();
+            }
             _dtmfTimer[channel] = DateTime.MinValue;
             _dtmfReceivedTime[channel] = DateTime.MinValue;
         }
@@ -2131,7 +2141,7 @@ public class MG4C : IAudioProvider, IEnumerable<IAudioChannel>
         }
         finally
         {
-            _smDtmf[channel].Release();
+            if (acquired) _smDtmf[channel].Release();
         }
 
     }
@@ -2670,7 +2680,7 @@ public class MG4C : IAudioProvider, IEnumerable<IAudioChannel>
                         {
                             DtmfDate = DtmfDate == DateTime.MinValue ? DateTime.Now : DtmfDate;
                             var dtmfText = tag.DtmfToString();
-                            Dtmf = RecUtils.Utils.GetBinaNew(tag, null);
+                            Dtmf = RecUtils.Utils.GetBinaNew(tag, null).ToList();
                             // Caller ID that arrives while Recording marks the call Incoming,
                             // otherwise Missed.
                             CallType = Status == ChannelStatus.Recording ? CallType.Incoming : CallType.Missed;
@@ -2699,8 +2709,8 @@ public class MG4C : IAudioProvider, IEnumerable<IAudioChannel>
                         }
                         else
                         {
-                            // The device's buffer list becomes this channel's Dtmf.
-                            Dtmf = tag;
+                            // A copy of the device's buffer list becomes this channel's Dtmf.
+                            Dtmf = tag.ToList();
                             var lastCall = DataAccess.GetLastCallFromChannnelId(ChannelID);
                             // The type comes from the last call: no identifier plus non-empty
                             // digits means Outgoing. Otherwise the stored type name is parsed back
