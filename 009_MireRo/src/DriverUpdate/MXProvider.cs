@@ -115,9 +115,12 @@ namespace MireRo.DriverUpdate
         public void ClearBuffers()
         {
             _pack.ClearBuffers();
-            lock (this)
+            lock (_bufferSendHighPriority)
             {
                 _bufferSendHighPriority.Clear();
+            }
+            lock (_bufferSend)
+            {
                 _bufferSend.Clear();
             }
         }
@@ -142,6 +145,11 @@ namespace MireRo.DriverUpdate
             if (_pack != null)
             {
                 _pack.ClearBuffers();
+            }
+            if (_keepAliveTimer != null)
+            {
+                _keepAliveTimer.Dispose();
+                _keepAliveTimer = null;
             }
         }
 
@@ -213,14 +221,21 @@ namespace MireRo.DriverUpdate
             {
                 _slim.Wait();
               
-                    var array = _pack.Pack(request, data).Serialize();
-                    TcpEnqueueData(array);
-                    _slim.Release();
+                    try
+                    {
+                        var array = _pack.Pack(request, data).Serialize();
+                        TcpEnqueueData(array);
+                    }
+                    finally
+                    {
+                        _slim.Release();
+                    }
                  
             }
         }
         catch (Exception e)
         {
+            Logger.Error(e, "MXProvider.TcpEnqueueData");
         }
     }
 
@@ -232,9 +247,15 @@ namespace MireRo.DriverUpdate
             {
                 _slim.Wait();
                 {
-                    var array = _pack.Pack(request, data).Serialize();
-                    TcpEnqueueHighPriorityData(array);
-                    _slim.Release();
+                    try
+                    {
+                        var array = _pack.Pack(request, data).Serialize();
+                        TcpEnqueueHighPriorityData(array);
+                    }
+                    finally
+                    {
+                        _slim.Release();
+                    }
                 }
             }
         }
@@ -327,12 +348,14 @@ namespace MireRo.DriverUpdate
     {
         if (_socket != null) _socket.Start();
         if (_socketAudio != null) _socketAudio.Start();
+        if (_keepAliveTimer != null) _keepAliveTimer.Change(1000, 1000);
     }
 
     public void Stop()
     {
         if (_socket != null) _socket.Stop();
         if (_socketAudio != null) _socketAudio.Stop();
+        if (_keepAliveTimer != null) _keepAliveTimer.Change(Timeout.Infinite, Timeout.Infinite);
         ClearBuffers();
     }
 
