@@ -113,7 +113,8 @@ namespace MireRo.DriverUpdate
                             data.Id = _pctStruct.Function;
                             try
                             {
-                                ControlDataEvent?.Invoke(data.Command, data.Data);
+                                if (ControlCodeDictionary.ContainsKey(_pctStruct.Function))
+                                    ControlDataEvent?.Invoke(data.Command, data.Data);
                             }
                             catch (Exception)
                             { }
@@ -136,7 +137,8 @@ namespace MireRo.DriverUpdate
                             data.Id = _pcoStruct.Function;
                             try
                             {
-                                ConfigDataEvent?.Invoke(data.Command, data.Data);
+                                if (ConfigCodeDictionary.ContainsKey(_pcoStruct.Function))
+                                    ConfigDataEvent?.Invoke(data.Command, data.Data);
                             }
                             catch (Exception)
                             { }
@@ -159,7 +161,8 @@ namespace MireRo.DriverUpdate
                             data.Id = _pfiStruct.Function;
                             try
                             {
-                                FirmwareDataEvent?.Invoke(data.Command, data.Data);
+                                if (FirmwareCodeDictionary.ContainsKey(_pfiStruct.Function))
+                                    FirmwareDataEvent?.Invoke(data.Command, data.Data);
                             }
                             catch (Exception)
                             { }
