@@ -128,7 +128,7 @@ namespace MireRo.DriverUpdate.PackUnpack
             }
             catch (Exception)
             {
-                return new byte[0];
+                throw;
             }
         }
 
