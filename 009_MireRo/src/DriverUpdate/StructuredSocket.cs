@@ -276,7 +276,7 @@ namespace MireRo.DriverUpdate
             else
             {
                 this.pending_writeSync = false;
-                return true;
+                return false;
             }
         }
 
@@ -368,7 +368,7 @@ namespace MireRo.DriverUpdate
                             {
                                 this._nextStatus = ConstTypes.ConnectionStatus.Connected;
                                 dev.Status = ConstTypes.ConnectionStatus.Connected;
-                                if (!this.HandleConnection(ref dev))
+                                if (!((this.pending_readSync || this.pending_writeSync) ? this.HandleConnectionSync(ref dev) : this.HandleConnection(ref dev)))
                                 {
                                     nextState = ConstTypes.ConnectionControlSteps.HandleFailure;
                                 }
@@ -413,8 +413,17 @@ namespace MireRo.DriverUpdate
 
                     Thread.Sleep(_timeBetwweenCycles);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Debug.WriteLine(string.Format("{0} -- Exception source {1}", DateTime.Now.ToString("O"), ex.Source));
+                    try
+                    {
+                        Message(ex.Message);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    Thread.Sleep(Math.Max(1, this._timeOutRead));
                 }
             }
             this._running = false;
@@ -477,8 +486,13 @@ namespace MireRo.DriverUpdate
                 }
                 return connected;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (ex is SocketException)
+                {
+                    dev.DevConnection.FailureReason = ((SocketException)ex).SocketErrorCode;
+                    this._LastFailureReason = dev.DevConnection.FailureReason;
+                }
                 return false;
             }
         }
@@ -504,6 +518,12 @@ namespace MireRo.DriverUpdate
                             {
                                 byte[] readed2 = null;
                                 int readedCount = dev.DevConnection.BuffStream.Read(readBytes, 0, this._bufferSize);
+
+                                if (readedCount == 0)
+                                {
+                                    dev.DevConnection.Failure = true;
+                                    return false;
+                                }
 
                                 this._receivedSumBytes += readedCount;
 
@@ -590,6 +610,7 @@ namespace MireRo.DriverUpdate
                         int a = 0;
                         if (this.pending_readSync)
                         {
+                            this.pending_readSync = false;
                             if ((a = dev.DevConnection.ConnSocket.Available) > 0 || dev.DevConnection.ConnSocket.Poll(this._timePool, SelectMode.SelectRead))
                             {
                                 this.readedBytes = dev.DevConnection.BuffStream.Read(this._tempReadBuffer, 0, this._tempReadBuffer.Length);
@@ -598,6 +619,7 @@ namespace MireRo.DriverUpdate
 
                         if (this.pending_writeSync)
                         {
+                            this.pending_writeSync = false;
                             List<byte> msgId = this._tempWriteBuffer.ToList();
                             while (msgId.Count > 0)
                             {
@@ -629,7 +651,7 @@ namespace MireRo.DriverUpdate
         {
             try
             {
-                if (dev.DevConnection.ConnSocket != null)
+                if (dev.DevConnection.ConnSocket != null && dev.DevConnection.ConnSocket.Connected)
                 {
                     dev.DevConnection.ConnSocket.Shutdown(SocketShutdown.Both);
                 }
@@ -650,8 +672,7 @@ namespace MireRo.DriverUpdate
 
                 if (dev.DevConnection.ConnSocket != null)
                 {
-                    if (dev.DevConnection.ConnSocket.Connected)
-                        dev.DevConnection.ConnSocket.Close();
+                    dev.DevConnection.ConnSocket.Close();
                 }
             }
             catch (Exception)
