@@ -36,8 +36,10 @@ namespace MireRo.E1
 
                     lock (this.lockObject)
                     {
-                       var img =  status ? MireRo.E1.Properties.Resources.gravadorConectado13x13.Clone() : MireRo.E1.Properties.Resources.gravadorDesconectado13x13.Clone(); 
+                       var img =  status ? MireRo.E1.Properties.Resources.gravadorConectado13x13 : MireRo.E1.Properties.Resources.gravadorDesconectado13x13; 
+                        var oldImg = this.pbConnectionStatus.Image;
                         this.pbConnectionStatus.Image = (System.Drawing.Image)img;
+                        if (oldImg != null && !ReferenceEquals(oldImg, img)) oldImg.Dispose();
                     }
                 }
             }
