@@ -59,7 +59,11 @@ namespace MireRo.RecServer
         /// </summary>
         public void BackupData()
         {
-            Task.Factory.StartNew(()=>ExecuteBackup(txtBkpAutDestFiles.Text, chkBkpAutDataBase.Checked, chkBkpAutFiles.Checked));
+            var destFiles = txtBkpAutDestFiles.Text;
+            var bkpDataBase = chkBkpAutDataBase.Checked;
+            var bkpFiles = chkBkpAutFiles.Checked;
+            Task.Factory.StartNew(()=>ExecuteBackup(destFiles, bkpDataBase, bkpFiles))
+                .ContinueWith(t => Logger.Error(t.Exception, "Config.BackupData"), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         public void ExecuteTransfer()
@@ -435,7 +439,7 @@ namespace MireRo.RecServer
             {
                 case DialogResult.Yes:
                     SaveChanges();
-                    Close();
+                    e.Cancel = btnSave.Enabled;
                     break;
                 case DialogResult.No:
                     e.Cancel = false;
