@@ -53,7 +53,7 @@ namespace MireRo.RecServer
 
                 else if (intDaysToRun <= (int)DayOfWeek.Saturday)
                 {
-                    if (dtpBkpAutSchedule.Value < dtNow)
+                    if (dtpBkpAutSchedule.Value < dtNow || intDaysToRun != dtNowWeekDay)
                     {
                         do
                         {
@@ -464,6 +464,8 @@ namespace MireRo.RecServer
         {
             if (Directory.Exists(OldFile))
             {
+                CopyFiles.countListCopy = 0;
+                CopyFiles._countCompareCopy = 0;
                 if (!Directory.Exists(NewFile))
                 {
                     DialogResult result1 = Utils.GetMessageBox("O caminho " + txtNewFile.Text + " não existe, deseja criar?",
@@ -621,7 +623,7 @@ namespace MireRo.RecServer
 
             else if (intDaysToRun <= (int)DayOfWeek.Saturday)
             {
-                if (dtTimeTransfer.Value < dtNow)
+                if (dtTimeTransfer.Value < dtNow || intDaysToRun != dtNowWeekDay)
                 {
                     do
                     {
