@@ -19,10 +19,9 @@ namespace MireRo.RecServer
             System.Diagnostics.FileVersionInfo fileVersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
             String productVersion = fileVersionInfo.FileVersion;
             String MainMutexName = "Global\\" + Utils.GetDefaultServerTitle(productVersion);
-            Mutex mutex = new Mutex(true, MainMutexName, out createNew);
-
             try
             {
+                Mutex mutex = new Mutex(true, MainMutexName, out createNew);
                 if (!createNew)
                 {
                     Utils.GetMessageBox(
@@ -36,10 +35,15 @@ namespace MireRo.RecServer
                 Application.Run(new FrmServerMain());
                 GC.KeepAlive(mutex);
             }
-            catch (Exception)
+            catch (UnauthorizedAccessException)
             {
                 if (args.Length == 0) Utils.GetMessageBox(String.Format("O '{0}' está em execução em outra sessão!", Utils.GetDefaultServerTitle()), Utils.GetDefaultServerTitle(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Logger.Error(String.Format("O '{0}' está em execução em outra sessão!", Utils.GetDefaultServerTitle()), "Principal");
+            }
+            catch (Exception ex)
+            {
+                if (args.Length == 0) Utils.GetMessageBox(ex.Message, Utils.GetDefaultServerTitle(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                Logger.Error(ex.ToString(), "Principal");
             }
 
         }
