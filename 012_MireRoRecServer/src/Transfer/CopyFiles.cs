@@ -31,6 +31,7 @@ namespace MireRo.RecServer.Transfer
             {
                 try
                 {
+                    _listFolders = new string[0];
                     _listFiles = Directory.GetFiles(Path_Source);
                     countListCopy += _listFiles.Length;
                     _listFolders = Directory.GetDirectories(Path_Source);
