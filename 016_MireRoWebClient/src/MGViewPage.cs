@@ -42,7 +42,7 @@ namespace MireRo.Web.Client
 
         public string HoraMaxima
         {
-            get { return Session["HoraMaxima"].ToString(); }
+            get { return Convert.ToString(Session["HoraMaxima"]); }
         }
 
         public long MinutosMaximos
@@ -75,13 +75,18 @@ namespace MireRo.Web.Client
         {
             string item = mvcHtmlString.ToString();
 
-            if (item.IndexOf("name") == -1)
+            int posNome = item.IndexOf(" name=\"");
+            if (posNome == -1)
             {
                 return new MvcHtmlString("");
             }
 
-            int posInicial = item.IndexOf("name") + 6;
+            int posInicial = posNome + 7;
             int posFinal = item.IndexOf("\"", posInicial);
+            if (posFinal == -1)
+            {
+                return new MvcHtmlString("");
+            }
 
             string controlName = item.Substring(posInicial, posFinal - posInicial);
 
