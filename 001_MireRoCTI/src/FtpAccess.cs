@@ -41,6 +41,7 @@ namespace MireRo.CTI
             catch (Exception ex)
             {
                 Logger.Error(ex, "Download");
+                throw;
             }
         }
 
