@@ -65,9 +65,11 @@ namespace MireRo.DAL
 
                             using (var dr = dbCommandSelect.ExecuteReader())
                             {
-                                dr.Read();
-                                c = Convert.ToString(dr["cName"]);
-                                p = Convert.ToString(dr["pName"]);
+                                if (dr.Read())
+                                {
+                                    c = Convert.ToString(dr["cName"]);
+                                    p = Convert.ToString(dr["pName"]);
+                                }
                             }
 
                             dbCommand.Parameters.AddWithValue("pName", p);

@@ -110,9 +110,11 @@ VALUES (
                             comando.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
                             using (var reader = comando.ExecuteReader())
                             {
-                                reader.Read();
-                                cName = Convert.ToString(reader["cName"]);
-                                pName = Convert.ToString(reader["pName"]);
+                                if (reader.Read())
+                                {
+                                    cName = Convert.ToString(reader["cName"]);
+                                    pName = Convert.ToString(reader["pName"]);
+                                }
                             }
                             command.Parameters.AddWithValue("pName", pName);
                             command.Parameters.AddWithValue("cName", cName);

@@ -51,9 +51,10 @@ namespace MireRo.DAL
                             cmdNames.Parameters.AddWithValue("ChannelID", channelID);
                             cmdNames.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
                             using (var dr = cmdNames.ExecuteReader()) {
-                                dr.Read();
-                                strCName = Convert.ToString(dr["cName"]);
-                                strPName = Convert.ToString(dr["pName"]);
+                                if (dr.Read()) {
+                                    strCName = Convert.ToString(dr["cName"]);
+                                    strPName = Convert.ToString(dr["pName"]);
+                                }
                             }
                             cmd.Parameters.AddWithValue("pName", strPName);
                             cmd.Parameters.AddWithValue("cName", strCName);
