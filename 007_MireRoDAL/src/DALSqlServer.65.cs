@@ -43,7 +43,8 @@ namespace MireRo.DAL
                 using (var conn = CreateConnection(this.GetConnectionString()))
                 {
                     conn.Open();
-                    var cmd = CreateCommand("SELECT ContactID, Name  FROM Contacts", conn);
+                    var cmd = CreateCommand("SELECT ContactID, Name  FROM Contacts WHERE FenbeVoID = @FenbeVoID", conn);
+                    cmd.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
                     _dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                     var listaContact = new List<Contact>();
                     while (_dr.Read())
