@@ -122,7 +122,7 @@ namespace MireRo.DAL
 
                     cmd.Parameters.AddWithValue("BackupPath", appConfig.BackupPath);
                     cmd.Parameters.AddWithValue("BkpSchedOption", appConfig.BkpSchedOption);
-                    cmd.Parameters.AddWithValue("BkpDataOptions", appConfig.BkpDataOptions);
+                    cmd.Parameters.AddWithValue("BkpDataOptions", (object)appConfig.BkpDataOptions ?? DBNull.Value);
 
                     cmd.Parameters.AddWithValue("HideSystrayIcon", appConfig.HideSystrayIcon);
                     cmd.Parameters.AddWithValue("SyncTypeServer", appConfig.SyncTypeServer);

@@ -136,7 +136,7 @@ namespace MireRo.DAL
 
 					cmd.Parameters.AddWithValue("BackupPath", bkpPath);
 					cmd.Parameters.AddWithValue("BkpSchedOption", bkpSchedOption);
-                    cmd.Parameters.AddWithValue("BkpDataOptions", bkpDataOptions);
+                    cmd.Parameters.AddWithValue("BkpDataOptions", (object)bkpDataOptions ?? DBNull.Value);
 					cmd.Parameters.AddWithValue("HideSystrayIcon", hideSystrayIcon);
 
 					/**** Transfer Module ********/
