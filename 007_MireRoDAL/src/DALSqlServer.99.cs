@@ -24,7 +24,7 @@ namespace MireRo.DAL
                 {
                     query.Append(" ALTER TABLE Config DISABLE TRIGGER tr_Config_Insert ");
                     query.AppendLine("");
-                    query.AppendFormat("INSERT INTO Config (FenbeVoID, Name, Value, ConfigID) VALUES ({0}, 'RECEBE_EMAIL_NOTIFICACAO_SISTEMA', @email, (SELECT MAX(ConfigID) + 1 FROM Config))", FenbeVoID);
+                    query.AppendFormat("INSERT INTO Config (FenbeVoID, Name, Value, ConfigID) VALUES ({0}, 'RECEBE_EMAIL_NOTIFICACAO_SISTEMA', @email, (SELECT COALESCE(MAX(ConfigID), 0) + 1 FROM Config))", FenbeVoID);
                     query.AppendLine("");
                     query.Append(" ALTER TABLE Config ENABLE TRIGGER tr_Config_Insert ");
                 }
