@@ -132,9 +132,15 @@ namespace MireRo.DAL
                     stringBuilder.Append(" INNER JOIN Calls c ON (cti.FenbeVoID = c.FenbeVoID AND cti.CallID = c.CallID)");
                     stringBuilder.Append(" WHERE CONVERT(nvarchar(10), cti.CallDateTime, 112) BETWEEN CONVERT(nvarchar(10), @DtInicio, 112) AND CONVERT(nvarchar(10), @DtFim, 108)");
                     stringBuilder.Append(" AND CONVERT(nvarchar(8), cti.CallDateTime, 108) BETWEEN CONVERT(nvarchar(8), @hrInicio, 108) AND CONVERT(nvarchar(8), @hrFim, 108)");
+                    stringBuilder.Append(" AND (EXISTS (SELECT 1 FROM UsersToRoles WHERE UserID = @UserID AND FenbeVoID = @UserFenbeVoID AND RoleID = 1)");
+                    stringBuilder.Append(" OR EXISTS (SELECT 1 FROM CallsAccessRules car WHERE car.UserID = @UserID AND car.FenbeVoID = @UserFenbeVoID AND car.ChannelID = c.ChannelID AND car.TargetFenbeVoID = c.FenbeVoID");
+                    stringBuilder.Append(" AND c.DtBegin >= CASE WHEN car.DtCallsPeriodBegin IS NULL THEN c.DtBegin ELSE car.DtCallsPeriodBegin END");
+                    stringBuilder.Append(" AND c.DtBegin <= CASE WHEN car.DtCallsPeriodEnd IS NULL THEN c.DtBegin ELSE car.DtCallsPeriodEnd END))");
                     stringBuilder.Append(orderByClause);
 
                     var cmd = this.CreateCommand(stringBuilder.ToString(), conn);
+                    cmd.Parameters.AddWithValue("UserID", userID);
+                    cmd.Parameters.AddWithValue("UserFenbeVoID", userFenbeVoID);
                     cmd.Parameters.AddWithValue("dtInicio", dtInicio);
                     cmd.Parameters.AddWithValue("DtFim", dtFim);
                     cmd.Parameters.AddWithValue("hrInicio", hrInicio);
