@@ -502,7 +502,7 @@ INSERT INTO IndexCounters (TableName, Value) VALUES
     ('AppConfig', (SELECT IFNULL(MAX(AppConfigID), 0) FROM AppConfig)),
     ('Config', (SELECT IFNULL(MAX(ConfigID), 0) FROM Config)),
     ('UserEvents', (SELECT IFNULL(MAX(UserEventID), 0) FROM UserEvents)),
-    ('UserEventsOptions', (SELECT IFNULL(MAX(UserEventID), 0) FROM UserEventsOptions));
+    ('UserEventsOptions', (SELECT IFNULL(MAX(ID), 0) FROM UserEventsOptions));
 
 INSERT INTO FenbeVos (FenbeVoID, Name, Password, Address, DatabasePort, MgServicePort, IsParent, IsOwn, ScheduleValue, DtRunSync)
 VALUES (0, 'Principal', '', '', 1433, 7778, 1, 1, 0, NULL);
