@@ -137,6 +137,24 @@ namespace MireRo.Tests.Config
             Assert.EndsWith(";Password=nova-senha", new MireRo.DAL.DALSqlServer().GetConnectionString("127.0.0.1"));
         }
 
+        [Fact]
+        public void AWeeklyBackupIsScheduledOnItsOwnDay()
+        {
+            var frm = Open();
+            FillAsked(frm);
+            var tomorrow = DateTime.Today.AddDays(1);
+            Get<TextBox>(frm, "txtBkpAutDestFiles").Text = Path.Combine(_db.Folder, "bkp");
+            Get<CheckBox>(frm, "chkBkpAutDataBase").Checked = true;
+            Get<ComboBox>(frm, "cmbBkpAutSchedOption").SelectedIndex = 3 + (int)tomorrow.DayOfWeek;
+            Get<DateTimePicker>(frm, "dtpBkpAutSchedule").Value = DateTime.Today.AddHours(23).AddMinutes(59);
+            Save(frm);
+            Close(frm);
+
+            // as FrmServerMain arms its backup timer after a save
+            using (var routines = new FrmServerConfig(_db.Dal))
+                Assert.Equal(tomorrow.AddHours(23).AddMinutes(59), routines.GetScheduleBackup());
+        }
+
         [Theory]
         [InlineData("email", "E-mail")]
         [InlineData("password", "A senha deve ter no mínimo 6 caracteres.")]
