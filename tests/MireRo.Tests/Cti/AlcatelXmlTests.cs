@@ -38,5 +38,19 @@ namespace MireRo.Tests.Cti
                 _cti.Execute("SELECT Extension || '|' || CallerID || '|' || CallType || '|' || TrunkID || '|' || TrunkType || '|' || Duration FROM CtiTickets WHERE ID = 1"));
             Assert.Equal(new DateTime(2026, 12, 17, 10, 15, 0), Convert.ToDateTime(_cti.Execute("SELECT CallDateTime FROM CtiTickets WHERE ID = 1")));
         }
+
+        [Fact]
+        public void TicketsOfAWorkingFileThatWasEmptyAtTheStartAreStored()
+        {
+            _cti.NewImport(1, "Diretorio_XML", _cti.Folder, "TicketCollector");
+            var file = Path.Combine(_cti.Folder, "TicketCollector.xml");
+            File.WriteAllText(file, "<Tickets></Tickets>");
+            var access = new PbxSelector(_cti.Dal, _cti.Import, _cti.Settings).InitializeTicketsAccess();
+
+            File.WriteAllText(file, "<Tickets>" + Ticket("201", "11987654321", "10:15:00", "Outgoing") + Ticket("203", "2135550000", "10:20:05", "Outgoing") + "</Tickets>");
+            access.GetTickets();
+
+            Assert.Equal(2L, Convert.ToInt64(_cti.Execute("SELECT COUNT(*) FROM CtiTickets")));
+        }
     }
 }
