@@ -93,6 +93,25 @@ namespace MireRo.Tests.Recording
             }
         }
 
+        /// <summary>
+        /// What the board's events store: a line joins the board of its own IP, and a call that already holds
+        /// digits keeps them all when the whole number comes at its end.
+        /// </summary>
+        [Fact]
+        public void ALineJoinsItsOwnBoardAndItsCallKeepsEveryDigit()
+        {
+            using var db = new CompactDatabase();
+            var dal = (DALSqlServer)db.Dal;
+            var board = dal.InsertAudioProvider("Gravador 1", "MG4C", "127.0.0.1", 5000, "255.0.0.0", "127.0.0.1", "00:00:00:00:00:01");
+            dal.InsertAudioProvider("Gravador 2", "MG4C", "127.0.0.2", 5000, "255.0.0.0", "127.0.0.2", "00:00:00:00:00:02");
+            dal.InsertChannel(0, "Canal 1", "127.0.0.1", "100", 0, true, false, "DTMF", 0, 0, 0m);
+            var channelId = dal.GetChannelsByProvider(dal.FenbeVoID, board).Single().ChannelID;
+
+            dal.InsertCall(channelId, "1", ServerUtil.Enumeradores.CallType.Outgoing, DateTime.Now);
+            dal.UpdateCall(channelId, DateTime.Now, true, ServerUtil.Enumeradores.CallType.Outgoing, "121");
+            Assert.Equal("121", dal.GetLastCallFromChannnelId(channelId).Identifier);
+        }
+
         private static string AudioFile(string folder, string name, int length, int seed)
         {
             var audio = new byte[length];
