@@ -35,6 +35,17 @@ namespace MireRo.Tests.Web
             Assert.Equal(new[] { "Canal 1", "Canal 2", "Canal 3", "Canal 4" }, Resumo("nome"));
         }
 
+        [Fact]
+        public void AnExchangeWithMoreThanTwentyBusyLinesShowsNoIdleOnes()
+        {
+            var linhas = Enumerable.Range(1, 24).Select(i => Linha(i, "Canal " + i, "AN", i <= 21 ? "1" : "2")).ToArray();
+            var repository = new ListRepository<ChannelsStatus>(linhas);
+            DependencyResolver.SetResolver(t => t == typeof(IRepository<ChannelsStatus>) ? repository : null, t => new object[0]);
+
+            Assert.Equal(21, new StatusService().GetChannelsToResume(1, "nome").Count());
+            Assert.Equal(21, new SummaryService().GetChannels(1, "nome").Count());
+        }
+
         /// <summary>
         /// Keeps what RecorderService hands to usp_GetCallsDS instead of calling SQL Server.
         /// </summary>
