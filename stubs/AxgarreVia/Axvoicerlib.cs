@@ -1,7 +1,7 @@
 /*
  * Stands in for AxgarreVia.Axvoicerlib, the ActiveX wrapper of the E1 card library (the vendor's
- * voicerlib control, which can't be had here), with only the members that 010_MireRoE1's
- * BrabevanLibAL calls and the RaiseOnOn* methods that 004's AxvoicerlibEventMulticaster calls.
+ * voicerlib control, which can't be had here), with only the members that MireRo.E1's
+ * BrabevanLibAL calls and the RaiseOnOn* methods that AxgarreVia's AxvoicerlibEventMulticaster calls.
  * Its cards and calls come from the settings file "Axvoicerlib.cfg" in ConfigPath, one item a line:
  *   card <type, hex> <ports>                                          one line for each card
  *   call <port> <seconds> <logger call type> <caller id> <E1 number> <audio file>

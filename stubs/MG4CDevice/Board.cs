@@ -1,6 +1,6 @@
 /*
  * Stands in for the MG4C board on one driver connection: its four channels' control state, the
- * answers to the driver's requests and the audio it streams. Written from 009_MireRo's
+ * answers to the driver's requests and the audio it streams. Written from MireRo.Driver's
  * Driver/MG4C.cs (what it sends and how it reads the replies), EnumPack.cs and
  * Driver/Constants/PCTPacket.cs, PCOPacket.cs, DPAPacket.cs; it shares no code with them.
  */

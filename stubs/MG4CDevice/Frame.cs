@@ -1,5 +1,5 @@
 /*
- * Stands in for the MG4C board's packet framing: the packets that 009_MireRo's
+ * Stands in for the MG4C board's packet framing: the packets that MireRo.Driver's
  * DriverUpdate/PackUnpack/Packet.cs serializes and PackManager.cs nests, a TCP packet (0x0A)
  * holding a DPA packet (0x0B) holding a PCT/PCO packet (0x0C). Each is [start, function,
  * version 0, length high, length low, header checksum] then, when the length is not 0, the data

@@ -1,5 +1,5 @@
 /*
- * Stands in for the MG4C 4-channel network recorder board that 009_MireRo's MG4C driver
+ * Stands in for the MG4C 4-channel network recorder board that MireRo.Driver's MG4C driver
  * (Driver/MG4C.cs through DriverUpdate/MXProvider.cs) connects to over TCP.
  *   mono MG4CDevice.exe <port> [<channel> <seconds> <audiofile>]...
  * Listens on 127.0.0.1:<port> and serves one driver connection at a time (Board.cs). Each call

@@ -1,6 +1,6 @@
 /*
  * Stands in for the SQL Server dialect of SQL Server Compact where SQLite lacks it: rewrites only what
- * the DAL's compact paths send (007_MireRoDAL); the rest of the text goes to SQLite as written.
+ * the DAL's compact paths send (MireRo.DAL); the rest of the text goes to SQLite as written.
  *   IF OBJECT_ID('T') IS NOT NULL s, IF EXISTS (q) s  ->  s   (GetActivationKeys, DeleteLog)
  *   SELECT [DISTINCT] TOP n | TOP (x) ...             ->  SELECT ... LIMIT n, also in subqueries
  *   WITH (NOLOCK), WITH (UPDLOCK, HOLDLOCK)            ->  (nothing)               (GetConfig, DeleteLog, usp_SaveConfig)

@@ -4,7 +4,7 @@ using Xunit;
 namespace MireRo.Tests.Security
 {
     /// <summary>
-    /// The offline licence (014) as FrmServerMain meets it at start. Only inputs that can't
+    /// The offline licence (MireRo.Security) as FrmServerMain meets it at start. Only inputs that can't
     /// activate are made here: no test builds a valid key.
     /// </summary>
     public class ActivationTests
