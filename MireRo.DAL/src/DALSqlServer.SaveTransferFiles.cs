@@ -35,30 +35,30 @@ namespace MireRo.DAL
                 using (dynamic cnn = CreateConnection(GetConnectionString(null)))
                 {
                     cnn.Open();
-                    using (dynamic z = CreateCommand(
+                    using (dynamic command = CreateCommand(
                         "UPDATE AppConfig   SET TimeTransfer = @TimeTransfer      ,DtTransfer = @DtTransfer WHERE FenbeVoID = @FenbeVoID", cnn))
                     {
-                        z.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
+                        command.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
                         if (dtTransfer == null)
                         {
-                            z.Parameters.AddWithValue("DtTransfer", DBNull.Value);
+                            command.Parameters.AddWithValue("DtTransfer", DBNull.Value);
                         }
                         else
                         {
-                            z.Parameters.AddWithValue("DtTransfer", dtTransfer);
+                            command.Parameters.AddWithValue("DtTransfer", dtTransfer);
                         }
                         if (timeTransfer == DateTime.MinValue)
                         {
                             timeTransfer = DateTime.Now;
                         }
-                        z.Parameters.AddWithValue("TimeTransfer", timeTransfer);
-                        z.ExecuteNonQuery();
+                        command.Parameters.AddWithValue("TimeTransfer", timeTransfer);
+                        command.ExecuteNonQuery();
                     }
                 }
             }
-            catch (Exception exMySql)
+            catch (Exception ex)
             {
-                Logger.Error(exMySql, "DAL");
+                Logger.Error(ex, "DAL");
                 throw;
             }
         }
