@@ -16,14 +16,17 @@ namespace MireRo.Tests.Web
             return new ChannelsStatus { FenbeVoID = fenbeVo, ChannelID = id, ChannelName = nome, ChannelType = tipo, CallStatus = status, Identifier = "1133334444", RecordStatus = 0 };
         }
 
+        /// <summary>The ChannelsStatus rows the services read through the resolver.</summary>
+        private static void Linhas(params ChannelsStatus[] linhas)
+        {
+            var repository = new ListRepository<ChannelsStatus>(linhas);
+            DependencyResolver.SetResolver(t => t == typeof(IRepository<ChannelsStatus>) ? repository : null, t => new object[0]);
+        }
+
         private static string[] Resumo(string orderby)
         {
-            var repository = new ListRepository<ChannelsStatus>(new[]
-            {
-                Linha(1, "Canal 3", "E1", "3"), Linha(2, "Canal 1", "AN", "1"), Linha(3, "Canal 2", "E1", "2"),
-                Linha(4, "Canal 4", "AN", "-1"), Linha(5, "Canal 5", "AN", "0"), Linha(6, "Canal 6", "AN", "1", 2)
-            });
-            DependencyResolver.SetResolver(t => t == typeof(IRepository<ChannelsStatus>) ? repository : null, t => new object[0]);
+            Linhas(Linha(1, "Canal 3", "E1", "3"), Linha(2, "Canal 1", "AN", "1"), Linha(3, "Canal 2", "E1", "2"),
+                Linha(4, "Canal 4", "AN", "-1"), Linha(5, "Canal 5", "AN", "0"), Linha(6, "Canal 6", "AN", "1", 2));
             return new StatusService().GetChannelsToResume(1, orderby).Select(x => x.ChannelName).ToArray();
         }
 
@@ -38,9 +41,7 @@ namespace MireRo.Tests.Web
         [Fact]
         public void AnExchangeWithMoreThanTwentyBusyLinesShowsNoIdleOnes()
         {
-            var linhas = Enumerable.Range(1, 24).Select(i => Linha(i, "Canal " + i, "AN", i <= 21 ? "1" : "2")).ToArray();
-            var repository = new ListRepository<ChannelsStatus>(linhas);
-            DependencyResolver.SetResolver(t => t == typeof(IRepository<ChannelsStatus>) ? repository : null, t => new object[0]);
+            Linhas(Enumerable.Range(1, 24).Select(i => Linha(i, "Canal " + i, "AN", i <= 21 ? "1" : "2")).ToArray());
 
             Assert.Equal(21, new StatusService().GetChannelsToResume(1, "nome").Count());
             Assert.Equal(21, new SummaryService().GetChannels(1, "nome").Count());
