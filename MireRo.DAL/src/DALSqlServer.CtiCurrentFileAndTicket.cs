@@ -39,12 +39,14 @@ namespace MireRo.DAL
                     sql.Append(" CurrentTicket = @CurrentTicket ");
                     importSettings.CurrentTicket = currentTicket;
                 }
+                sql.Append(" WHERE ID = @ID");
                 using (dynamic cn = CreateConnection(GetConnectionString(null)))
                 {
                     cn.Open();
                     dynamic cmd = CreateCommand(sql.ToString(), cn);
                     if (currentFile != null) cmd.Parameters.AddWithValue("@CurrentFile", currentFile);
                     if (currentTicket != null) cmd.Parameters.AddWithValue("@CurrentTicket", currentTicket);
+                    cmd.Parameters.AddWithValue("@ID", importSettings.ID);
                     cmd.ExecuteNonQuery();
                 }
             }

@@ -43,6 +43,10 @@ namespace MireRo.Tests.Cti
         [Fact]
         public void CsvTicketsAreReadStoredAndTheFileMoved()
         {
+            // another import, stopped in the middle of its file, keeps its place
+            _cti.NewImport(8, "Diretorio_Texto", "", "outro.csv");
+            var other = _cti.Import.ID;
+            _cti.Execute("UPDATE CtiImportSettings SET CurrentFile = 'outro.csv' WHERE ImportID = @i", other);
             _cti.NewImport(8, "Diretorio_Texto", "", "bilhetes.csv");
             _cti.Field("ID do Usuário", 0, ";");
             _cti.Field("TICKET_FIELD_IDENTIFIER", 1, ";");
@@ -61,6 +65,7 @@ namespace MireRo.Tests.Cti
             var saved = new PbxSelector(_cti.Dal, _cti.Import, _cti.Settings).InitializeTicketsAccess().GetTickets();
 
             AssertStoredAndMoved(saved, "csv");
+            Assert.Equal("outro.csv", _cti.Dal.GetImportSettings(other).CurrentFile);
         }
 
         [Fact]
