@@ -61,8 +61,7 @@ namespace MireRo.DAL
             StringBuilder query = new StringBuilder();
             query.AppendLine("SELECT *");
             query.AppendLine("  FROM Channels");
-            query.AppendLine(" WHERE ProviderID = @ProviderID");
-            query.AppendLine("   AND FenbeVoID = @FenbeVoID");
+            query.AppendLine(" WHERE FenbeVoID = @FenbeVoID");
             query.AppendLine(" ORDER BY ChannelID");
 
             try
