@@ -14,7 +14,7 @@ namespace MireRo.DAL {
       try {
         using (dynamic connection = CreateConnection(GetConnectionString(null))) {
           connection.Open();
-          using (dynamic cmd = CreateCommand("SELECT DtSchedConvertToMp3 FROM AppConfig", connection)) {
+          using (dynamic cmd = CreateCommand("SELECT DtSchedConvertToMp3 FROM AppConfig WHERE FenbeVoID = @FenbeVoID", connection)) {
             cmd.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
             object o = cmd.ExecuteScalar();
             return Convert.ToString(o);
