@@ -61,12 +61,12 @@ namespace MireRo.DAL
                        "\t   ,c.[Application]" +
                        "\t   ,c.[Description]" +
                        "  FROM Users u" +
-                       "\t   INNER JOIN UsersToRoles ur ON u.UserID = ur.UserID" +
-                       "\t   INNER JOIN Roles r ON ur.RoleID = r.RoleID" +
-                       "\t   INNER JOIN PermissionsToRoles pr ON r.RoleID = pr.RoleID" +
-                       "\t   INNER JOIN [Permissions] p ON pr.PermissionID = p.PermissionID" +
-                       "\t   INNER JOIN ControlsToPermissions cp ON p.PermissionID = cp.PermissionID" +
-                       "\t   INNER JOIN Controls c ON c.ControlID = cp.ControlID" +
+                       "\t   INNER JOIN UsersToRoles ur ON u.UserID = ur.UserID AND u.FenbeVoID = ur.FenbeVoID" +
+                       "\t   INNER JOIN Roles r ON ur.RoleID = r.RoleID AND ur.FenbeVoID = r.FenbeVoID" +
+                       "\t   INNER JOIN PermissionsToRoles pr ON r.RoleID = pr.RoleID AND r.FenbeVoID = pr.FenbeVoID" +
+                       "\t   INNER JOIN [Permissions] p ON pr.PermissionID = p.PermissionID AND pr.FenbeVoID = p.FenbeVoID" +
+                       "\t   INNER JOIN ControlsToPermissions cp ON p.PermissionID = cp.PermissionID AND p.FenbeVoID = cp.FenbeVoID" +
+                       "\t   INNER JOIN Controls c ON c.ControlID = cp.ControlID AND c.FenbeVoID = cp.FenbeVoID" +
                        " WHERE LOWER(u.UserName) = LOWER(@UserName)";
             if (form != null)
                 sql += " AND c.Form = @Form";

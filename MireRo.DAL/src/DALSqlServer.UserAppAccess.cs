@@ -21,12 +21,12 @@ namespace MireRo.DAL
 
                     var cmd = CreateCommand(@"SELECT TOP 1 pr.[Type] 
 FROM Users u 
-	      INNER JOIN UsersToRoles ur ON u.UserID = ur.UserID
-	      INNER JOIN Roles r ON ur.RoleID = r.RoleID
-	      INNER JOIN PermissionsToRoles pr ON r.RoleID = pr.RoleID
-	      INNER JOIN [Permissions] p ON pr.PermissionID = p.PermissionID
-	      INNER JOIN ControlsToPermissions cp ON p.PermissionID = cp.PermissionID
-	      INNER JOIN Controls c ON c.ControlID = cp.ControlID
+	      INNER JOIN UsersToRoles ur ON u.UserID = ur.UserID AND u.FenbeVoID = ur.FenbeVoID
+	      INNER JOIN Roles r ON ur.RoleID = r.RoleID AND ur.FenbeVoID = r.FenbeVoID
+	      INNER JOIN PermissionsToRoles pr ON r.RoleID = pr.RoleID AND r.FenbeVoID = pr.FenbeVoID
+	      INNER JOIN [Permissions] p ON pr.PermissionID = p.PermissionID AND pr.FenbeVoID = p.FenbeVoID
+	      INNER JOIN ControlsToPermissions cp ON p.PermissionID = cp.PermissionID AND p.FenbeVoID = cp.FenbeVoID
+	      INNER JOIN Controls c ON c.ControlID = cp.ControlID AND c.FenbeVoID = cp.FenbeVoID
 WHERE LOWER(u.UserName) = LOWER(@UserName) 
   AND c.Form = @Form 
   AND c.Name = @Form 
@@ -63,12 +63,13 @@ WHERE LOWER(u.UserName) = LOWER(@UserName)
 		,pr.[Type]
       ,c.[Application]
   FROM PermissionsToRoles pr
-		  INNER JOIN Permissions p ON pr.PermissionID = p.PermissionID
-        INNER JOIN ControlsToPermissions cp ON p.PermissionID = cp.PermissionID
-        INNER JOIN Controls c ON cp.ControlID = c.ControlID
-WHERE pr.RoleID = @RoleID
+		  INNER JOIN Permissions p ON pr.PermissionID = p.PermissionID AND pr.FenbeVoID = p.FenbeVoID
+        INNER JOIN ControlsToPermissions cp ON p.PermissionID = cp.PermissionID AND p.FenbeVoID = cp.FenbeVoID
+        INNER JOIN Controls c ON cp.ControlID = c.ControlID AND cp.FenbeVoID = c.FenbeVoID
+WHERE pr.RoleID = @RoleID AND pr.FenbeVoID = @FenbeVoID
 ORDER BY c.[Application] DESC, c.IsParent DESC, p.Name", conn);
                     cmd.Parameters.AddWithValue("RoleID", roleID);
+                    cmd.Parameters.AddWithValue("FenbeVoID", FenbeVoID);
 
                     DataSet permissionsDataSet = new DataSet();
                     permissionsDataSet.Load(cmd.ExecuteReader(CommandBehavior.CloseConnection), LoadOption.PreserveChanges, "RolePermissions");
