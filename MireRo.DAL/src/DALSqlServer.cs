@@ -45,7 +45,7 @@ namespace MireRo.DAL
                 string fullConnectionStringTest = _dataAccess.GetConnectionString();
                 string _serverUsernameTest = _crypt.Decrypt(ServerApplicationSettings.DataBaseUserName);
                 string _serverPasswordTest = _crypt.Decrypt(ServerApplicationSettings.DataBasePassword);
-                _connectionString = string.IsNullOrWhiteSpace(testIp) ||
+                return string.IsNullOrWhiteSpace(testIp) ||
                 string.IsNullOrWhiteSpace(_serverUsernameTest) ? string.Empty :
                 string.Format(fullConnectionStringTest, testIp,
                         _useDataBaseCompact ? _serverPasswordTest : _serverUsernameTest,

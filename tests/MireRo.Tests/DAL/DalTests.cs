@@ -22,6 +22,11 @@ namespace MireRo.Tests.DAL
             Assert.True(File.Exists(Path.Combine(_db.Folder, "MireRo.sdf")));
             Assert.False(new Installer().InstallCompact());
             Assert.True(Dal.TestConnection(1));
+
+            // a test of another address leaves this server's connection as it was
+            var connection = Dal.GetConnectionString();
+            Assert.False(Dal.TestConnection(1, Path.Combine(_db.Folder, "missing", "MireRo.sdf")));
+            Assert.Equal(connection, Dal.GetConnectionString());
         }
 
         [Fact]
