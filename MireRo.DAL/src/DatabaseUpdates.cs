@@ -73,8 +73,8 @@ BEGIN
   select @DFName = [name]  from sys.default_constraints where parent_object_id = object_id(N'[dbo].[Calls]')
   IF @DFName is null
    set @DFName = 'PK__calls__3214EC0708EA5793'
-  EXEC('ALTER TABLE CALLS DROP COLUMN OUTGOING')
   EXEC('ALTER TABLE CALLS DROP CONSTRAINT df_Calls_Outgoing')
+  EXEC('ALTER TABLE CALLS DROP COLUMN OUTGOING')
   EXEC('ALTER TABLE Calls ADD Outgoing bit not null CONSTRAINT df_calls_outgoing DEFAULT (0)') 
  END
  UPDATE Appconfig SET DbVersion = 13;
@@ -367,7 +367,7 @@ END";
 @"
 IF ( (SELECT dbVersion FROM Appconfig) = 28 ) 
 BEGIN
- IF NOT EXISTS(select 0 from information_schema.TABLE_PRIVILEGES where table_name = 'CallLongTime' and COLUMN_NAME='Id' ) 
+ IF NOT EXISTS(select 0 from information_schema.COLUMNS where table_name = 'CallLongTime' and COLUMN_NAME='Id' ) 
  BEGIN
   declare @name nvarchar(255)
   exec('ALTER TABLE CallLongTime DROP CONSTRAINT PK_CallLongTime')
@@ -376,7 +376,6 @@ BEGIN
 	WHERE    t.[name]  =  N'CallLongTime'
   exec('ALTER TABLE CallLongTime ADD id int identity(1,1);')
   exec('ALTER TABLE CallLongTime ALTER COLUMN CallId bigint not null;')
-  exec('ALTER TABLE CallLongTime ADD CONSTRAINT DF_calllongTime_Id DEFAULT 0 FOR id;')
   exec('ALTER TABLE CallLongTime ADD CONSTRAINT PK_CallLongTime PRIMARY KEY CLUSTERED (Id, CallId);')
  END 
  UPDATE Appconfig SET DbVersion = 29;
