@@ -117,7 +117,7 @@ namespace MireRo.RecServer.Socket
             // encoding turns any non-ASCII character into '?'.
             obj += Environment.NewLine;
             Byte[] outStream = System.Text.Encoding.ASCII.GetBytes(obj);
-            toSend.Add(outStream);
+            lock (toSend) toSend.Add(outStream);
         }
 
         /// <summary>
@@ -126,13 +126,16 @@ namespace MireRo.RecServer.Socket
         /// </summary>
         private Byte[] GetSend()
         {
-            if (toSend != null
-                && toSend.Count() > 0)
+            lock (toSend)
             {
-                Byte[] ret = toSend[0];
-                toSend.RemoveAt(0);
+                if (toSend != null
+                    && toSend.Count() > 0)
+                {
+                    Byte[] ret = toSend[0];
+                    toSend.RemoveAt(0);
 
-                return ret;
+                    return ret;
+                }
             }
 
             return null;
