@@ -440,7 +440,8 @@ namespace MireRo.RecServer.Sync
                         // gravar informações em Remoto
                         if (this._thisServerIsParent)
                         {
-                            this.SaveParentOnParent();
+                            if (!this.SaveParentOnParent())
+                                return false;
                         }
 
                         break;
@@ -450,7 +451,8 @@ namespace MireRo.RecServer.Sync
 
                         if (this._thisServerIsParent)
                         {
-                            this.SaveFilialOnParent();
+                            if (!this.SaveFilialOnParent())
+                                return false;
                         }
                         else
                         {
@@ -511,10 +513,10 @@ namespace MireRo.RecServer.Sync
             return true;
         }
 
-        private void SaveFilialOnParent()
+        private bool SaveFilialOnParent()
         {
             if (!ValidateNewPasswordOnParent())
-                return;
+                return false;
 
             try
             {
@@ -530,30 +532,38 @@ namespace MireRo.RecServer.Sync
 
                     this.FenbeVo.FenbeVoID = this.DataAccess.AddFenbeVo(this.FenbeVo);
                     this.SetMessage(this.FenbeVo.FenbeVoID > 0 ? "Adicionado com sucesso." : "Não foi possível adicionar o novo Server. Tente novamente.");
+                    if (this.FenbeVo.FenbeVoID <= 0)
+                        return false;
                     this.IsEditing = false;
                 }
                 else if (this.WinMode == WindowMode.EditFilial)
                 {
                     int res = this.DataAccess.UpdateFenbeVo(this.FenbeVo, -1);
                     this.SetMessage(res > 0 ? "Atualizado com sucesso." : "Não foi possível atualizar os dados do Server. Tente novamente.");
+                    if (res <= 0)
+                        return false;
                 }
             }
             catch (SqlException sqlEx)
             {
                 Logger.Error(sqlEx, "SaveParent");
                 this.SetMessage("Ocorreu um erro com o banco de dados.");
+                return false;
             }
             catch (Exception exc)
             {
                 Logger.Error(exc, "SaveFilial");
                 this.SetMessage("Não foi possível salvar as alterações.");
+                return false;
             }
+
+            return true;
         }
 
-        private void SaveParentOnParent()
+        private bool SaveParentOnParent()
         {
             if (!this.ValidateNewPasswordOnParent())
-                return;
+                return false;
 
             try
             {
@@ -565,7 +575,7 @@ namespace MireRo.RecServer.Sync
                 if (listFenbeVos.Any(x => x.Name == this.FenbeVo.Name && x.FenbeVoID != this.FenbeVo.FenbeVoID))
                 {
                     this.SetMessage("Não pode existir dois Servers com o mesmo nome.");
-                    return;
+                    return false;
                 }
 
                 // Configuração local do Pai
@@ -592,8 +602,8 @@ namespace MireRo.RecServer.Sync
                     }
 
                     this.SetMessage(res > 0 ? string.Format("{0} adicionado com sucesso.", Texts.DefaultTitle) : "Não foi possível adicionar o novo Server. Tente novamente.");
-                    if (res < 0)
-                        return;
+                    if (res <= 0)
+                        return false;
 
                     // Setar IDs em todas as tabelas se servidor novo
                     this.SetNewFenbeVoIdOnDb(0, maxValue);
@@ -607,18 +617,24 @@ namespace MireRo.RecServer.Sync
                     this.FenbeVo.Password = this.txtPassword.Text;
                     int res = this.DataAccess.UpdateFenbeVo(this.FenbeVo, -1);
                     this.SetMessage(res > 0 ? "Atualizado com sucesso." : "Não foi possível atualizar os dados do Server. Tente novamente.");
+                    if (res <= 0)
+                        return false;
                 }
             }
             catch (SqlException sqlEx)
             {
                 Logger.Error(sqlEx, "SaveParent");
                 this.SetMessage("Ocorreu um erro com o banco de dados.");
+                return false;
             }
             catch (Exception exc)
             {
                 Logger.Error(exc, "SaveParent");
                 this.SetMessage("Não foi possível salvar as alterações.");
+                return false;
             }
+
+            return true;
         }
 
         [Obsolete]
@@ -747,6 +763,9 @@ namespace MireRo.RecServer.Sync
 
             try
             {
+                if (this.ParentFenbeVo == null)
+                    throw new InvalidOperationException("O servidor Pai não foi carregado: teste a conexão.");
+
                 this.DataAccess.DeleteFenbeVosParent();
 
                 isDeletedParent = true;

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using MireRo.Entities;
@@ -38,6 +39,7 @@ namespace MireRo.Tests.Services
 
                     Save(frm, "abc123", "abc123");
                     Assert.Contains("no mínimo 8 caracteres", frm.txtMessages.Text);
+                    Assert.True(frm.AcceptButton is Button save && save.Enabled);   // a refused save leaves the changes to save
                     Save(frm, "abcdefgh", "abcdefgh");
                     Assert.Contains("A senha deve conter letras e números.", frm.txtMessages.Text);
                     Save(frm, "abcd1234", "abcd1235");
@@ -77,12 +79,19 @@ namespace MireRo.Tests.Services
             using (var host = Program.Open("127.0.0.1", port))
             using (var frm = new FrmManageFenbeVo(db.Dal, false, (FenbeVo)null))
             {
+                db.Dal.AddFenbeVo(new FenbeVo { FenbeVoID = 1, Name = "Matriz", Password = "abcd1234", Address = "127.0.0.1", IsParent = true, DtRunSync = DateTime.MaxValue });
+                frm.Show();
                 frm.txtAddress.Text = "127.0.0.1";
                 frm.txtMgServicePort.Text = port.ToString();
 
                 Assert.False(frm.TestConnection());
                 Assert.Contains("Serviço de arquivos: OK", frm.txtMessages.Text);
                 Assert.Contains("Não foi possível testar a conexão.", frm.txtMessages.Text);
+
+                // saved without a parent from the test: the parent stored before stays
+                frm.txtName.Text = "Filial";
+                ((Button)frm.AcceptButton).PerformClick();
+                Assert.Contains(db.Dal.GetFenbeVos(), f => f.IsParent && f.Name == "Matriz");
             }
         }
     }
