@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security;
 using System.ServiceModel;
+using MireRo.DAL;
 using MireRo.RecUtils;
 using MireRo.RecUtils.Extensions;
 using MireRo.ServerUtil;
@@ -22,8 +23,26 @@ namespace MireRo.ContractsWCF
             set { _path = value; }
         }
 
+        /// <summary>
+        /// The full path of a file inside the audio folder of this server's AppConfig; any other path is refused.
+        /// </summary>
+        private static string GetPathInsideAudioFolder(string path)
+        {
+            string folder;
+            using (var dal = new DALSqlServer())
+                folder = dal.GetAppConfig(true)?.AudioFilesBasePath;
+
+            var fullPath = System.IO.Path.GetFullPath(path);
+            if (string.IsNullOrWhiteSpace(folder) ||
+                !fullPath.StartsWith(System.IO.Path.GetFullPath(folder).TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                throw new UnauthorizedAccessException("O arquivo não está na pasta dos áudios.");
+
+            return fullPath;
+        }
+
         public Stream GetStream(string fileName)
         {
+            fileName = GetPathInsideAudioFolder(fileName);
             var uncPath = Pathing.GetUNCPath(fileName);
 
             //converter para o caminho UNC
@@ -72,7 +91,7 @@ namespace MireRo.ContractsWCF
 
         public string SetPath(string path)
         {
-            Path = path;
+            Path = GetPathInsideAudioFolder(path);
             return _path;
         }
 
@@ -96,6 +115,7 @@ namespace MireRo.ContractsWCF
 
         public bool UploadFile(string path, byte[] data)
         {
+            path = GetPathInsideAudioFolder(path);
             var dir = System.IO.Path.GetDirectoryName(path);
 
             if (!Directory.Exists(dir))

@@ -19,6 +19,7 @@ namespace MireRo.Tests.Services
 
         public MgServiceTests()
         {
+            _db.Dal.SaveAppConfig(new MireRo.Entities.AppConfig { AudioFilesBasePath = _db.Folder, FileType = "wav" });
             var port = FreePort();
             _host = MireRo.Service.Program.Open("127.0.0.1", port);
             _factory = UtilWCF<IMgService>.CreateService("127.0.0.1", port);
@@ -52,6 +53,13 @@ namespace MireRo.Tests.Services
             Assert.True(_service.UploadFile(path, data));
             Assert.Equal(data, File.ReadAllBytes(path));
             Assert.Equal(data, Read(path));
+
+            // outside the audio folder nothing is read or written (a refusal ends its session)
+            var outside = Path.Combine(_db.Folder, "..", Path.GetFileName(_db.Folder) + "-fora.wav");
+            Assert.Throws<FaultException>(() => _factory.CreateChannel().UploadFile(outside, data));
+            Assert.Throws<FaultException>(() => _factory.CreateChannel().SetPath(outside));
+            Assert.False(File.Exists(outside));
+            Assert.Throws<FaultException>(() => _factory.CreateChannel().GetStream(typeof(MgServiceTests).Assembly.Location));
         }
 
         [Fact]
