@@ -168,8 +168,8 @@ namespace MireRo.CTI {
             }
 
             try {
-                if (DataAccess.SaveCtiImportTrunksToChannels(listToSave)) {
-                }
+                if (!DataAccess.SaveCtiImportTrunksToChannels(listToSave))
+                    Utils.GetMessageBox("Não foi possível salvar as configurações.", "CTI", MessageBoxButtons.OK, MessageBoxIcon.Error);
             } catch (Exception exc) {
                 Logger.Error(exc, "FrmSaveCtiImportTrunksToChannels");
                 Utils.GetMessageBox("Não foi possível salvar as configurações.", "CTI", MessageBoxButtons.OK, MessageBoxIcon.Error);

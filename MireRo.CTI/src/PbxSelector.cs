@@ -58,7 +58,7 @@ namespace MireRo.CTI
                 case 9: //Xml
                     ticketsProcessQueuePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bilhetes_Processar");
                     _fileHandler = new FileHandler(ticketsProcessQueuePath, _importSettings.Prefix, _importSettings.OrderFilesBy);
-                    _pbx = new GenericText();
+                    _pbx = new GenericXml();
                     _ticketsAccess = new DynamicXml(_dataAccess, _fileHandler, _pbx, _importSettings);
                     return _ticketsAccess;
                 case 1:
