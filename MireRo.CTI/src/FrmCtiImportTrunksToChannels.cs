@@ -168,7 +168,7 @@ namespace MireRo.CTI {
             }
 
             try {
-                if (!DataAccess.SaveCtiImportTrunksToChannels(listToSave))
+                if (!DataAccess.SaveCtiImportTrunksToChannels(listToSave) && listToSave.Count > 0)
                     Utils.GetMessageBox("Não foi possível salvar as configurações.", "CTI", MessageBoxButtons.OK, MessageBoxIcon.Error);
             } catch (Exception exc) {
                 Logger.Error(exc, "FrmSaveCtiImportTrunksToChannels");
