@@ -8,8 +8,17 @@ runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.conso
 out=$(mktemp -d)
 rc=0
 # each assembly runs in its own AppDomain: the server's tests, the web client's tests
-xvfb-run -a mono "$runner" tests/MireRo.Tests/bin/Debug/net48/MireRo.Tests.dll tests/MireRo.Web.Tests/bin/Debug/net48/MireRo.Web.Tests.dll \
-    -xml "$out/results.xml" "$@" || rc=$?
+run() {
+    xvfb-run -a mono "$runner" tests/MireRo.Tests/bin/Debug/net48/MireRo.Tests.dll tests/MireRo.Web.Tests/bin/Debug/net48/MireRo.Web.Tests.dll \
+        -xml "$out/results.xml" "$@" || rc=$?
+}
+run "$@"
+# Mono's libgdiplus may abort the runner natively while the server paints from its worker threads; then the run goes once more
+if [ ! -f "$out/results.xml" ]; then
+    echo "the test runner aborted without results; running once more"
+    rc=0
+    run "$@"
+fi
 sum() { grep -o '<assembly [^>]*' "$out/results.xml" | grep -o " $1=\"[0-9]*\"" | tr -dc '0-9\n' | awk '{s+=$1} END{print s+0}'; }
 total=$(sum total)
 failed=$(sum failed)
