@@ -59,9 +59,10 @@ namespace MireRo.DAL
                 {
                     cn.Open();
 
-                    var cmd = CreateCommand("SELECT 1 FROM Roles WHERE Name = @Name", cn);
+                    var cmd = CreateCommand("SELECT 1 FROM Roles WHERE Name = @Name AND FenbeVoID = @FenbeVoID", cn);
 
                     cmd.Parameters.AddWithValue("@Name", roleName);
+                    cmd.Parameters.AddWithValue("@FenbeVoID", FenbeVoID);
 
                     return Convert.ToBoolean(cmd.ExecuteScalar());
                 }

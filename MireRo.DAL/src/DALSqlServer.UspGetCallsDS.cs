@@ -53,8 +53,8 @@ namespace MireRo.DAL
             }
 
 
-            if (minDuration > 0) where = where.Where(q => q.Duration >= minDuration);
-            if (maxDuration > 0) where = where.Where(q => q.Duration <= maxDuration);
+            if (minDuration > 0) where = where.Where(q => (q.DtEnd - q.DtBegin).TotalSeconds >= minDuration);
+            if (maxDuration > 0) where = where.Where(q => (q.DtEnd - q.DtBegin).TotalSeconds <= maxDuration);
 
             var total = where.Count();
 

@@ -335,7 +335,9 @@ BEGIN
       ALTER TABLE dbo.SMDialogues ADD CONSTRAINT PK_smdialogues PRIMARY KEY CLUSTERED (SMdialogueId)  ON [PRIMARY]
   END
   BEGIN
-	ALTER TABLE dbo.SmUniquePositions DROP CONSTRAINT PK__SMUnique__91A1E64FD322E086
+	declare @pk nvarchar(255)
+	SELECT @pk = constraint_name FROM information_schema.table_constraints WHERE table_name = 'SmUniquePositions' AND constraint_type = 'PRIMARY KEY'
+	EXEC('ALTER TABLE dbo.SmUniquePositions DROP CONSTRAINT ' + @pk)
 	EXEC('ALTER TABLE dbo.SmUniquePositions ALTER COLUMN SMDialogueId int not null')
 	ALTER TABLE dbo.SmUniquePositions ADD CONSTRAINT PK__SMUnique__39F1390F49BC4AC2 PRIMARY KEY NONCLUSTERED (SMuniquePositionID, SMDialogueId) ON [PRIMARY]	
   END
@@ -370,10 +372,10 @@ BEGIN
  IF NOT EXISTS(select 0 from information_schema.COLUMNS where table_name = 'CallLongTime' and COLUMN_NAME='Id' ) 
  BEGIN
   declare @name nvarchar(255)
-  exec('ALTER TABLE CallLongTime DROP CONSTRAINT PK_CallLongTime')
   declare @pkname nvarchar(255)
   SELECT     @pkname = d.[name] FROM         sys.tables t   INNER JOIN     sys.indexes d ON d.object_id = t.object_id AND d.is_primary_key = 1 
 	WHERE    t.[name]  =  N'CallLongTime'
+  exec('ALTER TABLE CallLongTime DROP CONSTRAINT ' + @pkname)
   exec('ALTER TABLE CallLongTime ADD id int identity(1,1);')
   exec('ALTER TABLE CallLongTime ALTER COLUMN CallId bigint not null;')
   exec('ALTER TABLE CallLongTime ADD CONSTRAINT PK_CallLongTime PRIMARY KEY CLUSTERED (Id, CallId);')

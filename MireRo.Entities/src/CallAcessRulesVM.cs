@@ -21,7 +21,7 @@ namespace MireRo.Entities
         public DateTime DtEnd { get; set; }
         public DateTime DtDtmf { get; set; }
         public string Dtmf { get; set; }
-        public string Number { get; set; }
+        public string Number { get { return Dtmf; } }
         public string Note { get; set; }
         public string FileName { get; set; }
         public int Channel { get; set; }

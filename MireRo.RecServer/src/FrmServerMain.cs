@@ -138,8 +138,7 @@ namespace MireRo.RecServer
                 frm = new FrmManageFenbeVo(_dataAccess, false, (FenbeVo)null);
             else
                 frm = new FrmManageFenbeVo(_dataAccess, true);
-            using (frm)
-                frm.ShowDialog(this);
+            frm.Show(this);   // not modal: its Fechar button is the form's CancelButton, and the window closes itself
         }
 
         /// <summary>

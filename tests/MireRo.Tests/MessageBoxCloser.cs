@@ -8,14 +8,14 @@ namespace MireRo.Tests
 {
     /// <summary>
     /// Closes each message box the code shows, on the thread that shows it, keeping its caption and
-    /// text, so that no modal box hangs a test under Xvfb.
+    /// text, so that no modal box hangs a test under Xvfb. Given an answer, each box returns it.
     /// </summary>
     public sealed class MessageBoxCloser : IDisposable
     {
         private readonly Timer _timer = new Timer { Interval = 50 };
         private readonly List<Tuple<string, string>> _closed = new List<Tuple<string, string>>();
 
-        public MessageBoxCloser()
+        public MessageBoxCloser(DialogResult answer = DialogResult.None)
         {
             _timer.Tick += (s, e) =>
             {
@@ -24,6 +24,7 @@ namespace MireRo.Tests
                     {
                         var text = Convert.ToString(box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
                         lock (_closed) _closed.Add(Tuple.Create(box.Text, text));
+                        if (answer != DialogResult.None) box.DialogResult = answer;
                         box.Close();
                     }));
             };

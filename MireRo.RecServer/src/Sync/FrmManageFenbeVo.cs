@@ -684,12 +684,15 @@ namespace MireRo.RecServer.Sync
                 {
                     res = this.DataAccess.AddFenbeVo(this.FilialFenbeVoFromParent);
 
-                    // svr id only from parent
-                    // flag in all tables your server on tables
-                    this.DataAccess.UpdateFenbeVoIdOnAllTables(this.FenbeVo.FenbeVoID, this.FilialFenbeVoFromParent.FenbeVoID);
+                    if (res > 0)
+                    {
+                        // svr id only from parent
+                        // flag in all tables your server on tables
+                        this.DataAccess.UpdateFenbeVoIdOnAllTables(this.FenbeVo.FenbeVoID, this.FilialFenbeVoFromParent.FenbeVoID);
 
-                    // upadte local object with parent new id
-                    this.FenbeVo = this.FilialFenbeVoFromParent;
+                        // upadte local object with parent new id
+                        this.FenbeVo = this.FilialFenbeVoFromParent;
+                    }
                 }
                 else if (this.WinMode == WindowMode.EditFilial)
                 {
@@ -718,7 +721,7 @@ namespace MireRo.RecServer.Sync
                     // Sync FenbeVo to a valid db
                     var svrNewID = this.FenbeVo.FenbeVoID;
                     this.FenbeVo.FenbeVoID = tmpFenbeVoID; // to find local fenbevo to update his id ( set to a real id )
-                    if (svrNewID != tmpFenbeVoID)
+                    if (res > 0 && svrNewID != tmpFenbeVoID)
                     {
                         this.SetNewFenbeVoIdOnDb(svrNewID, tmpFenbeVoID); // vai ficar lento se tiver muitos registros em mais de um dbs
                         // reset fenbevo id to locate on linkedserverrds and display on UI
@@ -821,7 +824,7 @@ namespace MireRo.RecServer.Sync
 
         private bool ValidateSyncSchedule()
         {
-            var selectedOption = this.cmbSyncSchedOption.SelectedItem.ToString();
+            var selectedOption = Convert.ToString(this.cmbSyncSchedOption.SelectedItem);
 
             if (!this._weekOptions.Contains(selectedOption))
             {
@@ -834,7 +837,7 @@ namespace MireRo.RecServer.Sync
 
         private DateTime SetSyncSchedule()
         {
-            var selectedOption = this.cmbSyncSchedOption.SelectedItem.ToString();
+            var selectedOption = Convert.ToString(this.cmbSyncSchedOption.SelectedItem);
 
             var dtNow = DateTime.Now;
             int intWeekDay = (int) dtNow.DayOfWeek;
@@ -871,7 +874,7 @@ namespace MireRo.RecServer.Sync
                 case "Quinta":
                 case "Sexta":
                 case "Sábado":
-                    if (newDtTime < dtNow)
+                    if (newDtTime < dtNow || intSchedWeekDay != intWeekDay)
                     {
                         DateTime nextDay;
                         do
@@ -1030,8 +1033,8 @@ namespace MireRo.RecServer.Sync
                 switch (Utils.GetMessageBox("Deseja salvar as alterações?", "Confirmação", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
                 {
                     case DialogResult.Yes:
-                        this.Save();
-                        this.Close();
+                        if (this.Save())
+                            this.Close();
                         break;
                     case DialogResult.No:
                         this.FilialFenbeVoFromParent = null;

@@ -45,6 +45,12 @@ namespace MireRo.Tests.Services
                     Save(frm, "abcd1234", "abcd1235");
                     Assert.Contains("Senha e a confirmação devem ser iguais.", frm.txtMessages.Text);
                     Assert.Equal("CHANGE_ME_0000", db.Dal.GetFenbeVos().Single().Password);
+                    using (var boxes = new MessageBoxCloser(DialogResult.Yes))
+                    {
+                        ((Button)frm.CancelButton).PerformClick();
+                        Assert.True(boxes.Any((caption, text) => text == "Deseja salvar as alterações?"));
+                    }
+                    Assert.True(frm.Visible);   // saving on close was refused: the window keeps the entries
 
                     // the first good save edits the parent saved when the window opened
                     frm.txtName.Text = "Matriz";
@@ -57,6 +63,22 @@ namespace MireRo.Tests.Services
                     Assert.NotNull(dal.GetAppConfig(true));
                     Assert.Single(dal.GetProvidersAndItsChannels());
                 }
+            }
+        }
+
+        [Fact]
+        public void BranchScheduleOnAnotherWeekdayGoesToThatDay()
+        {
+            using (var db = new CompactDatabase())
+            using (var frm = new FrmManageFenbeVo(db.Dal, new FenbeVo { FenbeVoID = 2, Name = "Filial", DtRunSync = DateTime.MaxValue }))   // linked, not yet scheduled
+            {
+                frm.Show();
+                var day = DateTime.Today.AddDays(2).DayOfWeek;
+                ((ComboBox)frm.Controls.Find("cmbSyncSchedOption", true)[0]).SelectedItem = new[] { "Domingo", "Segunda", "Terça", "Quarta", "Quinta", "Sexta", "Sábado" }[(int)day];
+                frm.dtpSyncSchedTime.Value = DateTime.Today.Add(new TimeSpan(23, 59, 0));
+                var next = ((DateTimePicker)frm.Controls.Find("dtpSyncNextRun", true)[0]).Value;
+                Assert.Equal(day, next.DayOfWeek);
+                Assert.True(next > DateTime.Now);
             }
         }
 
